@@ -31,7 +31,8 @@ namespace LorvoTix.Shadow
 		protected sealed override void OnDestroy() { if (view != null) OnFree(); }
 
 		// Extended functions
-		protected virtual void OnPrep() { }
+		protected virtual void OnPrep() { OnBind(); }
+		protected virtual void OnBind() { }
 		protected virtual void OnInit() { }
 		protected virtual void OnFree() { }
 	}

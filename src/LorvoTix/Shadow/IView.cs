@@ -43,6 +43,9 @@ namespace LorvoTix.Shadow
 			}
 		}
 
+		// The Blitz contexts' name for Bind
+		public static void Mediate<TMEDIATOR>() where TMEDIATOR : Mediator<TVIEW> { Bind<TMEDIATOR>(); }
+
 		// Common functions of Unity
 		protected sealed override void Awake() { }
 		protected sealed override void Start() { }

@@ -20,15 +20,20 @@ namespace LorvoTix.Shadow
 			{
 				_model = model;
 				_model.onRemove += OnRemove;
+				_model.onChange += OnChange;
 				name = model.ID;
 				
 			}
 			OnInit();
+			if (_model != null) OnChange();
 		}
+
+		public void Free() { OnDestroy(); }
 
 		// Common functions
 		protected virtual void OnInit() { }
 		protected virtual void OnFree() { }
+		protected virtual void OnChange() { }
 
 		// OnRemove
 
@@ -60,6 +65,7 @@ namespace LorvoTix.Shadow
 			if (_model != null)
 			{
 				_model.onRemove -= OnRemove;
+				_model.onChange -= OnChange;
 				_model = null;
 			}
 		}

@@ -17,6 +17,7 @@ namespace MiroLor.BattleTime
         protected override void OnBind()
         {
             base.OnBind();
+            view.OnBind();
         }
 
         protected override void OnFree()

@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+namespace LorvoTix.Shadow
+{
+	/// <summary>
+	/// Persisted prefs: each value is kept in PlayerPrefs beside a hash salted with one of the
+	/// keys, so a value edited outside the game reads as its default. Changes of synced fields
+	/// are buffered per merge rule for the backend.
+	/// </summary>
+	public static class ShadowPrefs
+	{
+		public static string[] keys = new string[0];
+
+		public static void Save()
+		{
+			PlayerPrefs.Save();
+		}
+
+		/// <summary>
+		/// Drops every stored value and sets each field back to its default.
+		/// </summary>
+		public static void DeleteAll()
+		{
+			PlayerPrefs.DeleteAll();
+			foreach (var field in new List<Field>(Field.fields.Values)) field.Reset();
+		}
+
+		static string Hash(string key, string value)
+		{
+			var salt = keys.Length > 0 ? keys[(key.Length + key[0]) % keys.Length] : "";
+			return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(salt + key + value)));
+		}
+
+		public abstract class Field
+		{
+			public enum ChangeType
+			{
+				None,
+				Set,
+				Max,
+				Min
+			}
+
+			// Changes since the last sync, and the full state, per merge rule.
+			public static Dictionary<string, object> maxValueBuffer = new Dictionary<string, object>();
+			public static Dictionary<string, object> minValueBuffer = new Dictionary<string, object>();
+			public static Dictionary<string, object> setValueBuffer = new Dictionary<string, object>();
+			public static Dictionary<string, object> maxValueList = new Dictionary<string, object>();
+			public static Dictionary<string, object> minValueList = new Dictionary<string, object>();
+			public static Dictionary<string, object> setValueList = new Dictionary<string, object>();
+			internal static readonly Dictionary<string, Field> fields = new Dictionary<string, Field>();
+
+			public readonly string key;
+			public readonly ChangeType changeType;
+			readonly Model _owner;
+
+			protected Field(Model owner, string key, ChangeType changeType)
+			{
+				_owner = owner;
+				this.key = key;
+				this.changeType = changeType;
+				fields[key] = this;
+			}
+
+			/// <summary>
+			/// The backend's merged values after a sync.
+			/// </summary>
+			public static void Sync(Dictionary<string, object> prefs)
+			{
+				Apply(prefs);
+			}
+
+			/// <summary>
+			/// The values the backend holds, received after a send.
+			/// </summary>
+			public static void Recv(Dictionary<string, object> prefs)
+			{
+				Apply(prefs);
+			}
+
+			static void Apply(Dictionary<string, object> prefs)
+			{
+				if (prefs == null) return;
+				foreach (var pair in prefs)
+				{
+					Field field;
+					if (pair.Value != null && fields.TryGetValue(pair.Key, out field)) field.Take(pair.Value);
+				}
+			}
+
+			protected abstract string stored { get; }
+			protected abstract object boxed { get; }
+			protected abstract void Take(object value);
+			internal abstract void Reset();
+
+			protected bool Load(out string value)
+			{
+				value = PlayerPrefs.GetString(key, null);
+				return value != null && PlayerPrefs.GetString(key + ".#", "") == Hash(key, value);
+			}
+
+			protected void Changed(bool buffer)
+			{
+				PlayerPrefs.SetString(key, stored);
+				PlayerPrefs.SetString(key + ".#", Hash(key, stored));
+				var list = List(changeType, true);
+				if (list != null) list[key] = boxed;
+				var changes = List(changeType, false);
+				if (buffer && changes != null) changes[key] = boxed;
+				if (_owner != null && _owner.onChange != null) _owner.onChange();
+			}
+
+			protected void Listed()
+			{
+				List(changeType, true)?.TryAdd(key, boxed);
+			}
+
+			static Dictionary<string, object> List(ChangeType type, bool full)
+			{
+				switch (type)
+				{
+					case ChangeType.Max: return full ? maxValueList : maxValueBuffer;
+					case ChangeType.Min: return full ? minValueList : minValueBuffer;
+					case ChangeType.Set: return full ? setValueList : setValueBuffer;
+					default: return null;
+				}
+			}
+		}
+
+		public class FieldInt : Field
+		{
+			public Action<int> onChange = (value) => { };
+			readonly int _default;
+			int _value;
+
+			public FieldInt(Model owner, string key, int defaultValue, ChangeType changeType) : base(owner, key, changeType)
+			{
+				_default = defaultValue;
+				string text;
+				_value = Load(out text) && int.TryParse(text, out var v) ? v : defaultValue;
+				Listed();
+			}
+
+			public static FieldInt Register(string key, int defaultValue, ChangeType changeType)
+			{
+				return new FieldInt(null, key, defaultValue, changeType);
+			}
+
+			public int value
+			{
+				get { return _value; }
+				set { SetValue(value); }
+			}
+
+			public void SetValue(int value) { Set(value, true); }
+			public void MaxValue(int value) { SetValue(Math.Max(_value, value)); }
+			public void MinValue(int value) { SetValue(Math.Min(_value, value)); }
+			public void IncValue(int value) { SetValue(_value + value); }
+			public void DecValue(int value) { SetValue(_value - value); }
+
+			void Set(int value, bool buffer)
+			{
+				if (value == _value) return;
+				_value = value;
+				Changed(buffer);
+				onChange(value);
+			}
+
+			protected override string stored { get { return _value.ToString(); } }
+			protected override object boxed { get { return _value; } }
+			protected override void Take(object value) { Set(Convert.ToInt32(value), false); }
+			internal override void Reset() { Set(_default, false); }
+		}
+
+		public class FieldFloat : Field
+		{
+			public Action<float> onChange = (value) => { };
+			readonly float _default;
+			float _value;
+
+			public FieldFloat(Model owner, string key, float defaultValue, ChangeType changeType) : base(owner, key, changeType)
+			{
+				_default = defaultValue;
+				string text;
+				_value = Load(out text) && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
+				Listed();
+			}
+
+			public static FieldFloat Register(string key, float defaultValue, ChangeType changeType)
+			{
+				return new FieldFloat(null, key, defaultValue, changeType);
+			}
+
+			public float value
+			{
+				get { return _value; }
+				set { SetValue(value); }
+			}
+
+			public void SetValue(float value) { Set(value, true); }
+
+			void Set(float value, bool buffer)
+			{
+				if (value == _value) return;
+				_value = value;
+				Changed(buffer);
+				onChange(value);
+			}
+
+			protected override string stored { get { return _value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); } }
+			protected override object boxed { get { return _value; } }
+			protected override void Take(object value) { Set(Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture), false); }
+			internal override void Reset() { Set(_default, false); }
+		}
+
+		public class FieldString : Field
+		{
+			public Action<string> onChange = (value) => { };
+			readonly string _default;
+			string _value;
+
+			public FieldString(Model owner, string key, string defaultValue, ChangeType changeType) : base(owner, key, changeType)
+			{
+				_default = defaultValue;
+				string text;
+				_value = Load(out text) ? text : defaultValue;
+				Listed();
+			}
+
+			public static FieldString Register(string key, string defaultValue, ChangeType changeType)
+			{
+				return new FieldString(null, key, defaultValue, changeType);
+			}
+
+			public string value
+			{
+				get { return _value; }
+				set { SetValue(value); }
+			}
+
+			public void SetValue(string value) { Set(value, true); }
+
+			void Set(string value, bool buffer)
+			{
+				if (value == _value) return;
+				_value = value;
+				Changed(buffer);
+				onChange(value);
+			}
+
+			protected override string stored { get { return _value ?? ""; } }
+			protected override object boxed { get { return _value; } }
+			protected override void Take(object value) { Set(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), false); }
+			internal override void Reset() { Set(_default, false); }
+		}
+	}
+}
