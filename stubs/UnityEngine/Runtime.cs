@@ -268,6 +268,9 @@ namespace UnityEngine
     }
 }
 
+// Imported by the code, which takes nothing from it: a namespace reaches other assemblies only
+// through a type in it.
 namespace UnityEngine.UI
 {
+    static class NamespaceAnchor { }
 }

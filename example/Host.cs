@@ -1,0 +1,233 @@
+// The host's part (DESIGN.md, "What the example holds"): the scene table and the builder that
+// stand in for the scene files, the frame loop driven by commands read from standard input, and
+// `show`, which prints what is on screen.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Example
+{
+    /// <summary>A scene: its root components in creation order (views first, context last), and per
+    /// field ("Type.field" or "field") the count of an array or list, and the component a prefab carries.</summary>
+    public sealed class Scene
+    {
+        public readonly Type[] roots;
+        public Dictionary<string, int> counts { get; } = new Dictionary<string, int>();
+        public Dictionary<string, Type> prefabs { get; } = new Dictionary<string, Type>();
+        public Scene(params Type[] roots) { this.roots = roots; }
+    }
+
+    public static class Host
+    {
+        // An entry has this form:
+        // ["Main"] = new Scene(typeof(ViewLayout_Splash), typeof(ContextView_Main))
+        // {
+        //     counts = { ["ViewLayout_Stats.items"] = 6 },
+        //     prefabs = { ["ViewPanel_Heroes.prefabHero"] = typeof(Item_Hero) },
+        // },
+        public static readonly Dictionary<string, Scene> scenes = new Dictionary<string, Scene>
+        {
+        };
+        public const int defaultCount = 4;
+        const int maxDepth = 8;
+
+        public static void Main(string[] args)
+        {
+            Debug.logger = (type, message) => { if (type == LogType.Error || type == LogType.Exception) Console.Error.WriteLine(message); };
+            Guard(() => Play(args.Length > 0 ? args[0] : "Main"));
+            string line;
+            while (!Engine.quitRequested && (line = Console.ReadLine()) != null) Guard(() => Run(line, Console.Out));
+            if (!Engine.quitRequested) Engine.Quit();
+        }
+
+        static void Guard(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { Console.Error.WriteLine("error: " + e); }
+        }
+
+        /// <summary>Makes the engine build scenes from the table and loads the named one.</summary>
+        public static void Play(string scene)
+        {
+            Engine.sceneBuilder = Build;
+            Engine.LoadScene(scene);
+        }
+
+        /// <summary>Builds the scene's roots in order; false when the table lacks the scene.</summary>
+        public static bool Build(string name)
+        {
+            if (!scenes.TryGetValue(name, out var scene)) return false;
+            var built = new List<Component>();
+            foreach (var type in scene.roots)
+            {
+                var c = new GameObject(type.Name).AddComponent(type);
+                Fill(c, scene, built, 0);
+                built.Add(c);
+            }
+            return true;
+        }
+
+        static bool Own(Type t) => t.Assembly.GetName().Name == "Game";
+
+        // The fields the inspector shows, declared in the project's own classes.
+        static IEnumerable<FieldInfo> InspectorFields(Type type)
+        {
+            for (var t = type; t != null && Own(t); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(HideInInspector)) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+                        yield return f;
+        }
+
+        /// <summary>Gives each empty inspector field of the component what the scene file would.</summary>
+        public static void Fill(Component c, Scene scene, List<Component> built, int depth)
+        {
+            if (depth > maxDepth) return;
+            foreach (var f in InspectorFields(c.GetType()))
+            {
+                var value = f.GetValue(c);
+                if (value != null && !(value is Object o && !o)) continue;
+                string key = c.GetType().Name + "." + f.Name;
+                if (!scene.prefabs.TryGetValue(key, out var prefab)) scene.prefabs.TryGetValue(f.Name, out prefab);
+                var ft = f.FieldType;
+                var element = ft.IsArray ? ft.GetElementType()
+                    : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                if (element == null)
+                {
+                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, c.gameObject, prefab, scene, built, depth));
+                    continue;
+                }
+                if (!Fillable(element)) continue;
+                if (!scene.counts.TryGetValue(key, out int n) && !scene.counts.TryGetValue(f.Name, out n)) n = defaultCount;
+                var items = Enumerable.Range(0, n).Select(i => Make(element, f.Name + i, c.gameObject, prefab, scene, built, depth)).ToList();
+                if (ft.IsArray)
+                {
+                    var array = Array.CreateInstance(element, n);
+                    for (int i = 0; i < n; i++) array.SetValue(items[i], i);
+                    f.SetValue(c, array);
+                }
+                else
+                {
+                    var list = (IList)Activator.CreateInstance(ft);
+                    foreach (var item in items) list.Add(item);
+                    f.SetValue(c, list);
+                }
+            }
+        }
+
+        static bool Fillable(Type t) =>
+            typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Object)
+            && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour)
+            && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) != null);
+
+        // A child named after the field carrying the component (a prefab asset when the table says
+        // so), a scene root when the field names a root's type, or a placeholder asset.
+        static Object Make(Type t, string name, GameObject parent, Type prefab, Scene scene, List<Component> built, int depth)
+        {
+            bool component = typeof(Component).IsAssignableFrom(t);
+            if (component && scene.roots.Any(t.IsAssignableFrom)) return built.FirstOrDefault(t.IsInstanceOfType);
+            if (!component && t != typeof(GameObject))
+            {
+                var asset = (Object)Activator.CreateInstance(t, true);
+                asset.name = name;
+                return asset;
+            }
+            var go = prefab != null || parent.isAsset ? GameObject.CreateAsset(name) : new GameObject(name);
+            if (prefab == null) go.transform.SetParent(parent.transform, false);
+            foreach (var type in new[] { prefab, component ? t : null })
+            {
+                if (type == null || go.GetComponent(type)) continue;
+                var c = go.AddComponent(type);
+                if (Own(type)) Fill(c, scene, built, depth + 1);
+            }
+            return component ? go.GetComponent(t) : go;
+        }
+
+        /// <summary>Runs one command line; false once the application has quit.</summary>
+        public static bool Run(string line, TextWriter output)
+        {
+            var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string command = words.Length > 0 ? words[0] : "", name = words.Length > 1 ? words[1] : "", rest = words.Length > 2 ? words[2] : "";
+            switch (command)
+            {
+                case "": break;
+                case "frames":
+                    for (int i = int.Parse(name); i > 0 && !Engine.quitRequested; i--) Engine.Frame();
+                    break;
+                case "click":
+                    var target = Find<MonoBehaviour>(name, c => c is UIButton b && b.isEnabled || c is UIEventListener);
+                    if (target) target.gameObject.SendMessage("OnClick"); else Missing(command, name);
+                    break;
+                case "toggle":
+                    var toggle = Find<UIToggle>(name);
+                    if (toggle) toggle.value = rest == "on"; else Missing(command, name);
+                    break;
+                case "slide":
+                    var slider = Find<UIProgressBar>(name);
+                    if (slider) slider.value = float.Parse(rest, CultureInfo.InvariantCulture); else Missing(command, name);
+                    break;
+                case "type":
+                    var input = Find<UIInput>(name);
+                    if (input) input.value = rest; else Missing(command, name);
+                    break;
+                case "key":
+                    Input.PressKey(Enum.Parse<KeyCode>(name, true));
+                    Engine.Frame();
+                    break;
+                case "focus": Engine.Focus(bool.Parse(name)); break;
+                case "pause": Engine.Pause(bool.Parse(name)); break;
+                case "show": Show(output); break;
+                case "quit": Engine.Quit(); break;
+                default: Console.Error.WriteLine("unknown command: " + command); break;
+            }
+            return !Engine.quitRequested;
+        }
+
+        static void Missing(string command, string name) => Console.Error.WriteLine("no " + name + " to " + command);
+
+        /// <summary>The first active, enabled component of type T (and test) on an object whose
+        /// path ends with the given "A/B" names.</summary>
+        public static T Find<T>(string path, Func<T, bool> test = null) where T : Component
+        {
+            var names = path.Split('/');
+            return Engine.sceneObjects.Where(g => g.activeInHierarchy && Ends(g.transform, names))
+                .SelectMany(g => g.GetComponents<T>())
+                .FirstOrDefault(c => (!(c is Behaviour b) || b.enabled) && (test == null || test(c)));
+        }
+
+        static bool Ends(Transform t, string[] names)
+        {
+            for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != names[i]) return false;
+            return true;
+        }
+
+        /// <summary>The active scene, then each active root with its active widgets, one a line.</summary>
+        public static void Show(TextWriter output)
+        {
+            if (Engine.missingScene != null) { output.WriteLine("scene " + Engine.missingScene + " can't be built"); return; }
+            output.WriteLine("scene " + Engine.activeScene);
+            foreach (var root in Engine.sceneObjects.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList())
+            {
+                output.WriteLine(root.name);
+                foreach (var c in root.GetComponentsInChildren<MonoBehaviour>())
+                {
+                    string state = c switch
+                    {
+                        UILabel l when l.enabled => "\"" + l.text + "\"",
+                        UIButton b => b.isEnabled ? "button enabled" : "button disabled",
+                        UIToggle t when t.enabled => t.value ? "toggle on" : "toggle off",
+                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture),
+                        _ => null,
+                    };
+                    if (state != null) output.WriteLine("  " + c.name + ": " + state);
+                }
+            }
+        }
+    }
+}

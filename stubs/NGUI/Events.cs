@@ -1,0 +1,75 @@
+// Stand-in for NGUI's events (EventDelegate, UIEventListener, UICamera): a delegate calls the named
+// method of its target; the listener forwards NGUI's click, press, drag and key messages to its
+// delegates; the camera's current touch is set by whoever feeds the input (the host).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class EventDelegate
+{
+    readonly MonoBehaviour target;
+    readonly string methodName;
+
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
+    }
+
+    /// <summary>Calls the target's parameterless method of that name (public or not, own or inherited).</summary>
+    public void Execute()
+    {
+        if (target) Engine.Send(target, methodName);
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        foreach (var d in list.ToList()) d?.Execute();
+    }
+
+    public override bool Equals(object o) =>
+        o is EventDelegate d && ReferenceEquals(d.target, target) && d.methodName == methodName;
+    public override int GetHashCode() => methodName?.GetHashCode() ?? 0;
+}
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+    public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
+
+    public VoidDelegate onClick, onDoubleClick, onDragStart, onDragOver, onDragOut, onDragEnd;
+    public BoolDelegate onPress;
+    public VectorDelegate onDrag;
+    public KeyCodeDelegate onKey;
+
+    public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
+
+    // The messages NGUI's camera sends to the object under the pointer.
+    void OnClick() => onClick?.Invoke(gameObject);
+    void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
+    void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
+    void OnDragStart() => onDragStart?.Invoke(gameObject);
+    void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
+    void OnDragOver() => onDragOver?.Invoke(gameObject);
+    void OnDragOut() => onDragOut?.Invoke(gameObject);
+    void OnDragEnd() => onDragEnd?.Invoke(gameObject);
+    void OnKey(KeyCode key) => onKey?.Invoke(gameObject, key);
+}
+
+public class UICamera : MonoBehaviour
+{
+    public class MouseOrTouch
+    {
+        public Vector2 pos, delta;
+    }
+
+    static Camera _camera;
+    /// <summary>The camera that saw the current touch; the main camera unless the host sets one.</summary>
+    public static Camera currentCamera { get => _camera ? _camera : Camera.main; set => _camera = value; }
+    public static MouseOrTouch currentTouch = new MouseOrTouch();
+    /// <summary>-1 left mouse button, -2 right, -3 middle, 0 and up a finger.</summary>
+    public static int currentTouchID = -1;
+}
