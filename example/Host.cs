@@ -14,12 +14,14 @@ using Object = UnityEngine.Object;
 namespace Example
 {
     /// <summary>A scene: its root components in creation order (views first, context last), and per
-    /// field ("Type.field" or "field") the count of an array or list, and the component a prefab carries.</summary>
+    /// field ("Type.field" or "field") the count of an array or list, the component a prefab carries,
+    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here).</summary>
     public sealed class Scene
     {
         public readonly Type[] roots;
         public Dictionary<string, int> counts { get; } = new Dictionary<string, int>();
         public Dictionary<string, Type> prefabs { get; } = new Dictionary<string, Type>();
+        public Dictionary<string, string> panels { get; } = new Dictionary<string, string>();
         public Scene(params Type[] roots) { this.roots = roots; }
     }
 
@@ -73,7 +75,8 @@ namespace Example
             return true;
         }
 
-        static bool Own(Type t) => t.Assembly.GetName().Name == "Game";
+        // The project's own classes (and the tests'): anything but the stand-ins and the framework.
+        static bool Own(Type t) => t.Assembly != typeof(GameObject).Assembly && t.Assembly != typeof(object).Assembly;
 
         // The fields the inspector shows, declared in the project's own classes.
         static IEnumerable<FieldInfo> InspectorFields(Type type)
@@ -88,23 +91,27 @@ namespace Example
         public static void Fill(Component c, Scene scene, List<Component> built, int depth)
         {
             if (depth > maxDepth) return;
-            foreach (var f in InspectorFields(c.GetType()))
+            var fields = InspectorFields(c.GetType()).OrderBy(f => f.Name.StartsWith("panel") ? 0 : 1).ToList();
+            foreach (var f in fields)
             {
                 var value = f.GetValue(c);
                 if (value != null && !(value is Object o && !o)) continue;
                 string key = c.GetType().Name + "." + f.Name;
                 if (!scene.prefabs.TryGetValue(key, out var prefab)) scene.prefabs.TryGetValue(f.Name, out prefab);
+                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel)) panel = "panelMain";
+                var holder = f.Name.StartsWith("panel") ? null : fields.FirstOrDefault(p => p.Name == panel)?.GetValue(c) as GameObject;
+                var parent = holder ? holder : c.gameObject;
                 var ft = f.FieldType;
                 var element = ft.IsArray ? ft.GetElementType()
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                 if (element == null)
                 {
-                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, c.gameObject, prefab, scene, built, depth));
+                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, parent, prefab, scene, built, depth));
                     continue;
                 }
                 if (!Fillable(element)) continue;
                 if (!scene.counts.TryGetValue(key, out int n) && !scene.counts.TryGetValue(f.Name, out n)) n = defaultCount;
-                var items = Enumerable.Range(0, n).Select(i => Make(element, f.Name + i, c.gameObject, prefab, scene, built, depth)).ToList();
+                var items = Enumerable.Range(0, n).Select(i => Make(element, f.Name + i, parent, prefab, scene, built, depth)).ToList();
                 if (ft.IsArray)
                 {
                     var array = Array.CreateInstance(element, n);

@@ -175,10 +175,13 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is GameObject go)
             {
+                // Every component hears OnDestroy while its siblings still stand.
                 bool active = go.activeInHierarchy;
-                foreach (var g in go.Tree().Reverse().ToList())
+                var tree = go.Tree().Reverse().ToList();
+                foreach (var c in tree.SelectMany(g => g.components).ToList()) Farewell(c, active);
+                foreach (var g in tree)
                 {
-                    foreach (var c in g.components.ToList()) DestroyComponent(c, active);
+                    foreach (var c in g.components) c.destroyed = true;
                     g.destroyed = true;
                     objects.Remove(g);
                 }
@@ -194,14 +197,20 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c, bool active)
         {
-            if (c.destroyed) return;
+            Farewell(c, active);
+            c.destroyed = true;
+        }
+
+        static void Farewell(Component c, bool active)
+        {
+            if (c.destroyed || c.farewell) return;
+            c.farewell = true;
             foreach (var co in c.routines) co.done = true;
             if (c.awoken)
             {
                 if (active && c is Behaviour b && b.enabled) Send(c, "OnDisable");
                 Send(c, "OnDestroy");
             }
-            c.destroyed = true;
         }
 
         // Messages: the named method of the object's type or a base type, public or not.

@@ -141,7 +141,7 @@ namespace UnityEngine
             {
                 var cc = (Component)c.Copy();
                 cc.gameObjectRef = copy;
-                cc.awoken = cc.started = cc.enabledOnce = false;
+                cc.awoken = cc.started = cc.enabledOnce = cc.farewell = false;
                 cc.routines = new List<Coroutine>();
                 copy.components.Add(cc);
                 map[c] = cc;
@@ -189,7 +189,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject gameObjectRef;
-        internal bool awoken, started, enabledOnce;
+        internal bool awoken, started, enabledOnce, farewell;
         internal List<Coroutine> routines = new List<Coroutine>();
 
         public GameObject gameObject => gameObjectRef;
