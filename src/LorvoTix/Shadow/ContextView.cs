@@ -189,6 +189,17 @@ namespace LorvoTix.Shadow
 			IService_AmazonGameCircle.instance.onAuthenticated += OnAuthenticatedAmazonGameCircle;
 			IService_GooglePlayGames.instance.onAuthenticated += OnAuthenticatedGooglePlayGames;
 
+			// Start every service once its callbacks are attached; a started service stays as it is.
+			IService_Unity.instance.Initialize(ModelHost_Products.instance.valueCollection);
+			IService_GameSparks.instance.Initialize();
+			IService_Facebook.instance.Initialize();
+			IService_Kongregate.instance.Initialize();
+			IService_GameCenter.instance.Initialize();
+			IService_GooglePlayGames.instance.Initialize();
+			IService_AmazonGameCircle.instance.Initialize();
+			IService_Fyber.instance.Initialize();
+			IService_IronSource.instance.Initialize();
+			IService_TrialPay.instance.Initialize();
 		}
 
 		/// <summary>

@@ -27,6 +27,7 @@ namespace LorvoTix.Shadow {
 		/// </summary>
 		public System.Action<int,int> onPurchaseProcessingComplete = (a,b) => { };
 		public System.Action<Product> onInitializedProducts = a => { };
+		public System.Action<string, string, string> onLocalizeProducts = (a,b,c) => { };
 
 		//---------------------------------------
 		// WORK VARIABLES

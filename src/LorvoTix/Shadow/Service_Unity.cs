@@ -156,6 +156,7 @@ namespace LorvoTix.Shadow
 			foreach (var product in controller.products.all)
 			{
 				onInitializedProducts.Invoke(product);
+				onLocalizeProducts.Invoke(product.definition.id, product.metadata.localizedTitle, product.metadata.localizedDescription);
 			}
 
 
