@@ -67,6 +67,9 @@ namespace GameSparks.Core
             pending.Clear();
         }
 
+        /// <summary>Host side: the server's virtual good for a Google Play product (kept by Reset).</summary>
+        public static void AddVirtualGood(string shortCode, string googlePlayProductId) => Server.catalogue[googlePlayProductId] = shortCode;
+
         static void Run()
         {
             if (runner) return;

@@ -10,6 +10,8 @@
 //   each player passed gets SocialRankChangedMessage (a friend) or GlobalRankChangedMessage.
 // - Matchmaking: a short code ending in N needs N players; after 5 s of waiting bots fill the
 //   rest. Other codes need 2 real players and get MatchNotFoundMessage after 10 s.
+// - GooglePlayBuyGoods grants the virtual good configured for the order's productId
+//   (GS.AddVirtualGood), once per order; an order without a signature or a known product fails.
 // - A FriendInvite challenge, once accepted, makes both friends and sends the inviter a ScriptMessage.
 using System;
 using System.Collections.Generic;
@@ -40,6 +42,7 @@ namespace GameSparks.Core
         static readonly Dictionary<string, Challenge> challenges = new Dictionary<string, Challenge>();
         static readonly List<Wait> queue = new List<Wait>();
         static readonly HashSet<string> orders = new HashSet<string>();
+        internal static readonly Dictionary<string, string> catalogue = new Dictionary<string, string>();
         static Player me;
         static int seq;
 
@@ -156,8 +159,7 @@ namespace GameSparks.Core
                     Dictionary<string, object> sd;
                     try { sd = GS.Parse(Str(q, "signedData") ?? "") as Dictionary<string, object>; }
                     catch (Exception) { sd = null; }
-                    var product = sd == null ? null : Str(sd, "productId");
-                    if (string.IsNullOrEmpty(product)) return Error("verificationError", "2");
+                    if (sd == null || !catalogue.TryGetValue(Str(sd, "productId") ?? "", out var product)) return Error("verificationError", "2");
                     var order = (q.TryGetValue("uniqueTransactionByPlayer", out var u) && u is true ? me.id + "/" : "") + (Str(sd, "orderId") ?? Str(sd, "purchaseToken"));
                     if (!orders.Add(order)) return Error("verificationError", "4");
                     me.goods[product] = me.goods.GetValueOrDefault(product) + 1;
