@@ -13,7 +13,7 @@ namespace Facebook.Unity
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET, POST }
 
     public interface IResult
     {
@@ -22,7 +22,7 @@ namespace Facebook.Unity
         string RawResult { get; }
         IDictionary<string, object> ResultDictionary { get; }
     }
-    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface ILoginResult : IResult { }
     public interface IGraphResult : IResult { Texture2D Texture { get; } }
     public interface IAppInviteResult : IResult { }
 
@@ -32,7 +32,6 @@ namespace Facebook.Unity
         public bool Cancelled { get; set; }
         public string RawResult { get; set; }
         public IDictionary<string, object> ResultDictionary => MiniJSON.Json.Deserialize(RawResult) as IDictionary<string, object>;
-        public AccessToken AccessToken { get; set; }
         public Texture2D Texture { get; set; }
         public static Result Fail(string error) => new Result { Error = error, RawResult = MiniJSON.Json.Serialize(new Dictionary<string, object> { ["error"] = error }) };
         public static Result Ok(object body) => new Result { RawResult = MiniJSON.Json.Serialize(body) };
@@ -68,8 +67,6 @@ namespace Facebook.Unity
             profile = userProfile ?? new Dictionary<string, object>();
             AccessToken.CurrentAccessToken = null;
         }
-        /// <summary>Host side: back to the uninitialized SDK with no user.</summary>
-        public static void TestReset() { SetTestUser(null); IsInitialized = false; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
@@ -89,7 +86,6 @@ namespace Facebook.Unity
                 AccessToken.CurrentAccessToken = new AccessToken(userId, permissions ?? new string[0]);
                 r = Result.Ok(new Dictionary<string, object> { ["user_id"] = userId, ["access_token"] = AccessToken.CurrentAccessToken.TokenString,
                     ["permissions"] = string.Join(",", AccessToken.CurrentAccessToken.Permissions) });
-                r.AccessToken = AccessToken.CurrentAccessToken;
             }
             callback?.Invoke(r);
         }

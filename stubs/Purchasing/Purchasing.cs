@@ -101,7 +101,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; }
         public bool availableToPurchase => true;
         public string receipt { get; internal set; }
-        public bool hasReceipt => receipt != null;
     }
 
     public class ProductCollection
@@ -124,8 +123,6 @@ namespace UnityEngine.Purchasing
 
         /// <summary>Host side, tests only: the next purchase of this product id is paid.</summary>
         public static void TestApprove(string productId) => approved.Add(productId);
-        /// <summary>Host side: forget approvals.</summary>
-        public static void TestReset() { approved.Clear(); transactions = 0; }
 
         /// <summary>Answers at once: OnInitialized with the configured products, or a failure when there are none.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
