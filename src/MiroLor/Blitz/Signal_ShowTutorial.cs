@@ -4,7 +4,7 @@ using strange.extensions.signal.impl;
 namespace MiroLor.Blitz
 {
 //-----------------------------------------------
-public class Signal_ShowTutorial : Signal<Model_Tutorial>
+public class Signal_ShowTutorial : Signal<ModelItem_Tutorial>
 {
 // inner fields--------------------------------
 private static Signal_ShowTutorial _instance;

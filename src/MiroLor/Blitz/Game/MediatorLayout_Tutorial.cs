@@ -36,7 +36,7 @@ namespace MiroLor.Blitz.Game
 			Common.SwitchLayout.Dispatch(Layout_Name.Gameplay);
 		}
 
-		private void ShowTutorial(Model_Tutorial tutorial)
+		private void ShowTutorial(ModelItem_Tutorial tutorial)
 		{
 			// MaxValue(1) is called on every show, so the tutorial is marked completed even if it
 			// is closed at once.

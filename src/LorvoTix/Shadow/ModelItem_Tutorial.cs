@@ -1,0 +1,33 @@
+namespace LorvoTix.Shadow
+{
+	/// <summary>
+	/// A tutorial hint, looked up by name; completed (1) once shown.
+	/// </summary>
+	public class ModelItem_Tutorial : ModelItem<ModelItem_Tutorial>
+	{
+		public enum Prefs
+		{
+			Completed
+		}
+
+		public ShadowPrefs.FieldInt sidCompleted;
+		public string animationName { get; protected set; }
+		string _text;
+
+		public ModelItem_Tutorial() { }
+		public ModelItem_Tutorial(JSONObject jo) { FromJSON(jo); }
+
+		/// <summary>
+		/// {"Name", "Animation", "Text" (a localisation key)}.
+		/// </summary>
+		public override void FromJSON(ShadowJSON jo)
+		{
+			base.FromJSON(jo);
+			animationName = jo["Animation"] ? jo["Animation"].str : name;
+			_text = jo["Text"] ? jo["Text"].str : name;
+			sidCompleted = new ShadowPrefs.FieldInt(this, name + "." + Prefs.Completed, 0, ShadowPrefs.Field.ChangeType.Max);
+		}
+
+		public string stringText { get { return Localization.Get(_text); } }
+	}
+}
