@@ -24,9 +24,5 @@ namespace LorvoTix.Shadow
 		}
 
 		protected virtual void OnInstance() { }
-
-		// The store and the awards, as the MiroLor.BattleTime commands name them.
-		protected static IService_Unity Store { get { return IService_Unity.instance; } }
-		protected static ModelHost_Awards Awards { get { return ModelHost_Awards.instance; } }
 	}
 }
