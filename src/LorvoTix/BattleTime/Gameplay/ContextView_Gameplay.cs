@@ -1,5 +1,6 @@
 using UnityEngine;
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 namespace LorvoTix.BattleTime.Gameplay {
   /// <summary>
   /// Gameplay scene context: creates the level and building models and the network command, binds
@@ -20,7 +21,7 @@ namespace LorvoTix.BattleTime.Gameplay {
       View<ViewPanel_LevelField>.Bind<MediatorPanel_LevelField>();
       View<ViewPanel_LevelStart>.Bind<MediatorPanel_LevelStart>();
       View<ViewPanel_LevelEnd>.Bind<MediatorPanel_LevelEnd>();
-      View<ViewPanel_Options>.Bind<MediatorPanel_Options>();
+      View<ViewPanel_LevelPause>.Bind<MediatorPanel_LevelPause>();
       View<ViewPanel_Notes>.Bind<MediatorPanel_Notes>();
       View<ViewPanel_LevelTutorial>.Bind<MediatorPanel_LevelTutorial>();
     }

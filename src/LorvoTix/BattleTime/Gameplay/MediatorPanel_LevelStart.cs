@@ -1,4 +1,5 @@
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -95,7 +96,7 @@ namespace LorvoTix.BattleTime.Gameplay
             // owned ?
             if (toggle)
             {
-                UISprite sprite = toggle.tween.GetComponent<UISprite>();
+                UISprite sprite = toggle.tween ? toggle.tween.GetComponent<UISprite>() : null;
                 if (sprite)
                 {
                     // A difficulty counts as owned once sidDifficulty has reached its index.
