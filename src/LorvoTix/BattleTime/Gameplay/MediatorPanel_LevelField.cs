@@ -3,6 +3,7 @@ using UnityEngine;
 using LorvoTix.Shadow;
 using MiroLor;
 using MiroLor.BattleTime;
+using MiroLor.BattleTime.Gameplay;
 using Enum_Skills = MiroLor.Blitz.Enum_Skills;
 using Enum_Boosts = MiroLor.Blitz.Enum_Boosts;
 
@@ -14,7 +15,7 @@ namespace LorvoTix.BattleTime.Gameplay
     /// textures, the horizontal flip, the hero skills and boosts of the human side. Input is the
     /// LowPoly field's: a click selects or drops an own building, a release over another side's
     /// building sends the selected ones there, a double click gathers them on an own building, a
-    /// drag adds own buildings, the right button clears. The HUD shows the sides' shares and the
+    /// drag adds own buildings, the right button clears; Pause opens the options. The HUD shows the sides' shares and the
     /// time; the war meters charge with the human side's kills (energy) and captures (trophy),
     /// and a full meter lets one of its three boosts be used.
     /// </summary>
@@ -39,6 +40,7 @@ namespace LorvoTix.BattleTime.Gameplay
             input.onDrag += OnDrag;
             input.onPress += OnPress;
 
+            SetDelegate(view.buttonPause, "OnClickButtonPause");
             foreach (Button_Boost boost in Boosts()) if (boost) SetDelegate(boost.button, "OnClickButtonBoost");
 
             view.widgetBattleState.player1Color = LevelVO_Player.Color32Values[1];
@@ -60,6 +62,7 @@ namespace LorvoTix.BattleTime.Gameplay
             input.onDrag -= OnDrag;
             input.onPress -= OnPress;
 
+            DelDelegate(view.buttonPause);
             foreach (Button_Boost boost in Boosts()) if (boost) DelDelegate(boost.button);
             view.Free();
         }
@@ -81,6 +84,11 @@ namespace LorvoTix.BattleTime.Gameplay
                 level.humanPlayer.skillValues[i] = Mathf.Max(1, ModelHost_Heroes.instance.GetSkillValue((Enum_Skills)i));
                 level.humanPlayer.boostValues[i] = Mathf.Max(1, ModelHost_Heroes.instance.GetBoostValue((Enum_Boosts)i));
             }
+        }
+
+        void OnClickButtonPause()
+        {
+            Command<Command_SwitchLayout>.instance.Show(Layout_Name.Common_Options);
         }
 
         void OnSwitchLayout(Layout_Name layout)

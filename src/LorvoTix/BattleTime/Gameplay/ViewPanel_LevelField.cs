@@ -7,12 +7,14 @@ namespace LorvoTix.BattleTime.Gameplay
 {
     /// <summary>
     /// The battle field: the input area, the ground, overlay and three object layers drawn from
-    /// the battle, and the HUD widgets (battle state, timer, war energy and war trophy).
+    /// the battle, the HUD widgets (battle state, timer, war energy and war trophy) and the pause
+    /// button.
     /// </summary>
     public class ViewPanel_LevelField : View_Panel<ViewPanel_LevelField>
     {
         public GameObject rootInput;
         public UIAtlas atlasObjects;
+        public UIButton buttonPause;
 
         public GameLayer_Ground gameLayerGround;
         public GameLayer_GroundOverlay gameLayerGroundOverlay;
