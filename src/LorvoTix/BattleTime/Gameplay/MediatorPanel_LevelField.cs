@@ -201,6 +201,8 @@ namespace LorvoTix.BattleTime.Gameplay
             view.widgetWarEnergy.buttonUseEnable = energy >= 1;
             view.widgetWarTrophy.progressBarValue = trophy;
             view.widgetWarTrophy.buttonUseEnable = trophy >= 1;
+            Button_Boost[] boosts = Boosts();
+            for (int i = 0; i < boosts.Length; i++) if (boosts[i]) boosts[i].button.isEnabled = (i < (int)Enum_Boosts.BuildingArmor ? energy : trophy) >= 1;
         }
     }
 }
