@@ -10,8 +10,8 @@ namespace MiroLor.BattleTime
             base.OnInstance();
             // Each static store event is routed to the Execute overload whose parameters match its
             // Action signature.
-            Store.onPurchaseProduct += new Action<string, bool>(this.Execute);
-            Store.onPurchaseProcessingComplete += new Action<int, int>(this.Execute);
+            MiroLor.Store.onPurchaseProduct += new Action<string, bool>(this.Execute);
+            MiroLor.Store.onPurchaseProcessingComplete += new Action<int, int>(this.Execute);
         }
 
         /// <summary>
@@ -100,12 +100,12 @@ namespace MiroLor.BattleTime
             {
                 case Model_Wallet.Currency.Coins:
                     Common.Wallet.sidCashCoins.IncValue(cash);
-                    Awards.IncCounter(ModelItem_Award.Counters.PlayerGotCoins, cash);
+                    MiroLor.Awards.IncCounter(ModelItem_Award.Counters.PlayerGotCoins, cash);
                     return;
 
                 case Model_Wallet.Currency.Stars:
                     Common.Wallet.sidCashStars.IncValue(cash);
-                    Awards.IncCounter(ModelItem_Award.Counters.PlayerGotStars, cash);
+                    MiroLor.Awards.IncCounter(ModelItem_Award.Counters.PlayerGotStars, cash);
                     return;
             }
         }

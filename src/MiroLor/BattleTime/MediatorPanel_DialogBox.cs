@@ -23,8 +23,10 @@ namespace MiroLor.BattleTime
             SetDelegate(view.buttonAccept, "OnClickButtonAccept");
             SetDelegate(view.buttonReject, "OnClickButtonReject");
             SetDelegate(view.buttonVerify, "OnClickButtonVerify");
+            SetDelegate(view.toggleDontShow, "OnChangeToggleDontShow");
 
             Common.ShowDialog.Listener += ShowDialog;
+            Signal_ShowConnect.instance.Listener += ShowConnect;
         }
 
         protected override void OnFree()
@@ -34,10 +36,12 @@ namespace MiroLor.BattleTime
             DelDelegate(view.buttonAccept);
             DelDelegate(view.buttonReject);
             DelDelegate(view.buttonVerify);
+            DelDelegate(view.toggleDontShow);
 
             // Unsubscribing matters because the listener is static-looking shared state; a freed
             // mediator left subscribed would still receive ShowDialog calls.
             Common.ShowDialog.Listener -= ShowDialog;
+            Signal_ShowConnect.instance.Listener -= ShowConnect;
         }
 
         #endregion
@@ -58,7 +62,7 @@ namespace MiroLor.BattleTime
             // the callback runs after the layout switch, so it sees the new screen.
             if (Common.Dialogs.onButton != null)
             {
-                Common.Dialogs.onButton(ModelHost_Dialogs.Buttons.Accept);
+                Common.Dialogs.onButton(_connect ? ModelHost_Dialogs.Buttons.Connect : ModelHost_Dialogs.Buttons.Accept);
                 Common.Dialogs.onButton = null;
             }
         }
@@ -101,6 +105,8 @@ namespace MiroLor.BattleTime
         /// </summary>
         void ShowDialog(bool accept, bool reject, bool verify)
         {
+            // Shown first: showing the panel shows all its widgets, then the buttons are picked.
+            view.Show();
             view.accept = accept;
             view.reject = reject;
             view.verify = verify;
@@ -108,8 +114,29 @@ namespace MiroLor.BattleTime
             view.message = Common.Dialogs.message;
             view.mainColor = Common.Dialogs.mainColor;
             view.iconName = Common.Dialogs.iconName;
-            view.Show();
+            view.dontShow = _connect = false;
         }
+
+        /// <summary>
+        /// The same dialog as a connect prompt: Accept answers Connect, and its toggle answers
+        /// DontShow while the dialog stays open.
+        /// </summary>
+        void ShowConnect(string serviceIconName, string buttonSpriteName)
+        {
+            ShowDialog(true, true, false);
+            view.iconName = serviceIconName;
+            view.dontShow = _connect = true;
+        }
+
+        void OnChangeToggleDontShow()
+        {
+            if (Common.Dialogs.onButton != null)
+            {
+                Common.Dialogs.onButton(ModelHost_Dialogs.Buttons.DontShow);
+            }
+        }
+
+        bool _connect;
 
         #endregion
     }

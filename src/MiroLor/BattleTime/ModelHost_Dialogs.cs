@@ -56,7 +56,9 @@ namespace MiroLor.BattleTime
         {
             Accept,
             Reject,
-            Verify
+            Verify,
+            Connect,
+            DontShow
         }
     }
 }

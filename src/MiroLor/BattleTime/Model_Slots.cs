@@ -59,5 +59,28 @@ namespace MiroLor.BattleTime
 
         public static int centerY = 1;
         public static int centerX = 1;
+
+        /// <summary>
+        /// The symbols with their odds, which add up to 1.
+        /// </summary>
+        public static SlotType[] types =
+        {
+            new SlotType(0.6, 100, "Button_CoinsPack_1", new Vector2(80, 80)),
+            new SlotType(0.3, 500, "Button_CoinsPack_2", new Vector2(80, 80)),
+            new SlotType(0.1, 2500, "Button_CoinsPack_3", new Vector2(80, 80)),
+        };
+
+        /// <summary>
+        /// Draws one symbol by its odds.
+        /// </summary>
+        public static SlotType Draw()
+        {
+            double r = ShadowMath.RandomRange(0f, 1f);
+            foreach (var type in types)
+            {
+                if ((r -= type.winProbability) < 0) return type;
+            }
+            return types[types.Length - 1];
+        }
     }
 }

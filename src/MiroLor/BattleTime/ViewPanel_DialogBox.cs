@@ -12,6 +12,7 @@ namespace MiroLor.BattleTime {
 		public UIButton buttonAccept;
 		public UIButton buttonReject;
 		public UIButton buttonVerify;
+		public UIToggle toggleDontShow;
 
 		public ViewPanel_DialogBox() : base() {}
 
@@ -70,6 +71,14 @@ namespace MiroLor.BattleTime {
 			set {
 				if (buttonReject) {
 					NGUITools.SetActiveSelf(buttonReject.gameObject, value);
+				}
+			}
+		}
+
+		public bool dontShow {
+			set {
+				if (toggleDontShow) {
+					NGUITools.SetActiveSelf(toggleDontShow.gameObject, value);
 				}
 			}
 		}

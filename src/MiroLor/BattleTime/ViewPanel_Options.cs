@@ -10,6 +10,7 @@ namespace MiroLor.BattleTime {
 		public UISlider sliderSound;
 		public UISlider sliderMusic;
 		public UIToggle toggleBlood;
+		public GameObject widgetLock;
 		public AudioClip acSlider;
 
 		public ViewPanel_Options() : base() {}

@@ -7,6 +7,7 @@ namespace MiroLor.BattleTime
     /// </summary>
     public class ViewPanel_Profile : View_Panel<ViewPanel_Profile>
     {
+        public UILabel labelHeader;
         public UILabel labelPlayerDisplayName;
         public UILabel labelPlayerEmail;
         public UILabel labelPlayerID;
@@ -19,8 +20,26 @@ namespace MiroLor.BattleTime
         public UIInput inputSignInPassword;
         public UIToggle toggleSignUp;
         public UIToggle toggleSignIn;
+        public WidgetInput inputEmail;
+        public WidgetInput inputPassword;
+        public WidgetInput inputPasswordVerify;
+        public GameObject widgetLock;
+        public GameObject playerImage;
+
+        public ViewPanel_Profile() : base() {}
 
         #region PROPERTIE
+
+        public string header
+        {
+            set
+            {
+                if (labelHeader)
+                {
+                    labelHeader.text = value;
+                }
+            }
+        }
 
         /// <summary>
         /// The player label properties are write-only and do nothing when their label is not
@@ -30,9 +49,10 @@ namespace MiroLor.BattleTime
         {
             set
             {
+                // A null value clears the label.
                 if (labelPlayerDisplayName)
                 {
-                    labelPlayerDisplayName.text = value;
+                    labelPlayerDisplayName.text = value ?? string.Empty;
                 }
             }
         }
@@ -52,9 +72,11 @@ namespace MiroLor.BattleTime
         {
             set
             {
+                // IDs longer than 18 characters are cut to their first 18; a null value clears the
+                // label.
                 if (labelPlayerID)
                 {
-                    labelPlayerID.text = value;
+                    labelPlayerID.text = value == null ? string.Empty : value.Length > 18 ? value.Substring(0, 18) : value;
                 }
             }
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 
 namespace LorvoTix.BattleTime.Campaign
 {
@@ -15,6 +16,8 @@ namespace LorvoTix.BattleTime.Campaign
 		protected override void OnPrep()
 		{
 			base.OnPrep();
+			// The bar is always on screen; it is shown before its buttons are picked below.
+			view.Show();
 			
 			// The order of these calls matters: the later calls win. Rewarded video and offerwall
 			// are hidden and then shown again, so they end up visible, while banner and
@@ -62,6 +65,8 @@ namespace LorvoTix.BattleTime.Campaign
 			// changing the matching string here too.
 			SetDelegate(view.buttonInfo, "OnClickButtonInfo");
 			SetDelegate(view.buttonExit, "OnClickButtonExit");
+			SetDelegate(view.buttonMap, "OnClickButtonMap");
+			SetDelegate(view.buttonPlay, "OnClickButtonPlay");
 			SetDelegate(view.buttonHeroes, "OnClickButtonHeroes");
 			SetDelegate(view.buttonAwards, "OnClickButtonAwards");
 			SetDelegate(view.buttonOptions, "OnClickButtonOptions");
@@ -144,6 +149,8 @@ namespace LorvoTix.BattleTime.Campaign
 						
 			DelDelegate(view.buttonInfo);
 			DelDelegate(view.buttonExit);
+			DelDelegate(view.buttonMap);
+			DelDelegate(view.buttonPlay);
 			DelDelegate(view.buttonHeroes);
 			DelDelegate(view.buttonAwards);
 			DelDelegate(view.buttonOptions);
@@ -371,7 +378,7 @@ namespace LorvoTix.BattleTime.Campaign
 			ModelHost_Dialogs.instance.onButton = OnCallbackDialogGameExit;
 			ModelHost_Dialogs.instance.nextLayout = Layout_Name.Campaign_Map;
 			
-			Signal_ShowDialog.instance.Dispatch();
+			Signal_ShowDialog.instance.Dispatch(true, true, false);
 			
 			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
 		}
@@ -461,7 +468,7 @@ namespace LorvoTix.BattleTime.Campaign
 			ModelHost_Dialogs.instance.onButton = OnCallbackDialogRewardedVideoAd;
 			ModelHost_Dialogs.instance.nextLayout = Layout_Name.Campaign_Map;
 			
-			Signal_ShowDialog.instance.Dispatch();
+			Signal_ShowDialog.instance.Dispatch(true, true, false);
 			
 			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
 		}
@@ -701,8 +708,13 @@ namespace LorvoTix.BattleTime.Campaign
 			}
 		}
 		
+		/// <summary>
+		/// Play stands on the map; every other layout shows the Map button in its place.
+		/// </summary>
 		private void OnSwitchLayout(Layout_Name layout)
 		{
+			NGUITools.SetActiveSelf(view.buttonPlay.gameObject, layout == Layout_Name.Campaign_Map);
+			NGUITools.SetActiveSelf(view.buttonMap.gameObject, layout != Layout_Name.Campaign_Map);
 		}
 		#endregion
 		
@@ -737,7 +749,7 @@ namespace LorvoTix.BattleTime.Campaign
 				ModelHost_Dialogs.instance.onButton = OnCallbackDialogGameExit;
 				ModelHost_Dialogs.instance.nextLayout = Layout_Name.Campaign_Map;
 				
-				Signal_ShowDialog.instance.Dispatch();
+				Signal_ShowDialog.instance.Dispatch(true, true, false);
 				
 				Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
 			}

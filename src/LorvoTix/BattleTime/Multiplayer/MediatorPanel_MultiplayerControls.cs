@@ -1,4 +1,5 @@
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 using LorvoTix.BattleTime.Campaign;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -148,6 +149,8 @@ namespace LorvoTix.BattleTime.Multiplayer
 			}
 
 			view.Show();
+			// Showing the panel shows every button, so the shop pair is picked again.
+			OnChangeInternetStatus(ContextView_Common.internetPossiblyAvailable);
 		}
 
 		protected void Update () 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 
 namespace LorvoTix.BattleTime.Multiplayer 
 {

@@ -14,5 +14,6 @@ namespace LorvoTix.BattleTime.Multiplayer
 		public UILabel labelBattleOneVSOne;
 		public UILabel labelBattleOneVSTwo;
 		public UILabel labelBattleOneVSThree;
+		public UnityEngine.GameObject widgetLock;
 	}
 }

@@ -1,3 +1,4 @@
+using LorvoTix.BattleTime.Campaign;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,7 +1,6 @@
 namespace MiroLor.BattleTime.Campaign
 {
-    using MiroLor;
-    using MiroLor.BattleTime;
+    using LorvoTix.BattleTime.Campaign;
     using System.Runtime.CompilerServices;
     using UnityEngine;
 
