@@ -22,6 +22,8 @@ namespace Example
         public Dictionary<string, int> counts { get; } = new Dictionary<string, int>();
         public Dictionary<string, Type> prefabs { get; } = new Dictionary<string, Type>();
         public Dictionary<string, string> panels { get; } = new Dictionary<string, string>();
+        /// <summary>Per field, a component its scene object carries besides its own (a list's UIGrid).</summary>
+        public Dictionary<string, Type> components { get; } = new Dictionary<string, Type>();
         public Scene(params Type[] roots) { this.roots = roots; }
     }
 
@@ -98,6 +100,7 @@ namespace Example
                 if (value != null && !(value is Object o && !o)) continue;
                 string key = c.GetType().Name + "." + f.Name;
                 if (!scene.prefabs.TryGetValue(key, out var prefab)) scene.prefabs.TryGetValue(f.Name, out prefab);
+                if (!scene.components.TryGetValue(key, out var carried)) scene.components.TryGetValue(f.Name, out carried);
                 if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel)) panel = "panelMain";
                 var holder = f.Name.StartsWith("panel") ? null : fields.FirstOrDefault(p => p.Name == panel)?.GetValue(c) as GameObject;
                 var parent = holder ? holder : c.gameObject;
@@ -106,12 +109,12 @@ namespace Example
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                 if (element == null)
                 {
-                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, parent, prefab, scene, built, depth));
+                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, parent, prefab, carried, scene, built, depth));
                     continue;
                 }
                 if (!Fillable(element)) continue;
                 if (!scene.counts.TryGetValue(key, out int n) && !scene.counts.TryGetValue(f.Name, out n)) n = defaultCount;
-                var items = Enumerable.Range(0, n).Select(i => Make(element, f.Name + i, parent, prefab, scene, built, depth)).ToList();
+                var items = Enumerable.Range(0, n).Select(i => Make(element, f.Name + i, parent, prefab, carried, scene, built, depth)).ToList();
                 if (ft.IsArray)
                 {
                     var array = Array.CreateInstance(element, n);
@@ -134,7 +137,7 @@ namespace Example
 
         // A child named after the field carrying the component (a prefab asset when the table says
         // so), a scene root when the field names a root's type, or a placeholder asset.
-        static Object Make(Type t, string name, GameObject parent, Type prefab, Scene scene, List<Component> built, int depth)
+        static Object Make(Type t, string name, GameObject parent, Type prefab, Type carried, Scene scene, List<Component> built, int depth)
         {
             bool component = typeof(Component).IsAssignableFrom(t);
             if (component && scene.roots.Any(t.IsAssignableFrom)) return built.FirstOrDefault(t.IsInstanceOfType);
@@ -146,7 +149,7 @@ namespace Example
             }
             var go = prefab != null || parent.isAsset ? GameObject.CreateAsset(name) : new GameObject(name);
             if (prefab == null) go.transform.SetParent(parent.transform, false);
-            foreach (var type in new[] { prefab, component ? t : null })
+            foreach (var type in new[] { prefab, carried, component ? t : null })
             {
                 if (type == null || go.GetComponent(type)) continue;
                 var c = go.AddComponent(type);
