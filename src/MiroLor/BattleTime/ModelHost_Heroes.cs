@@ -1,3 +1,5 @@
+using Enum_Skills = MiroLor.Blitz.Enum_Skills;
+using Enum_Boosts = MiroLor.Blitz.Enum_Boosts;
 namespace MiroLor.BattleTime
 {
     using System.Runtime.CompilerServices;
