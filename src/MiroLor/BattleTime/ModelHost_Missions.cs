@@ -134,7 +134,7 @@ namespace MiroLor.BattleTime
 		#region Variables
 		public System.Action<ModelItem_Mission> onChangeCurrentMission;
 		List<ModelItem_Mission> _list = new List<ModelItem_Mission>();
-		ServerIData sidCurrentMissionNum;
+		public ServerIData sidCurrentMissionNum;
 		ServerIData sidCurrentCrusadeNum;
 		int _defaultMissionNum = 1;
 		int _defaultCrusadeNum = 1;
