@@ -32,7 +32,7 @@ namespace MiroLor.BattleTime
 			MiroLor.Instance();
 			global::MiroLor.BlitzFramework.BlitzFramework.Instance();
 			Player = Model_Player.instance;
-			Options = Model_Options.instance;
+			Options = ModelHost_Options.instance;
 			Wallet = Model_Wallet.instance;
 			Dialogs = ModelHost_Dialogs.instance;
 			Heroes = ModelHost_Heroes.instance;
@@ -58,7 +58,7 @@ namespace MiroLor.BattleTime
 		/// These stay null until Binding has run.
 		/// </summary>
 		public static Model_Player Player { get; private set; }
-		public static Model_Options Options { get; private set; }
+		public static ModelHost_Options Options { get; private set; }
 		public static Model_Wallet Wallet { get; private set; }
 		public static ModelHost_Dialogs Dialogs { get; private set; }
 		public static ModelHost_Heroes Heroes { get; private set; }

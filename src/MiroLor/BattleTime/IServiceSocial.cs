@@ -11,9 +11,10 @@ namespace MiroLor.BattleTime
 		public void ShowLeaderboardUI() { IService_GooglePlayGames.instance.ShowLeaderboardUI(); }
 
 		/// <summary>
-		/// The progress lives in the prefs and on the backend; the service keeps only achievements.
+		/// The service only shows the achievements the awards report, and the awards are reset with
+		/// the prefs, so it holds nothing more to reset.
 		/// </summary>
-		public void ResetProgress() { IService_GooglePlayGames.instance.ResetAllAchievements(); }
+		public void ResetProgress() { }
 
 		/// <summary>
 		/// Saved games are kept by the backend (Cloud), so the service has no picker of its own.
