@@ -10,6 +10,10 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using BT = MiroLor.BattleTime;
+using BTC = MiroLor.BattleTime.Campaign;
+using LXC = LorvoTix.BattleTime.Campaign;
+using LXM = LorvoTix.BattleTime.Multiplayer;
 
 namespace Example
 {
@@ -37,6 +41,32 @@ namespace Example
         // },
         public static readonly Dictionary<string, Scene> scenes = new Dictionary<string, Scene>
         {
+            ["Campaign"] = new Scene(typeof(LXC.ViewPanel_Navigator), typeof(BT.ViewPanel_DialogBox), typeof(BTC.ViewPanel_Map),
+                typeof(BTC.ViewPanel_Heroes), typeof(BTC.ViewPanel_Products), typeof(BTC.ViewPanel_Awards), typeof(BTC.ViewPanel_Authors),
+                typeof(BT.ViewPanel_Profile), typeof(BT.ViewPanel_Options), typeof(BT.ViewPanel_Notes), typeof(BT.ViewPanel_Slots),
+                typeof(LXC.ContextView_Campaign))
+            {
+                counts = { ["ViewPanel_Slots.slots"] = 12 },
+                prefabs =
+                {
+                    ["itemLeaderMissionRankPrefab"] = typeof(LXC.Item_Leader), ["itemLeaderCampaignRankPrefab"] = typeof(LXC.Item_Leader),
+                    ["ViewPanel_Map.itemPrefab"] = typeof(LXC.ItemButton_Mission), ["ViewPanel_Heroes.itemPrefab"] = typeof(LXC.Item_Hero),
+                    ["ViewPanel_Products.itemPrefab"] = typeof(LXC.Item_Product), ["ViewPanel_Awards.itemPrefab"] = typeof(LXC.Item_Award),
+                    ["ViewPanel_Notes.itemPrefab"] = typeof(BT.Item_Note),
+                },
+                components =
+                {
+                    ["itemLeaderMissionRankList"] = typeof(UIGrid), ["itemLeaderCampaignRankList"] = typeof(UIGrid),
+                    ["ViewPanel_Products.itemList"] = typeof(UIWrapContent),
+                },
+            },
+            ["Multiplayer"] = new Scene(typeof(LXM.ViewPanel_MultiplayerControls), typeof(LXM.ViewPanel_SelectBattle),
+                typeof(LXM.ViewPanel_FindOpponents), typeof(BT.ViewPanel_DialogBox), typeof(BT.ViewPanel_Options), typeof(BT.ViewPanel_Notes),
+                typeof(BTC.ViewPanel_Products), typeof(LXM.ContextView_Multiplayer))
+            {
+                prefabs = { ["ViewPanel_Products.itemPrefab"] = typeof(LXC.Item_Product), ["ViewPanel_Notes.itemPrefab"] = typeof(BT.Item_Note) },
+                components = { ["ViewPanel_Products.itemList"] = typeof(UIWrapContent) },
+            },
         };
         public const int defaultCount = 4;
         const int maxDepth = 8;

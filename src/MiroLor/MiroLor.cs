@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using MiroLor.BattleTime;
-using LorvoTix.BattleTime;
 
 namespace MiroLor
 {
@@ -32,8 +31,8 @@ namespace MiroLor
 			Signaller_NetworkChange.instance.AddListener(online => { if (internetStatus != null) internetStatus(online); });
 		}
 
-		public static IEnumerator CheckInternetStatus() { return ContextView_Common.CheckInternetStatus(); }
-		public static bool internetPossiblyAvailable { get { return ContextView_Common.internetPossiblyAvailable; } }
+		public static IEnumerator CheckInternetStatus() { return LorvoTix.BattleTime.ContextView_Common.CheckInternetStatus(); }
+		public static bool internetPossiblyAvailable { get { return LorvoTix.BattleTime.ContextView_Common.internetPossiblyAvailable; } }
 
 		public static IServiceLocalization_Local Local { get { return IServiceLocalization_Local.instance; } }
 		public static IService_Unity Store { get { return IService_Unity.instance; } }

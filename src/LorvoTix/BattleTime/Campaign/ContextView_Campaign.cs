@@ -13,6 +13,15 @@ namespace LorvoTix.BattleTime.Campaign
 		{
 			base.OnBind();
 			View<ViewPanel_Navigator>.Bind<MediatorPanel_Navigator>();
+			View<ViewPanel_Map>.Bind<MediatorPanel_Map>();
+			View<ViewPanel_Heroes>.Bind<MediatorPanel_Heroes>();
+			View<ViewPanel_Products>.Bind<MediatorPanel_Products>();
+			View<ViewPanel_Awards>.Bind<MediatorPanel_Awards>();
+			View<ViewPanel_Authors>.Bind<MediatorPanel_Authors>();
+			View<ViewPanel_Profile>.Bind<MediatorPanel_Profile>();
+			View<ViewPanel_Options>.Bind<MediatorPanel_Options>();
+			View<ViewPanel_Notes>.Bind<MediatorPanel_Notes>();
+			View<ViewPanel_Slots>.Bind<MediatorPanel_Slots>();
 		}
 
 		protected override void OnPrep()

@@ -3,14 +3,17 @@ using UnityEngine;
 namespace LorvoTix.BattleTime.Campaign
 {
 	/// <summary>
-	/// A navigator button with a warning mark, a badge count and a highlight effect.
+	/// A navigator button (the UIButton on its object) with a warning mark, a badge count and a
+	/// highlight effect.
 	/// </summary>
+	[RequireComponent(typeof(UIButton))]
 	public class Widget_Button : MonoBehaviour
 	{
-		public UIButton button;
 		public GameObject warning;
 		public UILabel labelWarning;
 		public GameObject vfx;
+
+		public UIButton button { get { return GetComponent<UIButton>(); } }
 
 		public bool isEnabled
 		{
