@@ -60,6 +60,7 @@ namespace LorvoTix.BattleTime.Campaign
 			IService_GameSparks.instance.onChangedMessageList += OnChangedMessageList;
 			IService_GameSparks.instance.onChangedChallengeList += OnChangedChallengeList;
 			IService_GameSparks.instance.onChangedFriendList += OnChangedFriendList;
+			IService_IronSource.instance.onRewarded += OnRewardedVideoAd;
 			
 			// Handlers are bound by method name as a string. Renaming any OnClick method means
 			// changing the matching string here too.
@@ -147,6 +148,7 @@ namespace LorvoTix.BattleTime.Campaign
 			IService_GameSparks.instance.onChangedMessageList -= OnChangedMessageList;
 			IService_GameSparks.instance.onChangedChallengeList -= OnChangedChallengeList;
 			IService_GameSparks.instance.onChangedFriendList -= OnChangedFriendList;
+			IService_IronSource.instance.onRewarded -= OnRewardedVideoAd;
 						
 			DelDelegate(view.buttonInfo);
 			DelDelegate(view.buttonExit);
@@ -472,6 +474,14 @@ namespace LorvoTix.BattleTime.Campaign
 			Signal_ShowDialog.instance.Dispatch(true, true, false);
 			
 			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
+		}
+		
+		/// <summary>
+		/// A watched video is rewarded with a free spin of the slots.
+		/// </summary>
+		private void OnRewardedVideoAd(string type, int amount)
+		{
+			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Common_Slots);
 		}
 		
 		private void OnClickButtonOfferwallAd()
