@@ -169,6 +169,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheShopSellsOnlineAndTellsWhenTheConnectionGoes()
+		{
+			Start("Campaign");
+			Run("click buttonShop");
+			Assert.True(View<MiroLor.BattleTime.Campaign.ViewPanel_Products>().activeCurrent);
+			Run("click CoinsPack_1/buttonBuy");
+			Frames(5);
+			Assert.Equal(1000, Coins);
+			// Paid only when the test says so: the pack's coins come through the purchase command.
+			GS.AddVirtualGood("CoinsPack_1", Application.identifier + ".coinspack_1");
+			UnityEngine.Purchasing.UnityPurchasing.TestApprove("CoinsPack_1");
+			Run("click CoinsPack_1/buttonBuy");
+			Frames(5);
+			// 50,000 coins, and 100 more for the coins award's first goal (10,000 coins got).
+			Assert.Equal(51100, Coins);
+
+			Application.internetReachability = NetworkReachability.NotReachable;
+			Frames(40);
+			Assert.Equal("No connection", View<ViewPanel_DialogBox>().labelHeader.text);
+			Assert.False(View<MiroLor.BattleTime.Campaign.ViewPanel_Products>().activeCurrent);
+		}
+
+		[Fact]
 		public void ThePassedMissionsOpenTheirNeighbours()
 		{
 			Start("Campaign", () => ModelHost_Missions.instance.GetMission(1).sidDifficulty.MaxValue(0));
