@@ -1,5 +1,6 @@
 using UnityEngine;
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 namespace LorvoTix.BattleTime.Gameplay {
   /// <summary>
   /// Gameplay scene context: creates the level and building models and the network command, binds

@@ -1,4 +1,5 @@
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 using UnityEngine;
 
 namespace LorvoTix.BattleTime.Gameplay

@@ -1,4 +1,5 @@
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
