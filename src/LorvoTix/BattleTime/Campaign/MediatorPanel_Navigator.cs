@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using LorvoTix.Shadow;
+using MiroLor.BattleTime;
 
 namespace LorvoTix.BattleTime.Campaign
 {
@@ -15,6 +16,8 @@ namespace LorvoTix.BattleTime.Campaign
 		protected override void OnPrep()
 		{
 			base.OnPrep();
+			// The bar is always on screen; it is shown before its buttons are picked below.
+			view.Show();
 			
 			// The order of these calls matters: the later calls win. Rewarded video and offerwall
 			// are hidden and then shown again, so they end up visible, while banner and
@@ -57,11 +60,14 @@ namespace LorvoTix.BattleTime.Campaign
 			IService_GameSparks.instance.onChangedMessageList += OnChangedMessageList;
 			IService_GameSparks.instance.onChangedChallengeList += OnChangedChallengeList;
 			IService_GameSparks.instance.onChangedFriendList += OnChangedFriendList;
+			IService_IronSource.instance.onRewarded += OnRewardedVideoAd;
 			
 			// Handlers are bound by method name as a string. Renaming any OnClick method means
 			// changing the matching string here too.
 			SetDelegate(view.buttonInfo, "OnClickButtonInfo");
 			SetDelegate(view.buttonExit, "OnClickButtonExit");
+			SetDelegate(view.buttonMap, "OnClickButtonMap");
+			SetDelegate(view.buttonPlay, "OnClickButtonPlay");
 			SetDelegate(view.buttonHeroes, "OnClickButtonHeroes");
 			SetDelegate(view.buttonAwards, "OnClickButtonAwards");
 			SetDelegate(view.buttonOptions, "OnClickButtonOptions");
@@ -110,9 +116,10 @@ namespace LorvoTix.BattleTime.Campaign
 		protected override void OnInit()
 		{
 			base.OnInit();
-			// The mission board is keyed by the current mission number as a string. The campaign
-			// board passes no mission key. Both results fill the small rank lists on this panel.
-			IService_GameSparks.instance.LeaderboardsAroundMe("Player_MissionScore", ModelHost_Missions.instance.currMissionNum.ToString(), OnSuccessedMissionRank, OnFailedMissionRank);
+			// The current mission fills the info and asks for its board, keyed by the mission
+			// number as a string. The campaign board passes no mission key. Both results fill the
+			// small rank lists on this panel.
+			OnChangeCurrentMission(ModelHost_Missions.instance.currentMission);
 			IService_GameSparks.instance.LeaderboardsAroundMe("Player_CampaignScore", string.Empty, OnSuccessedCampaignRank, OnFailedCampaignRank);
 		}
 		
@@ -141,9 +148,12 @@ namespace LorvoTix.BattleTime.Campaign
 			IService_GameSparks.instance.onChangedMessageList -= OnChangedMessageList;
 			IService_GameSparks.instance.onChangedChallengeList -= OnChangedChallengeList;
 			IService_GameSparks.instance.onChangedFriendList -= OnChangedFriendList;
+			IService_IronSource.instance.onRewarded -= OnRewardedVideoAd;
 						
 			DelDelegate(view.buttonInfo);
 			DelDelegate(view.buttonExit);
+			DelDelegate(view.buttonMap);
+			DelDelegate(view.buttonPlay);
 			DelDelegate(view.buttonHeroes);
 			DelDelegate(view.buttonAwards);
 			DelDelegate(view.buttonOptions);
@@ -371,7 +381,7 @@ namespace LorvoTix.BattleTime.Campaign
 			ModelHost_Dialogs.instance.onButton = OnCallbackDialogGameExit;
 			ModelHost_Dialogs.instance.nextLayout = Layout_Name.Campaign_Map;
 			
-			Signal_ShowDialog.instance.Dispatch();
+			Signal_ShowDialog.instance.Dispatch(true, true, false);
 			
 			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
 		}
@@ -461,9 +471,17 @@ namespace LorvoTix.BattleTime.Campaign
 			ModelHost_Dialogs.instance.onButton = OnCallbackDialogRewardedVideoAd;
 			ModelHost_Dialogs.instance.nextLayout = Layout_Name.Campaign_Map;
 			
-			Signal_ShowDialog.instance.Dispatch();
+			Signal_ShowDialog.instance.Dispatch(true, true, false);
 			
 			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
+		}
+		
+		/// <summary>
+		/// A watched video is rewarded with a free spin of the slots.
+		/// </summary>
+		private void OnRewardedVideoAd(string type, int amount)
+		{
+			Command<Command_SwitchLayout>.instance.Show(Layout_Name.Common_Slots);
 		}
 		
 		private void OnClickButtonOfferwallAd()
@@ -701,8 +719,13 @@ namespace LorvoTix.BattleTime.Campaign
 			}
 		}
 		
+		/// <summary>
+		/// Play stands on the map; every other layout shows the Map button in its place.
+		/// </summary>
 		private void OnSwitchLayout(Layout_Name layout)
 		{
+			NGUITools.SetActiveSelf(view.buttonPlay.gameObject, layout == Layout_Name.Campaign_Map);
+			NGUITools.SetActiveSelf(view.buttonMap.gameObject, layout != Layout_Name.Campaign_Map);
 		}
 		#endregion
 		
@@ -737,7 +760,7 @@ namespace LorvoTix.BattleTime.Campaign
 				ModelHost_Dialogs.instance.onButton = OnCallbackDialogGameExit;
 				ModelHost_Dialogs.instance.nextLayout = Layout_Name.Campaign_Map;
 				
-				Signal_ShowDialog.instance.Dispatch();
+				Signal_ShowDialog.instance.Dispatch(true, true, false);
 				
 				Command<Command_SwitchLayout>.instance.Show(Layout_Name.Gameplay_Navigator);
 			}

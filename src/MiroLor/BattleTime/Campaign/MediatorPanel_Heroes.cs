@@ -1,3 +1,6 @@
+using Enum_Skills = MiroLor.Blitz.Enum_Skills;
+using Enum_Boosts = MiroLor.Blitz.Enum_Boosts;
+using LorvoTix.BattleTime.Campaign;
 using UnityEngine;
 
 namespace MiroLor.BattleTime.Campaign
