@@ -15,9 +15,9 @@ namespace LorvoTix.BattleTime.Gameplay
     /// textures, the horizontal flip, the hero skills and boosts of the human side. Input is the
     /// LowPoly field's: a click selects or drops an own building, a release over another side's
     /// building sends the selected ones there, a double click gathers them on an own building, a
-    /// drag adds own buildings, the right button clears; Pause opens the options. The HUD shows the sides' shares and the
-    /// time; the war meters charge with the human side's kills (energy) and captures (trophy),
-    /// and a full meter lets one of its three boosts be used.
+    /// drag adds own buildings, the right button clears; Pause opens the options. The HUD shows
+    /// the sides' shares and the time; the war meters charge with the human side's kills
+    /// (energy) and captures (trophy), and a full meter lets one of its three boosts be used.
     /// </summary>
     public class MediatorPanel_LevelField : Mediator_Panel<ViewPanel_LevelField>
     {
