@@ -22,6 +22,8 @@ namespace MiroLor.BattleTime
             EventSpecialPackHelp,
             EventPlayerEmail,
             EventPlayerNickname,
+            EventSpecialV110,
+            EventInstallV110,
         }
 
         //runtime resources
@@ -29,6 +31,8 @@ namespace MiroLor.BattleTime
         public ClientIData sidEventFirstLaunch;
         public ClientIData sidEventSpecialPackSale;
         public ClientIData sidEventSpecialPackHelp;
+        public ClientIData sidEventSpecialV110;
+        public ClientIData sidEventInstallV110;
         //from server
         public ServerSData ssdPlayerEmail;
         public ServerSData ssdPlayerNickname;
@@ -40,6 +44,8 @@ namespace MiroLor.BattleTime
             sidEventFirstLaunch = new ClientIData(this, "Player." + Prefs.Event_FirstLaunch.ToString(), 0);
             sidEventSpecialPackSale = new ClientIData(this, "Player." + Prefs.EventSpecialPackSale.ToString(), 0);
             sidEventSpecialPackHelp = new ClientIData(this, "Player." + Prefs.EventSpecialPackHelp.ToString(), 0);
+            sidEventSpecialV110 = new ClientIData(this, "Player." + Prefs.EventSpecialV110.ToString(), 0);
+            sidEventInstallV110 = new ClientIData(this, "Player." + Prefs.EventInstallV110.ToString(), 0);
             // Email and nickname start empty until filled from the server.
             ssdPlayerEmail = new ServerSData(this, "Player." + Prefs.EventPlayerEmail.ToString(), string.Empty);
             ssdPlayerNickname = new ServerSData(this, "Player." + Prefs.EventPlayerNickname.ToString(), string.Empty);

@@ -8,6 +8,15 @@ namespace MiroLor.Blitz.Main
         protected override void OnLaunch()
         {
             base.OnLaunch();
+
+            // The splash shows at launch and gives way a second later; once it is hidden it
+            // loads the next scene.
+            Common.SwitchLayout.Dispatch(Layout_Name.Splash);
+            Invoke("HideSplash", 1f);
+        }
+        private void HideSplash()
+        {
+            Common.SwitchLayout.Dispatch(Layout_Name.Authentication);
         }
         protected override void OnBinding()
         {

@@ -44,7 +44,7 @@ namespace MiroLor.Blitz.Menu {
 		void FreeGrid() {
 			if(view.grid) {
 				// Collect items from the grid itself, freeing whatever entries it currently holds.
-				var heroes = view.grid.GetComponentsInChildren<Item_HeroStat>();
+				var heroes = view.grid.GetComponentsInChildren<Item_HeroStat>(true);
 				foreach(var h in heroes) {
 					h.Free();
 				}
