@@ -7,6 +7,7 @@ using System.Net.Security;
 using System.Text;
 using System.Security.Cryptography.X509Certificates;
 using System;
+using MiroLor.BattleTime;
 
 
 namespace MiroLor.Blitz
