@@ -35,6 +35,21 @@ namespace Example
         // },
         public static readonly Dictionary<string, Scene> scenes = new Dictionary<string, Scene>
         {
+            ["Main"] = new Scene(typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(MiroLor.Blitz.Main.ViewLayout_Splash), typeof(MiroLor.Blitz.Main.ContextView_Main)),
+            ["Menu-LowPoly"] = new Scene(typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(MiroLor.Blitz.Menu.ViewLayout_Background),
+                typeof(MiroLor.Blitz.Menu.ViewLayout_Controls), typeof(MiroLor.Blitz.Menu.ViewLayout_Options), typeof(MiroLor.Blitz.Menu.ViewLayout_Stats),
+                typeof(MiroLor.Blitz.Menu.ViewLayout_Account), typeof(MiroLor.Blitz.Menu.ViewLayout_Awards), typeof(MiroLor.Blitz.Menu.ViewLayout_Missions),
+                typeof(MiroLor.Blitz.Menu.ViewLayout_Notes), typeof(MiroLor.Blitz.Menu.ViewLayout_Products), typeof(MiroLor.Blitz.Menu.ContextView_Menu))
+            {
+                prefabs =
+                {
+                    ["ViewLayout_Stats.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_HeroStat),
+                    ["ViewLayout_Awards.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_Award),
+                    ["ViewLayout_Missions.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_Mission),
+                    ["ViewLayout_Notes.itemPrefab"] = typeof(MiroLor.BattleTime.Item_Note),
+                    ["ViewLayout_Products.itemPrefab"] = typeof(LorvoTix.BattleTime.Campaign.Item_Product),
+                },
+            },
         };
         public const int defaultCount = 4;
         const int maxDepth = 8;

@@ -1,8 +1,10 @@
-// The LowPoly edition's names of the shared services: one store, one analytics, one localization.
+// The LowPoly edition's names of the shared services: one store, one analytics, one localization,
+// one social service (Google Play Games, beside the Google store).
 global using IServiceStore = LorvoTix.Shadow.IService_Unity;
 global using ServiceStore_Google = LorvoTix.Shadow.Service_UnityGooglePlay;
 global using IServiceAnalytics = LorvoTix.Shadow.IServiceAnalytics_Unity;
 global using IServiceLocalization = LorvoTix.Shadow.IServiceLocalization_Local;
+global using IServiceSocial = LorvoTix.Shadow.IService_GooglePlayGames;
 
 namespace MiroLor.Blitz
 {
