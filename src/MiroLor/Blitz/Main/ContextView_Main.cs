@@ -9,8 +9,8 @@ namespace MiroLor.Blitz.Main
         {
             base.OnLaunch();
 
-            // The splash shows at launch and gives way a second later; once it is hidden it
-            // loads the next scene.
+            // The splash shows at launch; a second later the next layout (Authentication: Common
+            // signs in with the backend) hides it, and the hidden splash loads the next scene.
             Common.SwitchLayout.Dispatch(Layout_Name.Splash);
             Invoke("HideSplash", 1f);
         }
