@@ -1,4 +1,5 @@
-// The LowPoly edition's names of the shared services: one store, one analytics, one localization.
+// The LowPoly edition's names of the shared services: one store, one analytics, one localization
+// (its social service is MiroLor.BattleTime.IServiceSocial).
 global using IServiceStore = LorvoTix.Shadow.IService_Unity;
 global using ServiceStore_Google = LorvoTix.Shadow.Service_UnityGooglePlay;
 global using IServiceAnalytics = LorvoTix.Shadow.IServiceAnalytics_Unity;
