@@ -129,6 +129,7 @@ namespace UnityEngine
             activeScene = "";
             missingScene = null;
             quitRequested = false;
+            Application.targetFrameRate = -1;
             Time.Reset();
             Input.EndFrame();
         }
