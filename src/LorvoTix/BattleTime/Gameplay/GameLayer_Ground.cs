@@ -13,6 +13,10 @@ namespace LorvoTix.BattleTime.Gameplay{
 				if(texture) _meshRenderer.sharedMaterial.SetTexture("_MainTex", texture);
 			}
 		}}
+		/// <summary>
+		/// The LowPoly edition's ground slot (two per texture, plain and flipped): loads Level_&lt;slot&gt;.
+		/// </summary>
+		public int mapAtlas				{set{levelTexture = value.ToString();}}
 		
 		public override void Init(){
 			base.Init();

@@ -26,7 +26,7 @@ namespace MiroLor.Blitz.Game
 			view.lineGreen.rightAnchor.relative = 0.75f;
 			view.lineYellow.leftAnchor.relative = 0.75f;
 
-			view.labelTimer.text = Level.stringLevelTime;
+			view.labelTimer.text = Game.Level.stringLevelTime;
 			view.labelStars.text = "[star]"+Common.Wallet.sidCashStars.value;
 
 			SetDelegate(view.buttonBoosts, "OnClickButtonBoosts");
@@ -51,7 +51,7 @@ namespace MiroLor.Blitz.Game
 			Common.applicationPause.Listener += OnPause;
 			Common.SwitchLayout.Listener     += SwitchLayout;
 			Common.Wallet.onChange           += OnChangeWallet;
-			Level.levelLoaded.Listener       += UpdateToolbarBlocker;
+			Game.Level.levelLoaded.Listener       += UpdateToolbarBlocker;
 			UIEventListener.Get(view.tweenBlocker.gameObject).onClick += OnClickBlocker;
 		}
 
@@ -85,7 +85,7 @@ namespace MiroLor.Blitz.Game
 			Common.applicationPause.Listener -= OnPause;
 			Common.SwitchLayout.Listener     -= SwitchLayout;
 			Common.Wallet.onChange           -= OnChangeWallet;
-			Level.levelLoaded.Listener       -= UpdateToolbarBlocker;
+			Game.Level.levelLoaded.Listener       -= UpdateToolbarBlocker;
 			UIEventListener.Get(view.tweenBlocker.gameObject).onClick -= OnClickBlocker;
 		}
 
@@ -130,9 +130,9 @@ namespace MiroLor.Blitz.Game
 
 		private void UpdateToolbarBlocker()
 		{
-			string difficulty = Level.mission.GetDifficultyTitle(Level.difficulty);
+			string difficulty = Game.Level.mission.GetDifficultyTitle(Game.Level.difficulty);
 			string message    = Localization.Get("LevelStatus_TapToContinue");
-			view.toolbarBlocker.label.text = string.Format(message, difficulty, Level.mission.num);
+			view.toolbarBlocker.label.text = string.Format(message, difficulty, Game.Level.mission.num);
 		}
 
 		//
@@ -142,13 +142,13 @@ namespace MiroLor.Blitz.Game
 		private void OnFocus(bool focus)
 		{
 			if(focus) return;
-			if(Level.battleIsPaused) return;
+			if(Game.Level.battleIsPaused) return;
 			if(!view.gridOptions || !view.tweenBlocker) return;
 			
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.PlayForward();
 
-			Level.battleIsPaused = true;
+			Game.Level.battleIsPaused = true;
 			NGUITools.SetActive(view.tweenBlocker.gameObject, true);
 			view.tweenBlocker.PlayForward();
 			view.buttonOptions.normalSprite = "FBBZUI_Button_PlayAlt";
@@ -157,13 +157,13 @@ namespace MiroLor.Blitz.Game
 		private void OnPause(bool pause)
 		{
 			if(!pause) return;
-			if(Level.battleIsPaused) return;
+			if(Game.Level.battleIsPaused) return;
 			if(!view.gridOptions || !view.tweenBlocker) return;
 
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.PlayForward();
 
-			Level.battleIsPaused = true;
+			Game.Level.battleIsPaused = true;
 			NGUITools.SetActive(view.tweenBlocker.gameObject, true);
 			view.tweenBlocker.PlayForward();
 			view.buttonOptions.normalSprite = "FBBZUI_Button_PlayAlt";
@@ -184,7 +184,7 @@ namespace MiroLor.Blitz.Game
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.PlayReverse();
 
-			Level.battleIsPaused = false;
+			Game.Level.battleIsPaused = false;
 			view.tweenBlocker.PlayReverse();
 			view.buttonOptions.normalSprite = "FBBZUI_Button_Pause";
 			view.HidePanelHelp();
@@ -195,7 +195,7 @@ namespace MiroLor.Blitz.Game
 			if(Common.Wallet.sidCashStars.value >= 1)
 			{
 				Common.Wallet.sidCashStars.DecValue(1);
-				Level.humanPlayer.boostTimers[(int)boost] += Common.Heroes.GetBoostDuration(boost);
+				Game.Level.humanPlayer.boostTimers[(int)boost] += Common.Heroes.GetBoostDuration(boost);
 
 				if(!view.gridBoosts || !view.tweenBlocker) return;
 
@@ -271,7 +271,7 @@ namespace MiroLor.Blitz.Game
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.Toggle();
 
-			Level.battleIsPaused = (optionsTweens.direction == AnimationOrTween.Direction.Forward);
+			Game.Level.battleIsPaused = (optionsTweens.direction == AnimationOrTween.Direction.Forward);
 			if(optionsTweens.direction == AnimationOrTween.Direction.Forward)
 			{
 				NGUITools.SetActive(view.tweenBlocker.gameObject, true);
@@ -313,25 +313,25 @@ namespace MiroLor.Blitz.Game
 
 		private void Update()
 		{
-			if(view.lineRed && view.lineBlue && view.lineGreen && view.lineYellow && !Level.battleIsPaused)
+			if(view.lineRed && view.lineBlue && view.lineGreen && view.lineYellow && !Game.Level.battleIsPaused)
 			{
-				float summResources = LevelVO_Player.allResources - Level.Player(0).curResources;
-				view.lineRed.enabled    = Level.Player(1).curResources > 0;
-				view.lineBlue.enabled   = Level.Player(2).curResources > 0;
-				view.lineGreen.enabled  = Level.Player(3).curResources > 0;
-				view.lineYellow.enabled = Level.Player(4).curResources > 0;
+				float summResources = LevelVO_Player.allResources - Game.Level.Player(0).curResources;
+				view.lineRed.enabled    = Game.Level.Player(1).curResources > 0;
+				view.lineBlue.enabled   = Game.Level.Player(2).curResources > 0;
+				view.lineGreen.enabled  = Game.Level.Player(3).curResources > 0;
+				view.lineYellow.enabled = Game.Level.Player(4).curResources > 0;
 				
 				if(summResources > 0)
 				{
-					float value = Level.Player(1).curResources/summResources;
+					float value = Game.Level.Player(1).curResources/summResources;
 					view.lineRed.rightAnchor.relative  = value;
 					view.lineBlue.leftAnchor.relative  = value;
 					
-					value += Level.Player(2).curResources/summResources;
+					value += Game.Level.Player(2).curResources/summResources;
 					view.lineBlue.rightAnchor.relative = value;
 					view.lineGreen.leftAnchor.relative = value;
 
-					value += Level.Player(3).curResources/summResources;
+					value += Game.Level.Player(3).curResources/summResources;
 					view.lineGreen.rightAnchor.relative = value;
 					view.lineYellow.leftAnchor.relative = value;
 				}
@@ -339,7 +339,7 @@ namespace MiroLor.Blitz.Game
 
 			if(view.labelTimer)
 			{
-				view.labelTimer.text = Level.stringLevelTime;
+				view.labelTimer.text = Game.Level.stringLevelTime;
 			}
 		}
 	}

@@ -14,7 +14,7 @@ namespace MiroLor.Blitz.Game
 
 			SetDelegate(view.buttonReplay, "OnClickButtonReplay");
 			SetDelegate(view.buttonNext, "OnClickButtonNext");
-			Level.levelFailed.Listener += UpdateToolbarStats;
+			Game.Level.levelFailed.Listener += UpdateToolbarStats;
 			Common.SwitchLayout.Listener += SwitchLayout;
 			view.tweenedPanelMain.Listener += OnTweenPanelMain;
 		}
@@ -25,7 +25,7 @@ namespace MiroLor.Blitz.Game
 			
 			DelDelegate(view.buttonReplay);
 			DelDelegate(view.buttonNext);
-			Level.levelFailed.Listener -= UpdateToolbarStats;
+			Game.Level.levelFailed.Listener -= UpdateToolbarStats;
 			Common.SwitchLayout.Listener -= SwitchLayout;
 			view.tweenedPanelMain.Listener -= OnTweenPanelMain;
 		}
@@ -36,12 +36,12 @@ namespace MiroLor.Blitz.Game
 
 		private void UpdateToolbarStats()
 		{
-			int statKills = Level.humanPlayer.GetCounter(LevelVO_Player.Counters.KilledUnits_All);
-			int statGrabs = Level.humanPlayer.GetCounter(LevelVO_Player.Counters.CapturedBuildings_All);
+			int statKills = Game.Level.humanPlayer.GetCounter(LevelVO_Player.Counters.KilledUnits_All);
+			int statGrabs = Game.Level.humanPlayer.GetCounter(LevelVO_Player.Counters.CapturedBuildings_All);
 
 			view.kills	= statKills.ToString();
 			view.grabs	= statGrabs.ToString();
-			view.time	= Level.stringLevelTime;
+			view.time	= Game.Level.stringLevelTime;
 			// A defeat gives no reward, so coins and stars are always set to zero here.
 			view.coins	= 0;
 			view.stars	= 0;

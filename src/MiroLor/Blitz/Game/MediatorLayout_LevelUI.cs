@@ -14,14 +14,14 @@ namespace MiroLor.Blitz.Game
 			base.OnRegister();
 
 			Common.SwitchLayout.Listener += OnSwitchLayout;
-			Level.levelLoaded.Listener   += OnLoadedMap;
+			Game.Level.levelLoaded.Listener   += OnLoadedMap;
 		}
 
 		protected override void OnRemove()
 		{
 			base.OnRemove();
 			Common.SwitchLayout.Listener -= OnSwitchLayout;
-			Level.levelLoaded.Listener   -= OnLoadedMap;
+			Game.Level.levelLoaded.Listener   -= OnLoadedMap;
 		}
 
 		//
@@ -35,7 +35,7 @@ namespace MiroLor.Blitz.Game
 			if(binder && prefab)
 			{
 				ShadowTools.DestroyAllChildren(binder);
-				foreach(LevelVO_Building data in Level.listOfBuildings)
+				foreach(LevelVO_Building data in Game.Level.listOfBuildings)
 				{
 					GameObject      go  = NGUITools.AddChild(binder, prefab);
 					Item_Building   vo  = go.GetComponent<Item_Building>();

@@ -1,5 +1,3 @@
-using Layout_Name = Layout<MediatorLayout_Victory>.Layouts.Name;
-using Layout_TweenState = Layout_Tweened<ViewLayout_Victory>.TweenState;
 using SceneManagement = UnityEngine.SceneManagement.SceneManager;
 
 namespace MiroLor.Blitz.Game

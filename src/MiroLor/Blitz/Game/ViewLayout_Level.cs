@@ -1,8 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
+using LorvoTix.BattleTime.Gameplay;
 
 namespace MiroLor.Blitz.Game
 {
+    [RequireComponent(typeof(AudioSource))]
     public class ViewLayout_Level : View_Layout<ViewLayout_Level> {
 
         /// <summary>
@@ -92,7 +94,7 @@ namespace MiroLor.Blitz.Game
                 for (int i = 0; i < 128; i++)
                 {
                     string index = string.Format("{0}_{1:00}_{2:00}", LevelVO_Army.spritesetInfantry[j].name, i / 8, i % 8);
-                    Sprite sprite = atlasObjects.GetSprite(index);
+                    UISpriteData sprite = atlasObjects.GetSprite(index);
                     LevelVO_Army.spritesetInfantry[j].sprites.Add(sprite);
                     
                     index = string.Format("{0}_{1:00}_{2:00}", LevelVO_Army.spritesetGuards[j].name, i / 8, i % 8);
@@ -126,7 +128,7 @@ namespace MiroLor.Blitz.Game
                 for (int i = 0; i < 5; i++)
                 {
                     string index = LevelVO_Building.spritesetCannon[j].name + LevelVO_Player.ColorNames[j] + (i + 1).ToString();
-                    Sprite sprite = atlasObjects.GetSprite(index);
+                    UISpriteData sprite = atlasObjects.GetSprite(index);
                     LevelVO_Building.spritesetCannon[j].sprites.Add(sprite);
                    
                     index = LevelVO_Building.spritesetForge[j].name + LevelVO_Player.ColorNames[j] + (i + 1).ToString();
@@ -160,7 +162,7 @@ namespace MiroLor.Blitz.Game
             // gets a source.
             for (ChannelsSet channelSet = ChannelsSet.FarLeft; channelSet < ChannelsSet.Count; channelSet ++)
             {
-                listOfDynamicAS[(int)channelSet] = ShadowTools.GetChildByPath(gameObject, "RootSFX.SFX_" + channelSet.ToString ()).GetComponent<AudioSource>();
+                listOfDynamicAS[(int)channelSet] = ShadowTools.GetChildByPath(gameObject, "RootSFX.SFX_" + channelSet.ToString ())?.GetComponent<AudioSource>();
             }
         }
 

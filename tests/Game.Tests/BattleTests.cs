@@ -1,0 +1,56 @@
+using System.Linq;
+using LorvoTix.BattleTime.Gameplay;
+using LorvoTix.Shadow;
+using MiroLor;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BattleTests : EngineTest
+	{
+		static ModelItem_Mission Mission(int num)
+		{
+			return new ModelItem_Mission(new JSONObject("{\"Name\":\"M" + num + "\",\"Num\":" + num + ",\"Map\":\"LowPoly_0" + num + "\"}"));
+		}
+
+		static Model_Level Start(int num)
+		{
+			var level = Model_Level.instance;
+			level.Load(Mission(num));
+			foreach (var p in level.players) p.AI = false;
+			level.battleIsPaused = false;
+			return level;
+		}
+
+		static void Run(Model_Level level, float seconds)
+		{
+			for (int i = 0; i < seconds * 30; i++) { Engine.Frame(); level.Update(); }
+		}
+
+		static LevelVO_Building Node(Model_Level level, int id) => level.listOfBuildings.First(b => b.nodeID == id);
+
+		[Fact]
+		public void AStrongAttackCapturesAndAWeakOneDoesNot()
+		{
+			var level = Start(1);
+			LevelVO_Building home = Node(level, 0), neutral = Node(level, 2);
+			home.currentPopulation = 6;
+			Assert.True(level.Attack(home, neutral));
+			Assert.Equal(3, home.currentPopulation);
+			Run(level, 10);
+			Assert.Equal(0, neutral.playerID);
+			Assert.Equal(2, neutral.currentPopulation, 2);
+			Assert.Equal(1, level.humanPlayer.GetCounter(LevelVO_Player.Counters.DoneAttacks_Failure));
+
+			int grabbed = -1;
+			level.grabBuilding.Listener += (player, b) => grabbed = b.nodeID;
+			home.currentPopulation = 40;
+			Assert.True(level.Attack(home, neutral));
+			Run(level, 10);
+			Assert.Equal(1, neutral.playerID);
+			Assert.Equal(2, grabbed);
+			Assert.Equal(1, level.humanPlayer.GetCounter(LevelVO_Player.Counters.CapturedBuildings_All));
+		}
+	}
+}
