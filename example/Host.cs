@@ -22,6 +22,8 @@ namespace Example
         public Dictionary<string, int> counts { get; } = new Dictionary<string, int>();
         public Dictionary<string, Type> prefabs { get; } = new Dictionary<string, Type>();
         public Dictionary<string, string> panels { get; } = new Dictionary<string, string>();
+        /// <summary>Per "Type.member" of a root, the value the scene file sets (a camera's size).</summary>
+        public Dictionary<string, object> values { get; } = new Dictionary<string, object>();
         public Scene(params Type[] roots) { this.roots = roots; }
     }
 
@@ -69,6 +71,11 @@ namespace Example
             foreach (var type in scene.roots)
             {
                 var c = new GameObject(type.Name).AddComponent(type);
+                foreach (var v in scene.values.Where(v => v.Key.StartsWith(type.Name + ".")))
+                {
+                    string member = v.Key.Substring(type.Name.Length + 1);
+                    if (type.GetProperty(member) is PropertyInfo p) p.SetValue(c, v.Value); else type.GetField(member)?.SetValue(c, v.Value);
+                }
                 Fill(c, scene, built, 0);
                 built.Add(c);
             }
@@ -182,6 +189,11 @@ namespace Example
                     var input = Find<UIInput>(name);
                     if (input) input.value = rest; else Missing(command, name);
                     break;
+                case "touch":
+                    var xy = rest.Split(' ');
+                    var listener = Find<UIEventListener>(name);
+                    if (listener) Touch(listener.gameObject, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))); else Missing(command, name);
+                    break;
                 case "key":
                     Input.PressKey(Enum.Parse<KeyCode>(name, true));
                     Engine.Frame();
@@ -193,6 +205,16 @@ namespace Example
                 default: Console.Error.WriteLine("unknown command: " + command); break;
             }
             return !Engine.quitRequested;
+        }
+
+        /// <summary>A tap at a screen point, as NGUI's camera reports it: press, release, click.</summary>
+        static void Touch(GameObject go, Vector2 pos)
+        {
+            UICamera.currentTouchID = -1;
+            UICamera.currentTouch.pos = pos;
+            go.SendMessage("OnPress", true);
+            go.SendMessage("OnPress", false);
+            go.SendMessage("OnClick");
         }
 
         static void Missing(string command, string name) => Console.Error.WriteLine("no " + name + " to " + command);
@@ -229,7 +251,8 @@ namespace Example
                         UILabel l when l.enabled => "\"" + l.text + "\"",
                         UIButton b => b.isEnabled ? "button enabled" : "button disabled",
                         UIToggle t when t.enabled => t.value ? "toggle on" : "toggle off",
-                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture),
+                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture)
+                            + (p.foregroundWidget && p.foregroundWidget.color != Color.white ? " " + p.foregroundWidget.color : ""),
                         _ => null,
                     };
                     if (state != null) output.WriteLine("  " + c.name + ": " + state);

@@ -103,6 +103,12 @@ public class UIProgressBar : MonoBehaviour
     public UIWidget foregroundWidget;
     float _value = 1f;
 
+    // The bar the scene would draw: its own widget, or a sprite, when none is set.
+    void Awake()
+    {
+        if (!foregroundWidget) foregroundWidget = GetComponent<UIWidget>() ? GetComponent<UIWidget>() : gameObject.AddComponent<UISprite>();
+    }
+
     public float value
     {
         get => _value;

@@ -116,7 +116,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material _material;
-        public Material sharedMaterial { get => _material ??= new Material(); set => _material = value; }
+        /// <summary>Art is not shipped: a renderer's default material holds a blank main texture.</summary>
+        public Material sharedMaterial { get => _material ??= new Material { mainTexture = new Texture2D() }; set => _material = value; }
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
         public int sortingOrder { get; set; }
         public bool enabled { get; set; } = true;

@@ -52,5 +52,48 @@ namespace Game.Tests
 			Assert.Equal(2, grabbed);
 			Assert.Equal(1, level.humanPlayer.GetCounter(LevelVO_Player.Counters.CapturedBuildings_All));
 		}
+	
+		[Fact]
+		public void BuildingsGrowAndUpgradeByTheTables()
+		{
+			var level = Start(1);
+			LevelVO_Building home = Node(level, 0), neutral = Node(level, 2);
+			Assert.Equal(Model_LevelItem_Building.initialPopulation[0][0], home.maxPopulation);
+			Assert.True(home.upgradeReady);
+			Run(level, 4);
+			Assert.Equal(1, home.level);
+			Assert.InRange(home.progressUpgradeValue, 0.7f, 0.9f);
+			Run(level, 1.1f);
+			Assert.Equal(2, home.level);
+			Assert.Equal(Model_LevelItem_Building.initialPopulation[0][1], home.maxPopulation);
+			Assert.InRange(home.currentPopulation, 10 - Model_LevelItem_Building.costUpgrade[0][0], 5.2f);
+			Run(level, 10);
+			Assert.InRange(home.currentPopulation, 14.8f, 15.2f);
+			Assert.Equal(5, neutral.currentPopulation);
+			Assert.Equal(1, level.humanPlayer.GetCounter(LevelVO_Player.Counters.DoneUpgrades_Level2));
+		}
+
+		[Fact]
+		public void TheBattleIsWonWhenNoOpponentHoldsABuildingAndLostWhenTheHumanHoldsNone()
+		{
+			var level = Start(1);
+			string result = "";
+			level.levelPassed.Listener += () => result += "passed ";
+			level.levelPlayed.Listener += () => result += "played ";
+			level.levelFailed.Listener += () => result += "failed ";
+			Node(level, 0).currentPopulation = 80;
+			Assert.True(level.Attack(Node(level, 0), Node(level, 4)));
+			Run(level, 25);
+			Assert.Equal("passed played ", result);
+			Assert.True(level.battleIsOver);
+			Assert.Equal("00:17", level.stringLevelTime);
+
+			level = Start(1);
+			result = "";
+			Node(level, 4).currentPopulation = 80;
+			Assert.True(level.Attack(Node(level, 4), Node(level, 0)));
+			Run(level, 25);
+			Assert.Equal("failed ", result);
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using LorvoTix.BattleTime.Gameplay;
 namespace MiroLor.Blitz.Game {
 
     public static class Game {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MiroLor.BattleTime;
 
 namespace MiroLor.Blitz.Game
 {

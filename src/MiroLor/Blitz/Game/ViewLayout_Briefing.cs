@@ -1,4 +1,5 @@
 using MiroLor;
+using MiroLor.BattleTime;
 using UnityEngine;
 
 namespace MiroLor.Blitz.Game

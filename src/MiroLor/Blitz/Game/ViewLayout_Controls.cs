@@ -1,5 +1,6 @@
 using UnityEngine;
 using MiroLor;
+using MiroLor.BattleTime;
 
 
 namespace MiroLor.Blitz.Game {
