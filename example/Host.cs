@@ -15,7 +15,8 @@ namespace Example
 {
     /// <summary>A scene: its root components in creation order (views first, context last), and per
     /// field ("Type.field" or "field") the count of an array or list, the component a prefab carries,
-    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here).</summary>
+    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here
+    /// for the field or for the whole view by its type's name; a name that is no panel: the view itself).</summary>
     public sealed class Scene
     {
         public readonly Type[] roots;
@@ -105,7 +106,7 @@ namespace Example
                 if (value != null && !(value is Object o && !o)) continue;
                 string key = c.GetType().Name + "." + f.Name;
                 if (!scene.prefabs.TryGetValue(key, out var prefab)) scene.prefabs.TryGetValue(f.Name, out prefab);
-                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel)) panel = "panelMain";
+                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel) && !scene.panels.TryGetValue(c.GetType().Name, out panel)) panel = "panelMain";
                 var holder = f.Name.StartsWith("panel") ? null : fields.FirstOrDefault(p => p.Name == panel)?.GetValue(c) as GameObject;
                 var parent = holder ? holder : c.gameObject;
                 var ft = f.FieldType;

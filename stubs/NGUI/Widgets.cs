@@ -79,6 +79,16 @@ public class UIToggle : MonoBehaviour
     public UITweener tween;
     bool _value;
 
+    // The checkmark the scene would hold, when none is set.
+    void Awake()
+    {
+        if (activeSprite) return;
+        var mark = new GameObject("activeSprite");
+        mark.transform.SetParent(transform, false);
+        activeSprite = mark.AddComponent<UISprite>();
+        activeSprite.alpha = _value ? 1f : 0f;
+    }
+
     public bool value
     {
         get => _value;
