@@ -25,7 +25,7 @@ namespace Game.Tests
 
 		static void Run(Model_Level level, float seconds)
 		{
-			for (int i = 0; i < seconds * 30; i++) { Engine.Frame(); level.Update(); }
+			for (float t = 0; t < seconds; t += Time.deltaTime) { Engine.Frame(); level.Update(); }
 		}
 
 		static LevelVO_Building Node(Model_Level level, int id) => level.listOfBuildings.First(b => b.nodeID == id);
@@ -40,7 +40,7 @@ namespace Game.Tests
 			Assert.Equal(3, home.currentPopulation);
 			Run(level, 10);
 			Assert.Equal(0, neutral.playerID);
-			Assert.Equal(2, neutral.currentPopulation, 2);
+			Assert.Equal(0, neutral.currentPopulation, 2);
 			Assert.Equal(1, level.humanPlayer.GetCounter(LevelVO_Player.Counters.DoneAttacks_Failure));
 
 			int grabbed = -1;
@@ -69,7 +69,7 @@ namespace Game.Tests
 			Assert.InRange(home.currentPopulation, 10 - Model_LevelItem_Building.costUpgrade[0][0], 5.2f);
 			Run(level, 10);
 			Assert.InRange(home.currentPopulation, 14.8f, 15.2f);
-			Assert.Equal(5, neutral.currentPopulation);
+			Assert.Equal(3, neutral.currentPopulation);
 			Assert.Equal(1, level.humanPlayer.GetCounter(LevelVO_Player.Counters.DoneUpgrades_Level2));
 		}
 
