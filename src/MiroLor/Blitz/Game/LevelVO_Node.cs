@@ -9,9 +9,7 @@ namespace MiroLor
     public class LevelVO_Node
     {
         public int ID;
-        public int layer;
         public Vector2 position;
         public List<LevelVO_Node> edges = new List<LevelVO_Node>();
-        public LevelVO_Building building;
     }
 }

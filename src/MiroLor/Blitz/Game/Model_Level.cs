@@ -90,13 +90,12 @@ namespace MiroLor
             var map = new Model_Map(name);
             foreach (MapVO_Node n in map.listOfNodes)
             {
-                var node = new LevelVO_Node { ID = n.ID, layer = n.layer, position = new Vector2(mission.flipH ? -n.position.x : n.position.x, n.position.y) };
+                var node = new LevelVO_Node { ID = n.ID, position = new Vector2(mission.flipH ? -n.position.x : n.position.x, n.position.y) };
                 listOfNodes.Add(node);
                 if (n.building == null) continue;
                 var b = new LevelVO_Building { nodeID = n.ID, type = n.building.type, level = Mathf.Clamp(n.building.level, 1, 5), playerID = n.building.playerID, layer = n.layer, position = node.position };
                 b.currentPlayer = players[b.playerID];
                 b.currentPopulation = n.building.population > 0 ? n.building.population : b.maxPopulation;
-                node.building = b;
                 listOfBuildings.Add(b);
             }
             foreach (MapVO_Node n in map.listOfNodes)
@@ -212,7 +211,7 @@ namespace MiroLor
         /// <summary>
         /// Shortest chain of nodes between two nodes along the map's edges, or null.
         /// </summary>
-        public List<LevelVO_Node> FindRoute(int fromID, int toID)
+        List<LevelVO_Node> FindRoute(int fromID, int toID)
         {
             LevelVO_Node start = listOfNodes.Find(n => n.ID == fromID), goal = listOfNodes.Find(n => n.ID == toID);
             if (start == null || goal == null) return null;
