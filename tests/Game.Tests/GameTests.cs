@@ -8,8 +8,16 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class GameTests : EngineTest
+	public class GameTests : EngineTest, System.IDisposable
 	{
+		// Common.Binding hooks the backend; the hooks go with the test.
+		void System.IDisposable.Dispose()
+		{
+			GameSparks.Core.GS.GameSparksAvailable = null;
+			GameSparks.Core.GS.GameSparksAuthenticated = null;
+			base.Dispose();
+		}
+
 		// Mission 1 in Game-LowPoly: the screen's centre is the map's origin, home (node 0) is at
 		// (-400, 0), the enemy town (node 4) at (400, 0).
 		static Model_Level Play()
