@@ -34,6 +34,7 @@ namespace Game.Tests
 		public void AStrongAttackCapturesAndAWeakOneDoesNot()
 		{
 			var level = Start(1);
+			Assert.Same(Model_LevelHost.instance, level);
 			LevelVO_Building home = Node(level, 0), neutral = Node(level, 2);
 			home.currentPopulation = 6;
 			Assert.True(level.Attack(home, neutral));
