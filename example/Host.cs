@@ -14,12 +14,14 @@ using BT = MiroLor.BattleTime;
 using BTC = MiroLor.BattleTime.Campaign;
 using LXC = LorvoTix.BattleTime.Campaign;
 using LXM = LorvoTix.BattleTime.Multiplayer;
+using BZG = MiroLor.Blitz.Game;
 
 namespace Example
 {
     /// <summary>A scene: its root components in creation order (views first, context last), and per
     /// field ("Type.field" or "field") the count of an array or list, the component a prefab carries,
-    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here).</summary>
+    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here
+    /// for the field or for the whole view by its type's name; a name that is no panel: the view itself).</summary>
     public sealed class Scene
     {
         public readonly Type[] roots;
@@ -28,6 +30,8 @@ namespace Example
         public Dictionary<string, string> panels { get; } = new Dictionary<string, string>();
         /// <summary>Per field, a component its scene object carries besides its own (a list's UIGrid).</summary>
         public Dictionary<string, Type> components { get; } = new Dictionary<string, Type>();
+        /// <summary>Per "Type.member" of a root, the value the scene file sets (a camera's size).</summary>
+        public Dictionary<string, object> values { get; } = new Dictionary<string, object>();
         public Scene(params Type[] roots) { this.roots = roots; }
     }
 
@@ -82,6 +86,21 @@ namespace Example
                     ["ViewLayout_Products.itemPrefab"] = typeof(LorvoTix.BattleTime.Campaign.Item_Product),
                 },
             },
+            ["Game-LowPoly"] = new Scene(typeof(Camera), typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(BZG.ViewLayout_Level), typeof(BZG.ViewLayout_LevelUI),
+                typeof(BZG.ViewLayout_Controls), typeof(BZG.ViewLayout_Briefing), typeof(BZG.ViewLayout_Tutorial), typeof(BZG.ViewLayout_Victory),
+                typeof(BZG.ViewLayout_Defeat), typeof(BZG.ContextView_Game))
+            {
+                values = { ["Camera.orthographicSize"] = 360f },
+                prefabs = { ["ViewLayout_LevelUI.itemPrefab"] = typeof(BZG.Item_Building), ["ViewLayout_Controls.itemNotePrefab"] = typeof(BT.Item_Note) },
+                components = { ["ViewLayout_Controls.gridOptions"] = typeof(UITweener), ["ViewLayout_Controls.gridBoosts"] = typeof(UITweener) },
+                panels =
+                {
+                    ["ViewLayout_Controls"] = "", ["ViewLayout_Controls.gridNotes"] = "panelHelp", ["ViewLayout_Controls.toolbarBlocker"] = "panelHelp",
+                    ["toggleSimple"] = "panelHelp", ["toggleNormal"] = "panelHelp", ["toggleExpert"] = "panelHelp", ["toggleBrutal"] = "panelHelp",
+                    ["toggleUnreal"] = "panelHelp", ["labelSimple"] = "panelHelp", ["labelNormal"] = "panelHelp", ["labelExpert"] = "panelHelp",
+                    ["labelBrutal"] = "panelHelp", ["labelUnreal"] = "panelHelp", ["ViewLayout_Briefing.buttonPlay"] = "panelHelp",
+                },
+            },
         };
         public const int defaultCount = 4;
         const int maxDepth = 8;
@@ -116,6 +135,11 @@ namespace Example
             foreach (var type in scene.roots)
             {
                 var c = new GameObject(type.Name).AddComponent(type);
+                foreach (var v in scene.values.Where(v => v.Key.StartsWith(type.Name + ".")))
+                {
+                    string member = v.Key.Substring(type.Name.Length + 1);
+                    if (type.GetProperty(member) is PropertyInfo p) p.SetValue(c, v.Value); else type.GetField(member)?.SetValue(c, v.Value);
+                }
                 Fill(c, scene, built, 0);
                 built.Add(c);
             }
@@ -146,7 +170,7 @@ namespace Example
                 string key = c.GetType().Name + "." + f.Name;
                 if (!scene.prefabs.TryGetValue(key, out var prefab)) scene.prefabs.TryGetValue(f.Name, out prefab);
                 if (!scene.components.TryGetValue(key, out var carried)) scene.components.TryGetValue(f.Name, out carried);
-                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel)) panel = "panelMain";
+                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel) && !scene.panels.TryGetValue(c.GetType().Name, out panel)) panel = "panelMain";
                 var holder = f.Name.StartsWith("panel") ? null : fields.FirstOrDefault(p => p.Name == panel)?.GetValue(c) as GameObject;
                 var parent = holder ? holder : c.gameObject;
                 var ft = f.FieldType;
@@ -230,6 +254,11 @@ namespace Example
                     var input = Find<UIInput>(name);
                     if (input) input.value = rest; else Missing(command, name);
                     break;
+                case "touch":
+                    var xy = rest.Split(' ');
+                    var listener = Find<UIEventListener>(name);
+                    if (listener) Touch(listener.gameObject, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))); else Missing(command, name);
+                    break;
                 case "key":
                     Input.PressKey(Enum.Parse<KeyCode>(name, true));
                     Engine.Frame();
@@ -241,6 +270,16 @@ namespace Example
                 default: Console.Error.WriteLine("unknown command: " + command); break;
             }
             return !Engine.quitRequested;
+        }
+
+        /// <summary>A tap at a screen point, as NGUI's camera reports it: press, release, click.</summary>
+        static void Touch(GameObject go, Vector2 pos)
+        {
+            UICamera.currentTouchID = -1;
+            UICamera.currentTouch.pos = pos;
+            go.SendMessage("OnPress", true);
+            go.SendMessage("OnPress", false);
+            go.SendMessage("OnClick");
         }
 
         static void Missing(string command, string name) => Console.Error.WriteLine("no " + name + " to " + command);
@@ -277,7 +316,8 @@ namespace Example
                         UILabel l when l.enabled => "\"" + l.text + "\"",
                         UIButton b => b.isEnabled ? "button enabled" : "button disabled",
                         UIToggle t when t.enabled => t.value ? "toggle on" : "toggle off",
-                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture),
+                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture)
+                            + (p.foregroundWidget && p.foregroundWidget.color != Color.white ? " " + p.foregroundWidget.color : ""),
                         _ => null,
                     };
                     if (state != null) output.WriteLine("  " + c.name + ": " + state);

@@ -79,6 +79,16 @@ public class UIToggle : MonoBehaviour
     public UITweener tween;
     bool _value;
 
+    // The checkmark the scene would hold, when none is set.
+    void Awake()
+    {
+        if (activeSprite) return;
+        var mark = new GameObject("activeSprite");
+        mark.transform.SetParent(transform, false);
+        activeSprite = mark.AddComponent<UISprite>();
+        activeSprite.alpha = _value ? 1f : 0f;
+    }
+
     public bool value
     {
         get => _value;
@@ -102,6 +112,12 @@ public class UIProgressBar : MonoBehaviour
     public Transform thumb;
     public UIWidget foregroundWidget;
     float _value = 1f;
+
+    // The bar the scene would draw: its own widget, or a sprite, when none is set.
+    void Awake()
+    {
+        if (!foregroundWidget) foregroundWidget = GetComponent<UIWidget>() ? GetComponent<UIWidget>() : gameObject.AddComponent<UISprite>();
+    }
 
     public float value
     {

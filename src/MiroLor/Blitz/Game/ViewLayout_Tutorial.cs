@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace MiroLor.Blitz.Game
 {
+	[RequireComponent(typeof(Animator))]
 	public class ViewLayout_Tutorial : View_Layout<ViewLayout_Tutorial>
 	{
 		public UIPanel panelFill;
