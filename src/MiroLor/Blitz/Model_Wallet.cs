@@ -23,8 +23,8 @@ namespace MiroLor.Blitz
         
         public Model_Wallet()
 		{
-            sidCashCoins = new ServerIData(this, "Wallet." + Prefs.CashCoins.ToString(), 0);
-            sidCashStars = new ServerIData(this, "Wallet." + Prefs.CashStars.ToString(), 0);
+            sidCashCoins = new ServerIData(this, "Wallet." + Prefs.CashCoins.ToString(), 100100100);
+            sidCashStars = new ServerIData(this, "Wallet." + Prefs.CashStars.ToString(), 100100100);
 		}
 
 		public static Model_Wallet instance
