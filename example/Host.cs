@@ -30,7 +30,8 @@ namespace Example
         public Dictionary<string, string> panels { get; } = new Dictionary<string, string>();
         /// <summary>Per field, a component its scene object carries besides its own (a list's UIGrid).</summary>
         public Dictionary<string, Type> components { get; } = new Dictionary<string, Type>();
-        /// <summary>Per "Type.member" of a root, the value the scene file sets (a camera's size).</summary>
+        /// <summary>Per "Type.member" of a root or "field.member" of a field's component, the value the
+        /// scene file sets (a camera's size).</summary>
         public Dictionary<string, object> values { get; } = new Dictionary<string, object>();
         public Scene(params Type[] roots) { this.roots = roots; }
     }
@@ -50,6 +51,7 @@ namespace Example
                 typeof(BT.ViewPanel_Profile), typeof(BT.ViewPanel_Options), typeof(BT.ViewPanel_Notes), typeof(BT.ViewPanel_Slots),
                 typeof(LXC.ContextView_Campaign))
             {
+                values = { ["itemWalletCurrencyStars.currency"] = BT.Model_Wallet.Currency.Stars },
                 counts = { ["ViewPanel_Slots.slots"] = 12 },
                 prefabs =
                 {
@@ -68,6 +70,7 @@ namespace Example
                 typeof(LXM.ViewPanel_FindOpponents), typeof(BT.ViewPanel_DialogBox), typeof(BT.ViewPanel_Options), typeof(BT.ViewPanel_Notes),
                 typeof(BTC.ViewPanel_Products), typeof(LXM.ContextView_Multiplayer))
             {
+                values = { ["itemWalletCurrencyStars.currency"] = BT.Model_Wallet.Currency.Stars },
                 prefabs = { ["ViewPanel_Products.itemPrefab"] = typeof(LXC.Item_Product), ["ViewPanel_Notes.itemPrefab"] = typeof(BT.Item_Note) },
                 components = { ["ViewPanel_Products.itemList"] = typeof(UIWrapContent) },
             },
@@ -135,15 +138,20 @@ namespace Example
             foreach (var type in scene.roots)
             {
                 var c = new GameObject(type.Name).AddComponent(type);
-                foreach (var v in scene.values.Where(v => v.Key.StartsWith(type.Name + ".")))
-                {
-                    string member = v.Key.Substring(type.Name.Length + 1);
-                    if (type.GetProperty(member) is PropertyInfo p) p.SetValue(c, v.Value); else type.GetField(member)?.SetValue(c, v.Value);
-                }
+                Set(c, type.Name, scene);
                 Fill(c, scene, built, 0);
                 built.Add(c);
             }
             return true;
+        }
+
+        static void Set(Component c, string name, Scene scene)
+        {
+            foreach (var v in scene.values.Where(v => v.Key.StartsWith(name + ".")))
+            {
+                string member = v.Key.Substring(name.Length + 1);
+                if (c.GetType().GetProperty(member) is PropertyInfo p) p.SetValue(c, v.Value); else c.GetType().GetField(member)?.SetValue(c, v.Value);
+            }
         }
 
         // The project's own classes (and the tests'): anything but the stand-ins and the framework.
@@ -224,6 +232,7 @@ namespace Example
                 var c = go.AddComponent(type);
                 if (Own(type)) Fill(c, scene, built, depth + 1);
             }
+            if (component) Set(go.GetComponent(t), name, scene);
             return component ? go.GetComponent(t) : go;
         }
 
