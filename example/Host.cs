@@ -13,13 +13,16 @@ using Object = UnityEngine.Object;
 using BT = MiroLor.BattleTime;
 using BTC = MiroLor.BattleTime.Campaign;
 using LXC = LorvoTix.BattleTime.Campaign;
+using LXG = LorvoTix.BattleTime.Gameplay;
 using LXM = LorvoTix.BattleTime.Multiplayer;
+using BZG = MiroLor.Blitz.Game;
 
 namespace Example
 {
     /// <summary>A scene: its root components in creation order (views first, context last), and per
     /// field ("Type.field" or "field") the count of an array or list, the component a prefab carries,
-    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here).</summary>
+    /// and the panel the field's widget sits in (panelMain when the view has one, unless said here
+    /// for the field or for the whole view by its type's name; a name that is no panel: the view itself).</summary>
     public sealed class Scene
     {
         public readonly Type[] roots;
@@ -28,6 +31,9 @@ namespace Example
         public Dictionary<string, string> panels { get; } = new Dictionary<string, string>();
         /// <summary>Per field, a component its scene object carries besides its own (a list's UIGrid).</summary>
         public Dictionary<string, Type> components { get; } = new Dictionary<string, Type>();
+        /// <summary>Per "Type.member" of a root or "field.member" of a field's component, the value the
+        /// scene file sets (a camera's size).</summary>
+        public Dictionary<string, object> values { get; } = new Dictionary<string, object>();
         public Scene(params Type[] roots) { this.roots = roots; }
     }
 
@@ -46,6 +52,7 @@ namespace Example
                 typeof(BT.ViewPanel_Profile), typeof(BT.ViewPanel_Options), typeof(BT.ViewPanel_Notes), typeof(BT.ViewPanel_Slots),
                 typeof(LXC.ContextView_Campaign))
             {
+                values = { ["itemWalletCurrencyStars.currency"] = BT.Model_Wallet.Currency.Stars },
                 counts = { ["ViewPanel_Slots.slots"] = 12 },
                 prefabs =
                 {
@@ -60,10 +67,19 @@ namespace Example
                     ["ViewPanel_Products.itemList"] = typeof(UIWrapContent),
                 },
             },
+            // The battle: the camera shows the map 1:1 (the screen's centre is the map's origin).
+            ["Gameplay"] = new Scene(typeof(Camera), typeof(LXG.ViewPanel_Navigator), typeof(LXG.ViewPanel_LevelField),
+                typeof(LXG.ViewPanel_LevelStart), typeof(LXG.ViewPanel_LevelTutorial), typeof(LXG.ViewPanel_LevelPause),
+                typeof(BT.ViewPanel_Notes), typeof(LXG.ViewPanel_LevelEnd), typeof(BT.ViewPanel_DialogBox), typeof(LXG.ContextView_Gameplay))
+            {
+                values = { ["Camera.orthographicSize"] = 360f },
+                prefabs = { ["ViewPanel_Notes.itemPrefab"] = typeof(BT.Item_Note) },
+            },
             ["Multiplayer"] = new Scene(typeof(LXM.ViewPanel_MultiplayerControls), typeof(LXM.ViewPanel_SelectBattle),
                 typeof(LXM.ViewPanel_FindOpponents), typeof(BT.ViewPanel_DialogBox), typeof(BT.ViewPanel_Options), typeof(BT.ViewPanel_Notes),
                 typeof(BTC.ViewPanel_Products), typeof(LXM.ContextView_Multiplayer))
             {
+                values = { ["itemWalletCurrencyStars.currency"] = BT.Model_Wallet.Currency.Stars },
                 prefabs = { ["ViewPanel_Products.itemPrefab"] = typeof(LXC.Item_Product), ["ViewPanel_Notes.itemPrefab"] = typeof(BT.Item_Note) },
                 components = { ["ViewPanel_Products.itemList"] = typeof(UIWrapContent) },
             },
@@ -80,6 +96,21 @@ namespace Example
                     ["ViewLayout_Missions.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_Mission),
                     ["ViewLayout_Notes.itemPrefab"] = typeof(MiroLor.BattleTime.Item_Note),
                     ["ViewLayout_Products.itemPrefab"] = typeof(LorvoTix.BattleTime.Campaign.Item_Product),
+                },
+            },
+            ["Game-LowPoly"] = new Scene(typeof(Camera), typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(BZG.ViewLayout_Level), typeof(BZG.ViewLayout_LevelUI),
+                typeof(BZG.ViewLayout_Controls), typeof(BZG.ViewLayout_Briefing), typeof(BZG.ViewLayout_Tutorial), typeof(BZG.ViewLayout_Victory),
+                typeof(BZG.ViewLayout_Defeat), typeof(BZG.ContextView_Game))
+            {
+                values = { ["Camera.orthographicSize"] = 360f },
+                prefabs = { ["ViewLayout_LevelUI.itemPrefab"] = typeof(BZG.Item_Building), ["ViewLayout_Controls.itemNotePrefab"] = typeof(BT.Item_Note) },
+                components = { ["ViewLayout_Controls.gridOptions"] = typeof(UITweener), ["ViewLayout_Controls.gridBoosts"] = typeof(UITweener) },
+                panels =
+                {
+                    ["ViewLayout_Controls"] = "", ["ViewLayout_Controls.gridNotes"] = "panelHelp", ["ViewLayout_Controls.toolbarBlocker"] = "panelHelp",
+                    ["toggleSimple"] = "panelHelp", ["toggleNormal"] = "panelHelp", ["toggleExpert"] = "panelHelp", ["toggleBrutal"] = "panelHelp",
+                    ["toggleUnreal"] = "panelHelp", ["labelSimple"] = "panelHelp", ["labelNormal"] = "panelHelp", ["labelExpert"] = "panelHelp",
+                    ["labelBrutal"] = "panelHelp", ["labelUnreal"] = "panelHelp", ["ViewLayout_Briefing.buttonPlay"] = "panelHelp",
                 },
             },
         };
@@ -116,10 +147,20 @@ namespace Example
             foreach (var type in scene.roots)
             {
                 var c = new GameObject(type.Name).AddComponent(type);
+                Set(c, type.Name, scene);
                 Fill(c, scene, built, 0);
                 built.Add(c);
             }
             return true;
+        }
+
+        static void Set(Component c, string name, Scene scene)
+        {
+            foreach (var v in scene.values.Where(v => v.Key.StartsWith(name + ".")))
+            {
+                string member = v.Key.Substring(name.Length + 1);
+                if (c.GetType().GetProperty(member) is PropertyInfo p) p.SetValue(c, v.Value); else c.GetType().GetField(member)?.SetValue(c, v.Value);
+            }
         }
 
         // The project's own classes (and the tests'): anything but the stand-ins and the framework.
@@ -146,7 +187,7 @@ namespace Example
                 string key = c.GetType().Name + "." + f.Name;
                 if (!scene.prefabs.TryGetValue(key, out var prefab)) scene.prefabs.TryGetValue(f.Name, out prefab);
                 if (!scene.components.TryGetValue(key, out var carried)) scene.components.TryGetValue(f.Name, out carried);
-                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel)) panel = "panelMain";
+                if (!scene.panels.TryGetValue(key, out var panel) && !scene.panels.TryGetValue(f.Name, out panel) && !scene.panels.TryGetValue(c.GetType().Name, out panel)) panel = "panelMain";
                 var holder = f.Name.StartsWith("panel") ? null : fields.FirstOrDefault(p => p.Name == panel)?.GetValue(c) as GameObject;
                 var parent = holder ? holder : c.gameObject;
                 var ft = f.FieldType;
@@ -200,6 +241,7 @@ namespace Example
                 var c = go.AddComponent(type);
                 if (Own(type)) Fill(c, scene, built, depth + 1);
             }
+            if (component) Set(go.GetComponent(t), name, scene);
             return component ? go.GetComponent(t) : go;
         }
 
@@ -230,6 +272,11 @@ namespace Example
                     var input = Find<UIInput>(name);
                     if (input) input.value = rest; else Missing(command, name);
                     break;
+                case "touch":
+                    var xy = rest.Split(' ');
+                    var listener = Find<UIEventListener>(name);
+                    if (listener) Touch(listener.gameObject, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))); else Missing(command, name);
+                    break;
                 case "key":
                     Input.PressKey(Enum.Parse<KeyCode>(name, true));
                     Engine.Frame();
@@ -241,6 +288,16 @@ namespace Example
                 default: Console.Error.WriteLine("unknown command: " + command); break;
             }
             return !Engine.quitRequested;
+        }
+
+        /// <summary>A tap at a screen point, as NGUI's camera reports it: press, release, click.</summary>
+        static void Touch(GameObject go, Vector2 pos)
+        {
+            UICamera.currentTouchID = -1;
+            UICamera.currentTouch.pos = pos;
+            go.SendMessage("OnPress", true);
+            go.SendMessage("OnPress", false);
+            go.SendMessage("OnClick");
         }
 
         static void Missing(string command, string name) => Console.Error.WriteLine("no " + name + " to " + command);
@@ -277,7 +334,9 @@ namespace Example
                         UILabel l when l.enabled => "\"" + l.text + "\"",
                         UIButton b => b.isEnabled ? "button enabled" : "button disabled",
                         UIToggle t when t.enabled => t.value ? "toggle on" : "toggle off",
-                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture),
+                        UIProgressBar p when p.enabled => p.GetType().Name.Substring(2).ToLowerInvariant() + " " + p.value.ToString("0.##", CultureInfo.InvariantCulture)
+                            + (p.foregroundWidget && p.foregroundWidget.color != Color.white ? " " + p.foregroundWidget.color : ""),
+                        UISprite s when s.enabled && s.rightAnchor.relative > s.leftAnchor.relative => "share " + (s.rightAnchor.relative - s.leftAnchor.relative).ToString("0.##", CultureInfo.InvariantCulture) + " " + s.color,
                         _ => null,
                     };
                     if (state != null) output.WriteLine("  " + c.name + ": " + state);

@@ -14,6 +14,11 @@ namespace MiroLor.BattleTime
         public UILabel labelText1;
         public UILabel labelText2;
         public UILabel labelText3;
+        public UIPanel rootPanel;
+        /// <summary>
+        /// A press on the note (true) and its release (false).
+        /// </summary>
+        public System.Action<bool> onPressBegin;
 
         protected override void OnChange()
         {
@@ -24,6 +29,11 @@ namespace MiroLor.BattleTime
             this.SetText(this.labelText1, base._model.descText1);
             this.SetText(this.labelText2, base._model.descText2);
             this.SetText(this.labelText3, base._model.descText3);
+        }
+
+        private void OnPress(bool pressed)
+        {
+            if (onPressBegin != null) onPressBegin(pressed);
         }
 
         private void SetIcon(UISprite sprite, string icon)
