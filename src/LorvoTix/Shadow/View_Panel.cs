@@ -5,7 +5,8 @@ namespace LorvoTix.Shadow
 {
 	/// <summary>
 	/// Base of the panel views: its status drives the animator's "Status" and whether the panel's
-	/// widgets (the children of its object) are shown. A panel starts hidden when it is bound.
+	/// widgets are shown (panelMain, which holds them, or else the children of its object). A
+	/// panel starts hidden when it is bound.
 	/// </summary>
 	public class View_Panel<TVIEWPANEL> : View<TVIEWPANEL> where TVIEWPANEL : View_Panel<TVIEWPANEL>
 	{
@@ -16,6 +17,7 @@ namespace LorvoTix.Shadow
 			Blurred
 		}
 
+		public GameObject panelMain;
 		public Action<int> onStartAnimationClip = (state) => { };
 		private int _status = -1;
 
@@ -59,6 +61,11 @@ namespace LorvoTix.Shadow
 			_status = state;
 			var animator = GetComponent<Animator>();
 			if (animator) animator.SetInteger("Status", state);
+			if (panelMain)
+			{
+				panelMain.SetActive(state != (int)Status.Hidden);
+				return;
+			}
 			foreach (Transform child in transform)
 			{
 				child.gameObject.SetActive(state != (int)Status.Hidden);

@@ -105,8 +105,6 @@ namespace MiroLor.BattleTime
         /// </summary>
         void ShowDialog(bool accept, bool reject, bool verify)
         {
-            // Shown first: showing the panel shows all its widgets, then the buttons are picked.
-            view.Show();
             view.accept = accept;
             view.reject = reject;
             view.verify = verify;
@@ -114,6 +112,7 @@ namespace MiroLor.BattleTime
             view.message = Common.Dialogs.message;
             view.mainColor = Common.Dialogs.mainColor;
             view.iconName = Common.Dialogs.iconName;
+            view.Show();
             view.dontShow = _connect = false;
         }
 

@@ -149,8 +149,6 @@ namespace LorvoTix.BattleTime.Multiplayer
 			}
 
 			view.Show();
-			// Showing the panel shows every button, so the shop pair is picked again.
-			OnChangeInternetStatus(ContextView_Common.internetPossiblyAvailable);
 		}
 
 		protected void Update () 
