@@ -2,46 +2,18 @@ using UnityEngine;
 
 namespace LorvoTix.Shadow {
 	/// <summary>
-	/// IService_IronSource defines a common interface for ironSource ads (the surface of IService_Fyber).
+	/// IService_IronSource is the ironSource ads service: IService_Fyber's surface, with a singleton
+	/// of its own.
 	/// </summary>
-	public abstract class IService_IronSource {
-
-		public enum AdType {
-			BannerAd,
-			InterstitialAd,
-			RewardedVideoAd,
-			OfferwallAd
-		};
+	public abstract class IService_IronSource : IService_Fyber {
 
 		private static IService_IronSource _instance;
 
-		public System.Action<string, int> onRewarded;
-
-		public bool isInitialized { get; protected set; }
-
-		public abstract bool isBannerAvailable { get; }
-		public abstract bool isInterstitialAvailable { get; }
-		public abstract bool isRewardedVideoAvailable { get; }
-		public abstract bool isOfferwallAvailable { get; }
-
-		protected IService_IronSource() {
-			isInitialized = false;
-			ShadowDebug.Log("Service_IronSource::Instantiate");
-		}
-
-		public static IService_IronSource Instantiate() {
+		public new static IService_IronSource Instantiate() {
 			return instance;
 		}
 
-		public abstract void Initialize();
-
-		public abstract void Validate();
-
-		public abstract void Show(AdType type);
-
-		public abstract void Hide(AdType type);
-
-		public static IService_IronSource instance {
+		public new static IService_IronSource instance {
 			get {
 				// if the instance doesn't exist, create a fake one instead
 				if(_instance == null)
