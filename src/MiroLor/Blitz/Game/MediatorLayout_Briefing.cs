@@ -1,4 +1,5 @@
 using UnityEngine;
+using static MiroLor.Blitz.Game.Game;
 
 namespace MiroLor.Blitz.Game
 {
@@ -16,7 +17,7 @@ namespace MiroLor.Blitz.Game
 			view.tweenedPanelHelp.Listener += TweenedPanelHelp;
 
 			Common.SwitchLayout.Listener += SwitchLayout;
-			Game.Level.levelLoaded.Listener   += UpdateToolbarBlocker;
+			Level.levelLoaded.Listener   += UpdateToolbarBlocker;
 			UIEventListener.Get(view.toolbarBlocker.gameObject).onClick += OnClickBlocker;
 		}
 		
@@ -27,7 +28,7 @@ namespace MiroLor.Blitz.Game
 			view.tweenedPanelHelp.Listener -= TweenedPanelHelp;
 			
 			Common.SwitchLayout.Listener -= SwitchLayout;
-			Game.Level.levelLoaded.Listener   -= UpdateToolbarBlocker;
+			Level.levelLoaded.Listener   -= UpdateToolbarBlocker;
 			UIEventListener.Get(view.toolbarBlocker.gameObject).onClick -= OnClickBlocker;
 		}
 
@@ -37,9 +38,9 @@ namespace MiroLor.Blitz.Game
 
 		private void UpdateToolbarBlocker()
 		{
-			string difficulty = Game.Level.mission.GetDifficultyTitle(Game.Level.difficulty);
+			string difficulty = Level.mission.GetDifficultyTitle(Level.difficulty);
 			string message    = Localization.Get("LevelStatus_TapToPlay");
-			view.toolbarBlocker.label.text = string.Format(message, difficulty, Game.Level.mission.num);
+			view.toolbarBlocker.label.text = string.Format(message, difficulty, Level.mission.num);
 		}
 
 		private void UpdateToolbarDifficulty()
@@ -58,13 +59,13 @@ namespace MiroLor.Blitz.Game
 				// Checked when the value is exactly this tier's index minus one, so the toggle
 				// lands on the tier just above the highest one cleared; at value 4 every toggle is
 				// checked.
-				toggle.value = (Game.Level.mission.sidDifficulty.value == (int)difficulty-1 || Game.Level.mission.sidDifficulty.value == 4);
+				toggle.value = (Level.mission.sidDifficulty.value == (int)difficulty-1 || Level.mission.sidDifficulty.value == 4);
 				UISprite sprite = toggle.GetComponent<UISprite>();
 				if(sprite)
 				{
 					// Tiers whose enum value is at or below the cleared value are tinted green,
 					// the rest white.
-					sprite.color = (Game.Level.mission.sidDifficulty.value >= (int)difficulty) ? (Color32)ShadowPalette.Green : (Color32)ShadowPalette.White;
+					sprite.color = (Level.mission.sidDifficulty.value >= (int)difficulty) ? (Color32)ShadowPalette.Green : (Color32)ShadowPalette.White;
 				}
 			}
 
@@ -74,7 +75,7 @@ namespace MiroLor.Blitz.Game
 				// Example: tier value 3 gives star0 4; cleared value 1 gives star1 2, so the loop
 				// adds tags 4 and 3. When star0 is at most star1 only a single tag is shown.
 				int star0 = (int)difficulty+1;
-				int star1 = Game.Level.mission.sidDifficulty.value+1;
+				int star1 = Level.mission.sidDifficulty.value+1;
 				if(star0 <= star1)
 				{
 					stars = string.Format("[Difficulty{0}]", star0);
@@ -86,10 +87,10 @@ namespace MiroLor.Blitz.Game
 						stars += string.Format("[Difficulty{0}]", i);
 					}
 				}
-				int curCoins      = Game.Level.mission.GetRewardCoins(difficulty);
-				int curStars      = Game.Level.mission.GetRewardStars(difficulty);
-				string difficult  = Game.Level.mission.GetDifficultyTitle(difficulty);
-				string missStatus = Game.Level.mission.GetMissionStatus(difficulty);
+				int curCoins      = Level.mission.GetRewardCoins(difficulty);
+				int curStars      = Level.mission.GetRewardStars(difficulty);
+				string difficult  = Level.mission.GetDifficultyTitle(difficulty);
+				string missStatus = Level.mission.GetMissionStatus(difficulty);
 				label.text = string.Format(ModelItem_Mission.FormatItemMissionDetail, difficult, missStatus, stars, curCoins, curStars);
 			}
 		}
@@ -101,12 +102,12 @@ namespace MiroLor.Blitz.Game
 		private void OnClickButtonPlay()
 		{
 			// These checks run in order, so if several toggles are on, the last one checked wins.
-			// If none is on, Game.Level.difficulty keeps its previous value.
-			if(view.toggleSimple.value) Game.Level.difficulty = ModelItem_Mission.Difficulty.Simple;
-			if(view.toggleNormal.value) Game.Level.difficulty = ModelItem_Mission.Difficulty.Normal;
-			if(view.toggleExpert.value) Game.Level.difficulty = ModelItem_Mission.Difficulty.Expert;
-			if(view.toggleBrutal.value) Game.Level.difficulty = ModelItem_Mission.Difficulty.Brutal;
-			if(view.toggleUnreal.value) Game.Level.difficulty = ModelItem_Mission.Difficulty.Unreal;
+			// If none is on, Level.difficulty keeps its previous value.
+			if(view.toggleSimple.value) Level.difficulty = ModelItem_Mission.Difficulty.Simple;
+			if(view.toggleNormal.value) Level.difficulty = ModelItem_Mission.Difficulty.Normal;
+			if(view.toggleExpert.value) Level.difficulty = ModelItem_Mission.Difficulty.Expert;
+			if(view.toggleBrutal.value) Level.difficulty = ModelItem_Mission.Difficulty.Brutal;
+			if(view.toggleUnreal.value) Level.difficulty = ModelItem_Mission.Difficulty.Unreal;
 
 			Common.SwitchLayout.Dispatch(Layout_Name.Gameplay);
 		}
@@ -135,7 +136,7 @@ namespace MiroLor.Blitz.Game
 				case Layout_Name.Briefing:
 					// Missions whose cleared difficulty is at MinDifficulty or above open the
 					// difficulty panel. Others show the main panel with no choice.
-					if(Game.Level.mission.sidDifficulty.value >= ModelItem_Mission.MinDifficulty)
+					if(Level.mission.sidDifficulty.value >= ModelItem_Mission.MinDifficulty)
 					{
 						view.HidePanelMain();
 						view.ShowPanelHelp();

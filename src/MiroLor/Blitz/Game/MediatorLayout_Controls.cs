@@ -1,5 +1,6 @@
 using UnityEngine;
 using MiroLor.BattleTime;
+using static MiroLor.Blitz.Game.Game;
 
 namespace MiroLor.Blitz.Game
 {
@@ -27,7 +28,7 @@ namespace MiroLor.Blitz.Game
 			view.lineGreen.rightAnchor.relative = 0.75f;
 			view.lineYellow.leftAnchor.relative = 0.75f;
 
-			view.labelTimer.text = Game.Level.stringLevelTime;
+			view.labelTimer.text = Level.stringLevelTime;
 			view.labelStars.text = "[star]"+Common.Wallet.sidCashStars.value;
 
 			SetDelegate(view.buttonBoosts, "OnClickButtonBoosts");
@@ -52,7 +53,7 @@ namespace MiroLor.Blitz.Game
 			Common.applicationPause.Listener += OnPause;
 			Common.SwitchLayout.Listener     += SwitchLayout;
 			Common.Wallet.onChange           += OnChangeWallet;
-			Game.Level.levelLoaded.Listener       += UpdateToolbarBlocker;
+			Level.levelLoaded.Listener       += UpdateToolbarBlocker;
 			UIEventListener.Get(view.tweenBlocker.gameObject).onClick += OnClickBlocker;
 		}
 
@@ -86,7 +87,7 @@ namespace MiroLor.Blitz.Game
 			Common.applicationPause.Listener -= OnPause;
 			Common.SwitchLayout.Listener     -= SwitchLayout;
 			Common.Wallet.onChange           -= OnChangeWallet;
-			Game.Level.levelLoaded.Listener       -= UpdateToolbarBlocker;
+			Level.levelLoaded.Listener       -= UpdateToolbarBlocker;
 			UIEventListener.Get(view.tweenBlocker.gameObject).onClick -= OnClickBlocker;
 		}
 
@@ -131,9 +132,9 @@ namespace MiroLor.Blitz.Game
 
 		private void UpdateToolbarBlocker()
 		{
-			string difficulty = Game.Level.mission.GetDifficultyTitle(Game.Level.difficulty);
+			string difficulty = Level.mission.GetDifficultyTitle(Level.difficulty);
 			string message    = Localization.Get("LevelStatus_TapToContinue");
-			view.toolbarBlocker.label.text = string.Format(message, difficulty, Game.Level.mission.num);
+			view.toolbarBlocker.label.text = string.Format(message, difficulty, Level.mission.num);
 		}
 
 		//
@@ -143,13 +144,13 @@ namespace MiroLor.Blitz.Game
 		private void OnFocus(bool focus)
 		{
 			if(focus) return;
-			if(Game.Level.battleIsPaused) return;
+			if(Level.battleIsPaused) return;
 			if(!view.gridOptions || !view.tweenBlocker) return;
 			
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.PlayForward();
 
-			Game.Level.battleIsPaused = true;
+			Level.battleIsPaused = true;
 			NGUITools.SetActive(view.tweenBlocker.gameObject, true);
 			view.tweenBlocker.PlayForward();
 			view.buttonOptions.normalSprite = "FBBZUI_Button_PlayAlt";
@@ -158,13 +159,13 @@ namespace MiroLor.Blitz.Game
 		private void OnPause(bool pause)
 		{
 			if(!pause) return;
-			if(Game.Level.battleIsPaused) return;
+			if(Level.battleIsPaused) return;
 			if(!view.gridOptions || !view.tweenBlocker) return;
 
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.PlayForward();
 
-			Game.Level.battleIsPaused = true;
+			Level.battleIsPaused = true;
 			NGUITools.SetActive(view.tweenBlocker.gameObject, true);
 			view.tweenBlocker.PlayForward();
 			view.buttonOptions.normalSprite = "FBBZUI_Button_PlayAlt";
@@ -185,7 +186,7 @@ namespace MiroLor.Blitz.Game
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.PlayReverse();
 
-			Game.Level.battleIsPaused = false;
+			Level.battleIsPaused = false;
 			view.tweenBlocker.PlayReverse();
 			view.buttonOptions.normalSprite = "FBBZUI_Button_Pause";
 			view.HidePanelHelp();
@@ -196,7 +197,7 @@ namespace MiroLor.Blitz.Game
 			if(Common.Wallet.sidCashStars.value >= 1)
 			{
 				Common.Wallet.sidCashStars.DecValue(1);
-				Game.Level.humanPlayer.boostTimers[(int)boost] += Common.Heroes.GetBoostDuration(boost);
+				Level.humanPlayer.boostTimers[(int)boost] += Common.Heroes.GetBoostDuration(boost);
 
 				if(!view.gridBoosts || !view.tweenBlocker) return;
 
@@ -272,7 +273,7 @@ namespace MiroLor.Blitz.Game
 			UITweener optionsTweens = view.gridOptions.GetComponent<UITweener>();
 			          optionsTweens.Toggle();
 
-			Game.Level.battleIsPaused = (optionsTweens.direction == AnimationOrTween.Direction.Forward);
+			Level.battleIsPaused = (optionsTweens.direction == AnimationOrTween.Direction.Forward);
 			if(optionsTweens.direction == AnimationOrTween.Direction.Forward)
 			{
 				NGUITools.SetActive(view.tweenBlocker.gameObject, true);
@@ -314,25 +315,25 @@ namespace MiroLor.Blitz.Game
 
 		private void Update()
 		{
-			if(view.lineRed && view.lineBlue && view.lineGreen && view.lineYellow && !Game.Level.battleIsPaused)
+			if(view.lineRed && view.lineBlue && view.lineGreen && view.lineYellow && !Level.battleIsPaused)
 			{
-				float summResources = LevelVO_Player.allResources - Game.Level.Player(0).curResources;
-				view.lineRed.enabled    = Game.Level.Player(1).curResources > 0;
-				view.lineBlue.enabled   = Game.Level.Player(2).curResources > 0;
-				view.lineGreen.enabled  = Game.Level.Player(3).curResources > 0;
-				view.lineYellow.enabled = Game.Level.Player(4).curResources > 0;
+				float summResources = LevelVO_Player.allResources - Level.Player(0).curResources;
+				view.lineRed.enabled    = Level.Player(1).curResources > 0;
+				view.lineBlue.enabled   = Level.Player(2).curResources > 0;
+				view.lineGreen.enabled  = Level.Player(3).curResources > 0;
+				view.lineYellow.enabled = Level.Player(4).curResources > 0;
 				
 				if(summResources > 0)
 				{
-					float value = Game.Level.Player(1).curResources/summResources;
+					float value = Level.Player(1).curResources/summResources;
 					view.lineRed.rightAnchor.relative  = value;
 					view.lineBlue.leftAnchor.relative  = value;
 					
-					value += Game.Level.Player(2).curResources/summResources;
+					value += Level.Player(2).curResources/summResources;
 					view.lineBlue.rightAnchor.relative = value;
 					view.lineGreen.leftAnchor.relative = value;
 
-					value += Game.Level.Player(3).curResources/summResources;
+					value += Level.Player(3).curResources/summResources;
 					view.lineGreen.rightAnchor.relative = value;
 					view.lineYellow.leftAnchor.relative = value;
 				}
@@ -340,7 +341,7 @@ namespace MiroLor.Blitz.Game
 
 			if(view.labelTimer)
 			{
-				view.labelTimer.text = Game.Level.stringLevelTime;
+				view.labelTimer.text = Level.stringLevelTime;
 			}
 		}
 	}

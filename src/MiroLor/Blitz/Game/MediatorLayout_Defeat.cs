@@ -1,4 +1,5 @@
 using UnityEngine.SceneManagement;
+using static MiroLor.Blitz.Game.Game;
 
 namespace MiroLor.Blitz.Game
 {
@@ -14,7 +15,7 @@ namespace MiroLor.Blitz.Game
 
 			SetDelegate(view.buttonReplay, "OnClickButtonReplay");
 			SetDelegate(view.buttonNext, "OnClickButtonNext");
-			Game.Level.levelFailed.Listener += UpdateToolbarStats;
+			Level.levelFailed.Listener += UpdateToolbarStats;
 			Common.SwitchLayout.Listener += SwitchLayout;
 			view.tweenedPanelMain.Listener += OnTweenPanelMain;
 		}
@@ -25,7 +26,7 @@ namespace MiroLor.Blitz.Game
 			
 			DelDelegate(view.buttonReplay);
 			DelDelegate(view.buttonNext);
-			Game.Level.levelFailed.Listener -= UpdateToolbarStats;
+			Level.levelFailed.Listener -= UpdateToolbarStats;
 			Common.SwitchLayout.Listener -= SwitchLayout;
 			view.tweenedPanelMain.Listener -= OnTweenPanelMain;
 		}
@@ -36,12 +37,12 @@ namespace MiroLor.Blitz.Game
 
 		private void UpdateToolbarStats()
 		{
-			int statKills = Game.Level.humanPlayer.GetCounter(LevelVO_Player.Counters.KilledUnits_All);
-			int statGrabs = Game.Level.humanPlayer.GetCounter(LevelVO_Player.Counters.CapturedBuildings_All);
+			int statKills = Level.humanPlayer.GetCounter(LevelVO_Player.Counters.KilledUnits_All);
+			int statGrabs = Level.humanPlayer.GetCounter(LevelVO_Player.Counters.CapturedBuildings_All);
 
 			view.kills	= statKills.ToString();
 			view.grabs	= statGrabs.ToString();
-			view.time	= Game.Level.stringLevelTime;
+			view.time	= Level.stringLevelTime;
 			// A defeat gives no reward, so coins and stars are always set to zero here.
 			view.coins	= 0;
 			view.stars	= 0;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using static MiroLor.Blitz.Game.Game;
 
 namespace MiroLor.Blitz.Game
 {
@@ -14,14 +15,14 @@ namespace MiroLor.Blitz.Game
 			base.OnRegister();
 
 			Common.SwitchLayout.Listener += OnSwitchLayout;
-			Game.Level.levelLoaded.Listener   += OnLoadedMap;
+			Level.levelLoaded.Listener   += OnLoadedMap;
 		}
 
 		protected override void OnRemove()
 		{
 			base.OnRemove();
 			Common.SwitchLayout.Listener -= OnSwitchLayout;
-			Game.Level.levelLoaded.Listener   -= OnLoadedMap;
+			Level.levelLoaded.Listener   -= OnLoadedMap;
 		}
 
 		//
@@ -35,7 +36,7 @@ namespace MiroLor.Blitz.Game
 			if(binder && prefab)
 			{
 				ShadowTools.DestroyAllChildren(binder);
-				foreach(LevelVO_Building data in Game.Level.listOfBuildings)
+				foreach(LevelVO_Building data in Level.listOfBuildings)
 				{
 					GameObject      go  = NGUITools.AddChild(binder, prefab);
 					Item_Building   vo  = go.GetComponent<Item_Building>();
