@@ -1,3 +1,4 @@
+using Model_Tutorial = LorvoTix.Shadow.ModelItem_Tutorial;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -14,12 +15,12 @@ private static ModelHost_Tutorials _instance;
 // inner properties----------------------------
 
 // outer fields and properties-----------------
-private Dictionary<string, ModelItem_Tutorial> _collection = new Dictionary<string, ModelItem_Tutorial>();
+private Dictionary<string, Model_Tutorial> _collection = new Dictionary<string, Model_Tutorial>();
 //--------------------------------------
 private ModelHost_Tutorials()
 {
   // get collection----------------------
-  _collection = new Dictionary<string, ModelItem_Tutorial>();
+  _collection = new Dictionary<string, Model_Tutorial>();
   // This uses the same load, parse and unload order as the other hosts. A missing asset makes
   // data1 null.
   TextAsset data1 = Resources.Load<TextAsset>("HostsJSON/FBBZHost_Tutorials");
@@ -46,7 +47,7 @@ private void FromJSON(JSONObject jo)
     // Only "Tutorial" entries are read. They are looked up later by their name.
     for (int i = 0; i < jo.list.Count; i++) {
       if (jo.keys[i] == "Tutorial")  {
-        var result = new ModelItem_Tutorial(jo.list[i]);
+        var result = new Model_Tutorial(jo.list[i]);
         // A repeated tutorial name makes Add throw and aborts construction.
         _collection.Add(result.name, result);
       }
@@ -58,7 +59,7 @@ public void ToJSON()
 {
 }
 //--------------------------------------
-public ModelItem_Tutorial GetTutorial(string name)
+public Model_Tutorial GetTutorial(string name)
 {
   // initial condition
   if (_collection.ContainsKey(name) == false) return null;

@@ -1,10 +1,11 @@
+using Model_Tutorial = LorvoTix.Shadow.ModelItem_Tutorial;
 using strange.extensions.signal.impl;
 //---------------------------------------------------
 
 namespace MiroLor.Blitz
 {
 //-----------------------------------------------
-public class Signal_ShowTutorial : Signal<ModelItem_Tutorial>
+public class Signal_ShowTutorial : Signal<Model_Tutorial>
 {
 // inner fields--------------------------------
 private static Signal_ShowTutorial _instance;

@@ -1,3 +1,4 @@
+using Model_Tutorial = LorvoTix.Shadow.ModelItem_Tutorial;
 using UnityEngine;
 
 namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layout<ViewLayout_Level> {
@@ -135,7 +136,7 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
     void OnAttkBuilding(int playerID, LevelVO_Building building) {
         //tutorial: M003
         if (Game.Level.mission.num == 3 && Game.Level.IsHuman(playerID) && building.nodeID == 2) {
-            ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M003_FortShow");
+            Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M003_FortShow");
             if (tut1 != null && tut1.sidCompleted.value == 0) {
                 Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                 Common.ShowTutorial.Dispatch(tut1);
@@ -146,7 +147,7 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
         if (Game.Level.mission.num == 4 && Game.Level.IsHuman(playerID)) {
             // In mission 4 the cannon hint fires for an attack on either node 6 or node 14.
             if (building.nodeID ==  6 || building.nodeID == 14) {
-                ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M004_CannonShow");
+                Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M004_CannonShow");
                 if (tut1 != null && tut1.sidCompleted.value == 0) {
                     Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                     Common.ShowTutorial.Dispatch(tut1);
@@ -163,7 +164,7 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
     void OnGrabBuilding(int playerID, LevelVO_Building building) {
         //tutorial: M001
         if (Game.Level.mission.num == 1 && Game.Level.IsHuman(playerID) && building.nodeID == 2) {
-            ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M001_GroupAttack");
+            Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M001_GroupAttack");
             if (tut1 != null && tut1.sidCompleted.value == 0) {
                 Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                 Common.ShowTutorial.Dispatch(tut1);
@@ -173,13 +174,13 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
         //tutorial: M002
         if (Game.Level.mission.num == 2) {
             if (Game.Level.IsHuman(playerID) && building.nodeID == 0) {
-                ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_A");
+                Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_A");
                 if (tut1 != null && tut1.sidCompleted.value == 0) {
                     Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                     Common.ShowTutorial.Dispatch(tut1);
                 }
 
-                ModelItem_Tutorial tut2 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_B");
+                Model_Tutorial tut2 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_B");
                 // Showing tutorial A also marks tutorial B completed, so only one of the two M002
                 // hints ever appears, whichever building is grabbed first. MaxValue only raises
                 // the stored value, so an already completed flag stays at 1.
@@ -187,13 +188,13 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
             }
 
             if (Game.Level.IsHuman(playerID) && building.nodeID == 2) {
-                ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_B");
+                Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_B");
                 if (tut1 != null && tut1.sidCompleted.value == 0) {
                     Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                     Common.ShowTutorial.Dispatch(tut1);
                 }
 
-                ModelItem_Tutorial tut2 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_A");
+                Model_Tutorial tut2 = Common.Tutorials.GetTutorial("Tutorial_M002_MassiveAttack_A");
                 // Mirror of the step above: showing B marks A completed, so a later grab of node 0
                 // will not show A.
                 tut2.sidCompleted.MaxValue(1); //mark the tutorial as completed after showing the tut_B
@@ -203,7 +204,7 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
         //tutorial: M004
         if (Game.Level.mission.num == 4) {
             if (Game.Level.IsHuman(playerID) && building.nodeID == 10) {
-                ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M004_StableAccum");
+                Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M004_StableAccum");
                 if (tut1 != null && tut1.sidCompleted.value == 0) {
                     Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                     Common.ShowTutorial.Dispatch(tut1);
@@ -212,7 +213,7 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
             // Grabbing node 6 in mission 4 shows the accumulation hint, while attacking the same
             // node shows the cannon hint in OnAttkBuilding.
             if (Game.Level.IsHuman(playerID) && building.nodeID ==  6) {
-                ModelItem_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M004_CannonAccum");
+                Model_Tutorial tut1 = Common.Tutorials.GetTutorial("Tutorial_M004_CannonAccum");
                 if (tut1 != null && tut1.sidCompleted.value == 0) {
                     Common.SwitchLayout.Dispatch(Layout_Name.Tutorial);
                     Common.ShowTutorial.Dispatch(tut1);

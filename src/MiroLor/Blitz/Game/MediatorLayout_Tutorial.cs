@@ -1,3 +1,4 @@
+using Model_Tutorial = LorvoTix.Shadow.ModelItem_Tutorial;
 using UnityEngine.UI;
 
 namespace MiroLor.Blitz.Game
@@ -36,7 +37,7 @@ namespace MiroLor.Blitz.Game
 			Common.SwitchLayout.Dispatch(Layout_Name.Gameplay);
 		}
 
-		private void ShowTutorial(ModelItem_Tutorial tutorial)
+		private void ShowTutorial(Model_Tutorial tutorial)
 		{
 			// MaxValue(1) is called on every show, so the tutorial is marked completed even if it
 			// is closed at once.
