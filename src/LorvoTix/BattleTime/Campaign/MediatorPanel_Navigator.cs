@@ -116,9 +116,8 @@ namespace LorvoTix.BattleTime.Campaign
 		protected override void OnInit()
 		{
 			base.OnInit();
-			// The current mission fills the info and asks for its board, keyed by the mission
-			// number as a string. The campaign board passes no mission key. Both results fill the
-			// small rank lists on this panel.
+			// The mission board is keyed by the current mission number as a string. The campaign
+			// board passes no mission key. Both results fill the small rank lists on this panel.
 			OnChangeCurrentMission(ModelHost_Missions.instance.currentMission);
 			IService_GameSparks.instance.LeaderboardsAroundMe("Player_CampaignScore", string.Empty, OnSuccessedCampaignRank, OnFailedCampaignRank);
 		}
