@@ -16,8 +16,6 @@ namespace LorvoTix.BattleTime.Campaign
 		protected override void OnPrep()
 		{
 			base.OnPrep();
-			// The bar is always on screen; it is shown before its buttons are picked below.
-			view.Show();
 			
 			// The order of these calls matters: the later calls win. Rewarded video and offerwall
 			// are hidden and then shown again, so they end up visible, while banner and

@@ -48,5 +48,14 @@ namespace LorvoTix.BattleTime.Campaign
 		public GameObject itemLeaderMissionRankPrefab;
 		public GameObject itemLeaderCampaignRankList;
 		public GameObject itemLeaderCampaignRankPrefab;
+
+		/// <summary>
+		/// The bar is always on screen: shown as it is bound, before the mediator picks its buttons.
+		/// </summary>
+		public override void OnBind()
+		{
+			base.OnBind();
+			Show();
+		}
 	}
 }
