@@ -716,9 +716,6 @@ namespace LorvoTix.BattleTime.Campaign
 			}
 		}
 		
-		/// <summary>
-		/// Play stands on the map; every other layout shows the Map button in its place.
-		/// </summary>
 		private void OnSwitchLayout(Layout_Name layout)
 		{
 			NGUITools.SetActiveSelf(view.buttonPlay.gameObject, layout == Layout_Name.Campaign_Map);
