@@ -153,6 +153,8 @@ namespace MiroLor.Blitz.Menu
 
         public void ShowLayer_Artefacts()
         {
+            // The heroes' artefacts: their skills and boosts, on the Stats screen.
+            Common.SwitchLayout.Dispatch(Layout_Name.Stats);
         }
 
         public void ShowLayer_Awards()
