@@ -1,6 +1,7 @@
 namespace MiroLor.BattleTime
 {
     using System;
+    using static MiroLor;
     using System.Runtime.CompilerServices;
 
     public class Command_PurchaseProduct : Command<Command_PurchaseProduct>
@@ -10,8 +11,8 @@ namespace MiroLor.BattleTime
             base.OnInstance();
             // Each static store event is routed to the Execute overload whose parameters match its
             // Action signature.
-            MiroLor.Store.onPurchaseProduct += new Action<string, bool>(this.Execute);
-            MiroLor.Store.onPurchaseProcessingComplete += new Action<int, int>(this.Execute);
+            Store.onPurchaseProduct += new Action<string, bool>(this.Execute);
+            Store.onPurchaseProcessingComplete += new Action<int, int>(this.Execute);
         }
 
         /// <summary>
@@ -100,12 +101,12 @@ namespace MiroLor.BattleTime
             {
                 case Model_Wallet.Currency.Coins:
                     Common.Wallet.sidCashCoins.IncValue(cash);
-                    MiroLor.Awards.IncCounter(ModelItem_Award.Counters.PlayerGotCoins, cash);
+                    Awards.IncCounter(ModelItem_Award.Counters.PlayerGotCoins, cash);
                     return;
 
                 case Model_Wallet.Currency.Stars:
                     Common.Wallet.sidCashStars.IncValue(cash);
-                    MiroLor.Awards.IncCounter(ModelItem_Award.Counters.PlayerGotStars, cash);
+                    Awards.IncCounter(ModelItem_Award.Counters.PlayerGotStars, cash);
                     return;
             }
         }

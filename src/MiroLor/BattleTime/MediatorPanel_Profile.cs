@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using GameSparks.Core;
+using static MiroLor.MiroLor;
 
 namespace MiroLor.BattleTime {
     /// <summary>
@@ -20,7 +21,7 @@ namespace MiroLor.BattleTime {
             
             Common.SwitchLayout.onSwitchLayout += this.OnSwitchLayout;
 
-            MiroLor.Cloud.onAuthenticated += OnAuthenticateServer;
+            Cloud.onAuthenticated += OnAuthenticateServer;
 
             if (view.widgetLock) {
                 UIEventListener.Get(view.widgetLock).onClick += this.OnClickLock;
@@ -37,7 +38,7 @@ namespace MiroLor.BattleTime {
 
             Common.SwitchLayout.onSwitchLayout -= this.OnSwitchLayout;
 
-            MiroLor.Cloud.onAuthenticated -= OnAuthenticateServer;
+            Cloud.onAuthenticated -= OnAuthenticateServer;
 
             if (view.widgetLock) {
                 UIEventListener.Get(view.widgetLock).onClick -= this.OnClickLock;
@@ -57,7 +58,7 @@ namespace MiroLor.BattleTime {
         }
 
         void OnClickButtonRestore() {
-            MiroLor.Cloud.Authenticate();
+            Cloud.Authenticate();
         }
 
         /// <summary>
@@ -65,8 +66,8 @@ namespace MiroLor.BattleTime {
         /// and progress is wiped only in the callback.
         /// </summary>
         void OnClickButtonReset() {
-            Common.Dialogs.header = MiroLor.Local.Get("DialogBox_Header_GameProgressReset");
-            Common.Dialogs.message = MiroLor.Local.Get("DialogBox_Message_GameProgressReset");
+            Common.Dialogs.header = Local.Get("DialogBox_Header_GameProgressReset");
+            Common.Dialogs.message = Local.Get("DialogBox_Message_GameProgressReset");
             Common.Dialogs.mainColor = ShadowPalette.White;
             Common.Dialogs.iconName = "Button_Restart";
             Common.Dialogs.onButton = OnCallbackDialogGameReset;
@@ -81,7 +82,7 @@ namespace MiroLor.BattleTime {
                 case ModelHost_Dialogs.Buttons.Accept:
                     // Prefs are reset before the Campaign scene reloads, so the new scene starts
                     // from default progress. Reject and any other button leave progress untouched.
-                    MiroLor.Cloud.DefPlayerPrefs();
+                    Cloud.DefPlayerPrefs();
                     SceneManager.LoadScene("Campaign");
                     break;
                 case ModelHost_Dialogs.Buttons.Reject:

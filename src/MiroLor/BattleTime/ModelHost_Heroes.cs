@@ -2,6 +2,7 @@ using Enum_Skills = MiroLor.Blitz.Enum_Skills;
 using Enum_Boosts = MiroLor.Blitz.Enum_Boosts;
 namespace MiroLor.BattleTime
 {
+    using static MiroLor;
     using System.Runtime.CompilerServices;
     using UnityEngine;
 
@@ -78,7 +79,7 @@ namespace MiroLor.BattleTime
 
         public string GetSkillHeader(Enum_Skills skill)
         {
-            return MiroLor.Local.Get("Skill_Header_" + skill.ToString());
+            return Local.Get("Skill_Header_" + skill.ToString());
         }
 
         public string GetSkillParams(Enum_Skills skill)
@@ -86,7 +87,7 @@ namespace MiroLor.BattleTime
             // The 1 is subtracted so a total of 1.25 shows as 0.25. With no matching hero, the
             // total is 0 and shows as -1.
             float num = this.GetSkillValue(skill) - 1f;
-            return string.Format(MiroLor.Local.Get("Skill_Params"), skill, num);
+            return string.Format(Local.Get("Skill_Params"), skill, num);
         }
 
         /// <summary>
@@ -108,7 +109,7 @@ namespace MiroLor.BattleTime
 
         public string GetBoostHeader(Enum_Boosts boost)
         {
-            return MiroLor.Local.Get("Boost_Header_" + boost.ToString());
+            return Local.Get("Boost_Header_" + boost.ToString());
         }
 
         public string GetBoostParams(Enum_Boosts boost)
@@ -116,7 +117,7 @@ namespace MiroLor.BattleTime
             // Same offset as for skills: a total of 1.5 shows as 0.5.
             float num = this.GetBoostValue(boost) - 1f;
             float num2 = this.GetBoostDuration(boost);
-            return string.Format(MiroLor.Local.Get("Boost_Params"), boost.ToString(), num, num2);
+            return string.Format(Local.Get("Boost_Params"), boost.ToString(), num, num2);
         }
 
         /// <summary>
