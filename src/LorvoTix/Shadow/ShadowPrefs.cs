@@ -41,8 +41,7 @@ namespace LorvoTix.Shadow
 			{
 				None,
 				Set,
-				Max,
-				Min
+				Max
 			}
 
 			// Changes since the last sync, and the full state, per merge rule.
@@ -71,7 +70,12 @@ namespace LorvoTix.Shadow
 			/// </summary>
 			public static void Sync(Dictionary<string, object> prefs)
 			{
-				Apply(prefs);
+				if (prefs == null) return;
+				foreach (var pair in prefs)
+				{
+					Field field;
+					if (pair.Value != null && fields.TryGetValue(pair.Key, out field)) field.Take(pair.Value);
+				}
 			}
 
 			/// <summary>
@@ -79,17 +83,7 @@ namespace LorvoTix.Shadow
 			/// </summary>
 			public static void Recv(Dictionary<string, object> prefs)
 			{
-				Apply(prefs);
-			}
-
-			static void Apply(Dictionary<string, object> prefs)
-			{
-				if (prefs == null) return;
-				foreach (var pair in prefs)
-				{
-					Field field;
-					if (pair.Value != null && fields.TryGetValue(pair.Key, out field)) field.Take(pair.Value);
-				}
+				Sync(prefs);
 			}
 
 			protected abstract string stored { get; }
@@ -124,138 +118,85 @@ namespace LorvoTix.Shadow
 				switch (type)
 				{
 					case ChangeType.Max: return full ? maxValueList : maxValueBuffer;
-					case ChangeType.Min: return full ? minValueList : minValueBuffer;
 					case ChangeType.Set: return full ? setValueList : setValueBuffer;
 					default: return null;
 				}
 			}
 		}
 
-		public class FieldInt : Field
+		/// <summary>
+		/// A field of one value type: it reads its stored text once and writes it on every change.
+		/// </summary>
+		public abstract class Field<T> : Field
 		{
-			public Action<int> onChange = (value) => { };
-			readonly int _default;
-			int _value;
+			public Action<T> onChange = (value) => { };
+			readonly T _default;
+			protected T _value;
 
-			public FieldInt(Model owner, string key, int defaultValue, ChangeType changeType) : base(owner, key, changeType)
+			protected Field(Model owner, string key, T defaultValue, ChangeType changeType) : base(owner, key, changeType)
 			{
 				_default = defaultValue;
 				string text;
-				_value = Load(out text) && int.TryParse(text, out var v) ? v : defaultValue;
+				_value = Load(out text) && Parse(text, out var v) ? v : defaultValue;
 				Listed();
 			}
+
+			protected abstract bool Parse(string text, out T value);
+
+			public T value
+			{
+				get { return _value; }
+				set { SetValue(value); }
+			}
+
+			public void SetValue(T value) { Set(value, true); }
+
+			protected void Set(T value, bool buffer)
+			{
+				if (EqualityComparer<T>.Default.Equals(value, _value)) return;
+				_value = value;
+				Changed(buffer);
+				onChange(value);
+			}
+
+			protected override object boxed { get { return _value; } }
+			internal override void Reset() { Set(_default, false); }
+		}
+
+		public class FieldInt : Field<int>
+		{
+			public FieldInt(Model owner, string key, int defaultValue, ChangeType changeType) : base(owner, key, defaultValue, changeType) { }
 
 			public static FieldInt Register(string key, int defaultValue, ChangeType changeType)
 			{
 				return new FieldInt(null, key, defaultValue, changeType);
 			}
 
-			public int value
-			{
-				get { return _value; }
-				set { SetValue(value); }
-			}
-
-			public void SetValue(int value) { Set(value, true); }
 			public void MaxValue(int value) { SetValue(Math.Max(_value, value)); }
-			public void MinValue(int value) { SetValue(Math.Min(_value, value)); }
 			public void IncValue(int value) { SetValue(_value + value); }
 			public void DecValue(int value) { SetValue(_value - value); }
 
-			void Set(int value, bool buffer)
-			{
-				if (value == _value) return;
-				_value = value;
-				Changed(buffer);
-				onChange(value);
-			}
-
+			protected override bool Parse(string text, out int value) { return int.TryParse(text, out value); }
 			protected override string stored { get { return _value.ToString(); } }
-			protected override object boxed { get { return _value; } }
 			protected override void Take(object value) { Set(Convert.ToInt32(value), false); }
-			internal override void Reset() { Set(_default, false); }
 		}
 
-		public class FieldFloat : Field
+		public class FieldFloat : Field<float>
 		{
-			public Action<float> onChange = (value) => { };
-			readonly float _default;
-			float _value;
+			public FieldFloat(Model owner, string key, float defaultValue, ChangeType changeType) : base(owner, key, defaultValue, changeType) { }
 
-			public FieldFloat(Model owner, string key, float defaultValue, ChangeType changeType) : base(owner, key, changeType)
-			{
-				_default = defaultValue;
-				string text;
-				_value = Load(out text) && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
-				Listed();
-			}
-
-			public static FieldFloat Register(string key, float defaultValue, ChangeType changeType)
-			{
-				return new FieldFloat(null, key, defaultValue, changeType);
-			}
-
-			public float value
-			{
-				get { return _value; }
-				set { SetValue(value); }
-			}
-
-			public void SetValue(float value) { Set(value, true); }
-
-			void Set(float value, bool buffer)
-			{
-				if (value == _value) return;
-				_value = value;
-				Changed(buffer);
-				onChange(value);
-			}
-
+			protected override bool Parse(string text, out float value) { return float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value); }
 			protected override string stored { get { return _value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); } }
-			protected override object boxed { get { return _value; } }
 			protected override void Take(object value) { Set(Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture), false); }
-			internal override void Reset() { Set(_default, false); }
 		}
 
-		public class FieldString : Field
+		public class FieldString : Field<string>
 		{
-			public Action<string> onChange = (value) => { };
-			readonly string _default;
-			string _value;
+			public FieldString(Model owner, string key, string defaultValue, ChangeType changeType) : base(owner, key, defaultValue, changeType) { }
 
-			public FieldString(Model owner, string key, string defaultValue, ChangeType changeType) : base(owner, key, changeType)
-			{
-				_default = defaultValue;
-				string text;
-				_value = Load(out text) ? text : defaultValue;
-				Listed();
-			}
-
-			public static FieldString Register(string key, string defaultValue, ChangeType changeType)
-			{
-				return new FieldString(null, key, defaultValue, changeType);
-			}
-
-			public string value
-			{
-				get { return _value; }
-				set { SetValue(value); }
-			}
-
-			public void SetValue(string value) { Set(value, true); }
-
-			void Set(string value, bool buffer)
-			{
-				if (value == _value) return;
-				_value = value;
-				Changed(buffer);
-				onChange(value);
-			}
-
+			protected override bool Parse(string text, out string value) { value = text; return true; }
 			protected override string stored { get { return _value ?? ""; } }
-			protected override object boxed { get { return _value; } }
 			protected override void Take(object value) { Set(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), false); }
-			internal override void Reset() { Set(_default, false); }
 		}
 	}
 }
