@@ -21,12 +21,16 @@ namespace LorvoTix.Shadow
 		}
 
 		/// <summary>
-		/// Drops every stored value and sets each field back to its default.
+		/// Drops every stored value and every change not yet synced, and sets each field back to its
+		/// default.
 		/// </summary>
 		public static void DeleteAll()
 		{
 			PlayerPrefs.DeleteAll();
-			foreach (var field in new List<Field>(Field.fields.Values)) field.Reset();
+			foreach (var field in Field.fields.ToArray()) field.Reset();
+			Field.maxValueBuffer.Clear();
+			Field.minValueBuffer.Clear();
+			Field.setValueBuffer.Clear();
 		}
 
 		static string Hash(string key, string value)
@@ -51,7 +55,8 @@ namespace LorvoTix.Shadow
 			public static Dictionary<string, object> maxValueList = new Dictionary<string, object>();
 			public static Dictionary<string, object> minValueList = new Dictionary<string, object>();
 			public static Dictionary<string, object> setValueList = new Dictionary<string, object>();
-			internal static readonly Dictionary<string, Field> fields = new Dictionary<string, Field>();
+			// Every field, several of one key too (each edition's models name some keys alike).
+			internal static readonly List<Field> fields = new List<Field>();
 
 			public readonly string key;
 			public readonly ChangeType changeType;
@@ -62,7 +67,7 @@ namespace LorvoTix.Shadow
 				_owner = owner;
 				this.key = key;
 				this.changeType = changeType;
-				fields[key] = this;
+				fields.Add(this);
 			}
 
 			/// <summary>
@@ -70,11 +75,11 @@ namespace LorvoTix.Shadow
 			/// </summary>
 			public static void Sync(Dictionary<string, object> prefs)
 			{
+				object value;
 				if (prefs == null) return;
-				foreach (var pair in prefs)
+				foreach (var field in fields.ToArray())
 				{
-					Field field;
-					if (pair.Value != null && fields.TryGetValue(pair.Key, out field)) field.Take(pair.Value);
+					if (prefs.TryGetValue(field.key, out value) && value != null) field.Take(value);
 				}
 			}
 
