@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LorvoTix.Shadow
 {
 	/// <summary>
@@ -15,9 +13,6 @@ namespace LorvoTix.Shadow
 		{
 			isInitialized = false;
 			isAuthenticated = false;
-			isAuthenticationProcess = false;
-
-			isLogged = false;
 
 			ShadowDebug.Log("IService_GooglePlayGames::Instantiate");
 		}
@@ -44,11 +39,8 @@ namespace LorvoTix.Shadow
 
 		public bool isInitialized { get; protected set; }
 		public bool isAuthenticated { get; protected set; }
-		public bool isAuthenticationProcess { get; protected set; }
-		public bool isLogged { get; protected set; }
 
 		public abstract string userID { get; }
-		public abstract string userName { get; }
 
 		public abstract void Initialize();
 		public abstract void Authenticate();

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LorvoTix.Shadow {
 	/// <summary>
 	/// IService_IronSource is the ironSource ads service: IService_Fyber's surface, with a singleton

@@ -6,10 +6,7 @@ namespace LorvoTix.Shadow {
 
 		private static IService_TrialPay _instance;
 
-		public bool isInitialized { get; protected set; }
-
 		protected IService_TrialPay() {
-			isInitialized = false;
 			ShadowDebug.Log("IService_TrialPay::Instantiate");
 		}
 

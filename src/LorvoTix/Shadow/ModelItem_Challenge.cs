@@ -6,11 +6,6 @@ namespace LorvoTix.Shadow
 	public class ModelItem_Challenge : ModelItem<ModelItem_Challenge>
 	{
 		public string challengeShortCode;
-		public string state;
-		public string challengerId;
-		public string challengerName;
-		public string challengedId;
-		public string challengedName;
 
 		public ModelItem_Challenge() {}
 

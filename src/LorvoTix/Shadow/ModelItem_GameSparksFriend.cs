@@ -1,12 +1,11 @@
 namespace LorvoTix.Shadow
 {
 	/// <summary>
-	/// A friend on the backend, with the Facebook account linked to it if any.
+	/// A friend on the backend.
 	/// </summary>
 	public class ModelItem_GameSparksFriend : ModelItem<ModelItem_GameSparksFriend>
 	{
 		public string displayName;
-		public string FBID;
 
 		public ModelItem_GameSparksFriend() {}
 
@@ -15,7 +14,6 @@ namespace LorvoTix.Shadow
 			ModelItem_Message.FillByName(this, jo);
 			ID = jo["id"] ? jo["id"].str : null;
 			name = displayName;
-			FBID = jo["externalIds"] && jo["externalIds"]["FB"] ? jo["externalIds"]["FB"].str : null;
 		}
 	}
 }

@@ -5,7 +5,6 @@ namespace LorvoTix.Shadow
 	/// </summary>
 	public class ModelItem_Message_Challenge : ModelItem_Message
 	{
-		public string		challengeId;
 		public string		challengeShortCode;
 		public string		partition;
 		public string		challengerName;

@@ -10,13 +10,10 @@ namespace LorvoTix.Shadow
 		public class RTPlayer
 		{
 			public string id;
-			public string displayName;
 			public int peerId;
 			public bool isOnline;
 		}
 
-		public string matchId;
-		public string matchShortCode;
 		public string hostURL;
 		public int port;
 		public string accessToken;
@@ -24,15 +21,13 @@ namespace LorvoTix.Shadow
 
 		public RTSessionInfo(ShadowJSON jo)
 		{
-			matchId = jo["matchId"] ? jo["matchId"].str : null;
-			matchShortCode = jo["matchShortCode"] ? jo["matchShortCode"].str : null;
 			hostURL = jo["host"] ? jo["host"].str : null;
 			port = jo["port"] ? jo["port"].i : 0;
 			accessToken = jo["accessToken"] ? jo["accessToken"].str : null;
 			for (int i = 0; jo["participants"] && i < jo["participants"].Count; i++)
 			{
 				var p = jo["participants"][i];
-				players.Add(new RTPlayer { id = p["id"].str, displayName = p["displayName"] ? p["displayName"].str : null, peerId = p["peerId"].i });
+				players.Add(new RTPlayer { id = p["id"].str, peerId = p["peerId"].i });
 			}
 		}
 	}

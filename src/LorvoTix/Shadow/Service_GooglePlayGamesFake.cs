@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LorvoTix.Shadow {
 	/// <summary>
 	/// Service_GooglePlayGamesFake - Implements IService_GooglePlayGames by doing nothing.
@@ -36,7 +34,5 @@ namespace LorvoTix.Shadow {
 		}
 
 		public override string userID { get { return "undefine"; } }
-
-		public override string userName { get { return "undefine"; } }
 	}
 }

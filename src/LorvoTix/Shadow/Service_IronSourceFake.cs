@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LorvoTix.Shadow {
 	/// <summary>
 	/// Service_IronSourceFake implements IService_IronSource by doing nothing: no ad is ever available.
