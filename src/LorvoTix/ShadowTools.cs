@@ -8,8 +8,10 @@ namespace LorvoTix
 		public static void DestroyAllChildren(GameObject go)
 		{
 			if (!go) return;
-			foreach (Transform child in go.transform)
+			// Backwards: each child leaves the list as it is detached.
+			for (int i = go.transform.childCount - 1; i >= 0; i--)
 			{
+				var child = go.transform.GetChild(i);
 				child.parent = null;
 				UnityEngine.Object.Destroy(child.gameObject);
 			}
