@@ -7,8 +7,8 @@ namespace LorvoTix.Shadow
 {
 	/// <summary>
 	/// An award: a persisted counter and a row of goals ("Finish"), each handing on its reward in
-	/// coins ("Reward") when the counter reaches it. On the platforms its id is the bundle id and the
-	/// name in lower case, unless the JSON names GSID, GCID, GYID or AMID.
+	/// coins ("Reward") when the counter reaches it. The backend knows it by name, the platforms by
+	/// the bundle id and the name in lower case.
 	/// </summary>
 	public class ModelItem_Award : ModelItem<ModelItem_Award>
 	{
@@ -47,25 +47,17 @@ namespace LorvoTix.Shadow
 			base.FromJSON(jo);
 
 			id = Application.bundleIdentifier + "." + name.ToLower();
-			GSID = Text(jo, "GSID", name);
-			GCID = Text(jo, "GCID", id);
-			GYID = Text(jo, "GYID", id);
-			AMID = Text(jo, "AMID", id);
-			iconName = Text(jo, "Icon", "Icon_Award_" + name);
+			GSID = name;
+			GCID = GYID = AMID = id;
+			iconName = "Icon_Award_" + name;
 			_finish = Numbers(jo["Finish"]);
 			_reward = Numbers(jo["Reward"]);
 			sidCounter = new ShadowPrefs.FieldInt(this, "Award_" + name + ".Counter", 0, ShadowPrefs.Field.ChangeType.Max);
 		}
 
-		static string Text(JSONObject jo, string key, string fallback)
-		{
-			return jo[key] ? jo[key].str : fallback;
-		}
-
 		static int[] Numbers(JSONObject jo)
 		{
-			if (!jo) return new int[0];
-			return jo.type == JSONObject.Type.ARRAY ? jo.list.Select(x => x.i).ToArray() : new[] { jo.i };
+			return jo ? jo.list.Select(x => x.i).ToArray() : new int[0];
 		}
 
 		public string id { get; private set; }

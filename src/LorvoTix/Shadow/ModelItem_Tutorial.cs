@@ -11,23 +11,20 @@ namespace LorvoTix.Shadow
 		}
 
 		public ShadowPrefs.FieldInt sidCompleted;
-		public string animationName { get; protected set; }
-		string _text;
+		public string animationName { get { return name; } }
 
 		public ModelItem_Tutorial() { }
 		public ModelItem_Tutorial(JSONObject jo) { FromJSON(jo); }
 
 		/// <summary>
-		/// {"Name", "Animation", "Text" (a localisation key)}.
+		/// {"Name"}: the name is also its animation and the localisation key of its text.
 		/// </summary>
 		public override void FromJSON(ShadowJSON jo)
 		{
 			base.FromJSON(jo);
-			animationName = jo["Animation"] ? jo["Animation"].str : name;
-			_text = jo["Text"] ? jo["Text"].str : name;
 			sidCompleted = new ShadowPrefs.FieldInt(this, name + "." + Prefs.Completed, 0, ShadowPrefs.Field.ChangeType.Max);
 		}
 
-		public string stringText { get { return Localization.Get(_text); } }
+		public string stringText { get { return Localization.Get(name); } }
 	}
 }
