@@ -248,18 +248,25 @@ namespace LorvoTix.Shadow
 		{
 			new ListChallengeRequest().Send(response =>
 			{
-				if (response.HasErrors) return;
-				_challenges.Clear();
-				foreach (var data in response.ChallengeInstances)
-				{
-					var challenge = new ModelItem_Challenge();
-					challenge.FromJSON(new ShadowJSON(data.JSON));
-					_challenges[challenge.ID] = challenge;
-					if (onReceivedChallenge != null) onReceivedChallenge(challenge);
-				}
-				if (onReceivedChallengeList != null) onReceivedChallengeList();
-				if (onChangedChallengeList != null) onChangedChallengeList();
+				if (!response.HasErrors) Fill(_challenges, response.ChallengeInstances.Select(data => data.JSON), onReceivedChallenge, onReceivedChallengeList, onChangedChallengeList);
 			});
+		}
+
+		/// <summary>
+		/// A list answered anew: each item is kept and announced, then the list.
+		/// </summary>
+		private static void Fill<T>(Dictionary<string, T> items, IEnumerable<string> list, Action<T> onItem, Action onList, Action onChanged) where T : ModelItem<T>, new()
+		{
+			items.Clear();
+			foreach (var json in list)
+			{
+				var item = new T();
+				item.FromJSON(new ShadowJSON(json));
+				items[item.ID] = item;
+				if (onItem != null) onItem(item);
+			}
+			if (onList != null) onList();
+			if (onChanged != null) onChanged();
 		}
 
 		public override void ChallengesAcceptByID(string challengeID, Action onSuccessed, Action onFailed)
@@ -377,17 +384,7 @@ namespace LorvoTix.Shadow
 		{
 			new ListGameFriendsRequest().Send(response =>
 			{
-				if (response.HasErrors) return;
-				_friends.Clear();
-				foreach (var data in response.Friends)
-				{
-					var friend = new ModelItem_GameSparksFriend();
-					friend.FromJSON(new ShadowJSON(data.JSON));
-					_friends[friend.ID] = friend;
-					if (onReceivedFriend != null) onReceivedFriend(friend);
-				}
-				if (onReceivedFriendList != null) onReceivedFriendList();
-				if (onChangedFriendList != null) onChangedFriendList();
+				if (!response.HasErrors) Fill(_friends, response.Friends.Select(data => data.JSON), onReceivedFriend, onReceivedFriendList, onChangedFriendList);
 			});
 		}
 
