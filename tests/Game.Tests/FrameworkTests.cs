@@ -73,6 +73,8 @@ namespace Game.Tests
 			ShadowPrefs.Field.maxValueBuffer.Clear();
 			ShadowPrefs.Field.setValueBuffer.Clear();
 			var best = ShadowPrefs.FieldInt.Register("Test.Best", 0, ShadowPrefs.Field.ChangeType.Max);
+			var fastest = ShadowPrefs.FieldInt.Register("Test.Fastest", 99, ShadowPrefs.Field.ChangeType.Min);
+			var coins = new ServerIData(null, "Test.Cash", 0);
 			var local = new ClientIData(null, "Test.Local", 0);
 			var seen = new List<int>();
 			best.onChange += seen.Add;
@@ -85,6 +87,10 @@ namespace Game.Tests
 			Assert.Equal(7, ShadowPrefs.Field.maxValueBuffer["Test.Best"]);
 			Assert.Equal(7, ShadowPrefs.Field.maxValueList["Test.Best"]);
 			Assert.False(ShadowPrefs.Field.setValueBuffer.ContainsKey("Test.Local"));
+			fastest.SetValue(40);
+			coins.IncValue(5);
+			Assert.Equal(40, ShadowPrefs.Field.minValueBuffer["Test.Fastest"]);
+			Assert.Equal(5, ShadowPrefs.Field.setValueBuffer["Test.Cash"]);
 
 			// the backend's answer is applied without being buffered again
 			ShadowPrefs.Field.maxValueBuffer.Clear();

@@ -45,7 +45,8 @@ namespace LorvoTix.Shadow
 			{
 				None,
 				Set,
-				Max
+				Max,
+				Min
 			}
 
 			// Changes since the last sync, and the full state, per merge rule.
@@ -123,6 +124,7 @@ namespace LorvoTix.Shadow
 				switch (type)
 				{
 					case ChangeType.Max: return full ? maxValueList : maxValueBuffer;
+					case ChangeType.Min: return full ? minValueList : minValueBuffer;
 					case ChangeType.Set: return full ? setValueList : setValueBuffer;
 					default: return null;
 				}
