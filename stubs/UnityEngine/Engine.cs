@@ -73,13 +73,9 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started).ToList())
                 if (!b.destroyed && b.isActiveAndEnabled) Send(b, "Update");
             foreach (var b in Behaviours().ToList())
-                foreach (var co in b.routines.ToList())
-                    if (!co.atEndOfFrame) co.Resume();
+                foreach (var co in b.routines.ToList()) co.Resume();
             foreach (var b in Behaviours().Where(b => b.started).ToList())
                 if (!b.destroyed && b.isActiveAndEnabled) Send(b, "LateUpdate");
-            foreach (var b in Behaviours().ToList())
-                foreach (var co in b.routines.ToList())
-                    if (co.atEndOfFrame) co.Step();
             EndFrame();
         }
 
@@ -247,8 +243,7 @@ namespace UnityEngine
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal bool done, atEndOfFrame;
-        internal string invoke;
+        internal bool done;
         object waitFor;
         float resumeAt;
 
@@ -264,7 +259,6 @@ namespace UnityEngine
             switch (waitFor)
             {
                 case WaitForSeconds _: return Time.time < resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup < resumeAt;
                 case Coroutine co: return !co.done;
                 case AsyncOperation op: return !op.isDone;
                 default: return false;
@@ -285,7 +279,6 @@ namespace UnityEngine
             if (done) { owner.routines.Remove(this); return; }
             if (Waiting()) return;
             waitFor = null;
-            atEndOfFrame = false;
             while (stack.Count > 0)
             {
                 var top = stack.Peek();
@@ -298,8 +291,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waitFor = y;
                 if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
-                if (y is WaitForSecondsRealtime r) resumeAt = Time.realtimeSinceStartup + r.seconds;
-                atEndOfFrame = y is WaitForEndOfFrame;
                 return;
             }
             done = true;
@@ -313,18 +304,8 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
 
         // Destruction waits for the end of the frame, as in the player.
         public static void Destroy(Object obj) { if (obj) Engine.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) => Destroy(obj);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -58,7 +56,6 @@ namespace UnityEngine
         internal bool activeSelfFlag = true, keepOnLoad, inScene;
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) : this(name, false)
         {
             foreach (var t in components) AddComponent(t);
@@ -74,7 +71,6 @@ namespace UnityEngine
         }
         public static GameObject CreateAsset(string name) => new GameObject(name, true);
 
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => inScene && !destroyed && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool isAsset => !inScene;
@@ -104,7 +100,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             Tree().Where(g => includeInactive || g.activeInHierarchy || g.isAsset && g.activeSelf).SelectMany(g => g.components)
@@ -116,10 +111,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName, object value = null) => Engine.Send(this, methodName, value == null ? null : new[] { value });
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            foreach (var g in Tree().ToList()) g.SendMessage(methodName, value);
-        }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
@@ -195,15 +186,10 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef?.transform;
         public override string name { get => gameObjectRef?.name; set { if (gameObjectRef) gameObjectRef.name = value; } }
-        public string tag { get; set; } = "Untagged";
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
         internal object Copy() => MemberwiseClone();
@@ -217,22 +203,16 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 position
         {
             get => _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition);
             set => localPosition = _parent == null ? value : Vector3.Scale(value - _parent.position, _parent.lossyScale.Inverse());
         }
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-        public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             var world = position;
@@ -254,7 +234,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal void CopyFrom(Transform t)
@@ -288,27 +267,14 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName, 0).Invoke(this, null));
         public void StopCoroutine(IEnumerator routine) { foreach (var co in routines.Where(c => c.routine == routine)) co.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (var co in routines) co.done = true; }
 
-        public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time, -1)).invoke = methodName;
-        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            StartCoroutine(Later(methodName, time, repeatRate)).invoke = methodName;
-        public void CancelInvoke() { foreach (var co in routines.Where(c => c.invoke != null)) co.done = true; }
-        public void CancelInvoke(string methodName) { foreach (var co in routines.Where(c => c.invoke == methodName)) co.done = true; }
-        IEnumerator Later(string methodName, float time, float repeat)
+        public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
+        IEnumerator Later(string methodName, float time)
         {
             yield return new WaitForSeconds(time);
-            do
-            {
-                Engine.Send(this, methodName);
-                if (repeat >= 0) yield return new WaitForSeconds(repeat);
-            } while (repeat >= 0);
+            Engine.Send(this, methodName);
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }
