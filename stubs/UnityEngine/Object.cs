@@ -88,8 +88,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && !GetComponent(t)) AddComponent(t);
+                if (!GetComponent(r.m_Type0)) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);

@@ -12,27 +12,21 @@ namespace UnityEngine
 {
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { English, Russian, German, French, Spanish, Italian, Portuguese, Chinese, Japanese, Korean, Arabic, Turkish, Unknown }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-    public enum RuntimePlatform { LinuxPlayer }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => false;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string identifier => Setting("UNITY_IDENTIFIER", "com.game.app");
         public static string bundleIdentifier => identifier;
-        public static string version => Setting("UNITY_VERSION", "1.0");
-        public static string persistentDataPath => AppContext.BaseDirectory;
         /// <summary>From the setting UNITY_INTERNET (reachable unless "off"); a host may set it.</summary>
         public static NetworkReachability internetReachability { get; set; } =
             Setting("UNITY_INTERNET", "on") == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage =>
             Enum.TryParse<SystemLanguage>(Setting("UNITY_LANGUAGE", "English"), out var l) ? l : SystemLanguage.Unknown;
         public static void Quit() => Engine.Quit();
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         internal static string Setting(string name, string fallback) => Environment.GetEnvironmentVariable(name) ?? fallback;
     }
 
@@ -43,9 +37,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime => realtimeSinceStartup;
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time;
 
         internal static void BeginFrame()
         {
@@ -63,24 +55,15 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0, Mouse1
+        Backspace, Escape, Space, Alpha1, Alpha2, Alpha3, Alpha4, Alpha8,
+        A, D, E, F, G, P, Q, R, S, T, W, X, Z
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount => 0;
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 
         /// <summary>Host side: the key is down for the next frame.</summary>
         public static void PressKey(KeyCode key) => down.Add(key);
@@ -89,9 +72,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
-        public static int sleepTimeout { get; set; }
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
     }
 
     public static class Resources
@@ -119,28 +101,25 @@ namespace UnityEngine
             return null;
         }
         public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
     }
 
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
     }
 
     /// <summary>Kept in a JSON file: UNITY_PLAYERPREFS names it, else PlayerPrefs.json beside the program.</summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, JsonElement> values;
+        static Dictionary<string, string> values;
         static string loadedFrom;
         public static string path
         {
             get => Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
         }
 
-        static Dictionary<string, JsonElement> Values
+        static Dictionary<string, string> Values
         {
             get
             {
@@ -148,25 +127,15 @@ namespace UnityEngine
                 {
                     loadedFrom = path;
                     values = File.Exists(path)
-                        ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path))
-                        : new Dictionary<string, JsonElement>();
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path))
+                        : new Dictionary<string, string>();
                 }
                 return values;
             }
         }
 
-        static void Set(string key, object v) => Values[key] = JsonSerializer.SerializeToElement(v);
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value);
-        public static int GetInt(string key, int defaultValue = 0) =>
-            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : defaultValue;
-        public static string GetString(string key, string defaultValue = "") =>
-            Values.TryGetValue(key, out var v) ? (v.ValueKind == JsonValueKind.String ? v.GetString() : v.ToString()) : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
+        public static void SetString(string key, string value) => Values[key] = value;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void DeleteAll() => Values.Clear();
         public static void Save() => File.WriteAllText(path, JsonSerializer.Serialize(Values));
         /// <summary>Host side: forget what is in memory, so the next read comes from the file.</summary>
@@ -180,22 +149,18 @@ namespace UnityEngine
         public static void Log(object message) => logger?.Invoke(LogType.Log, message?.ToString());
         public static void LogWarning(object message) => logger?.Invoke(LogType.Warning, message?.ToString());
         public static void LogError(object message) => logger?.Invoke(LogType.Error, message?.ToString());
-        public static void LogException(Exception e) => logger?.Invoke(LogType.Exception, e.ToString());
     }
 
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
     }
 
-    /// <summary>The stand-in's ping answers at once, by the reachability setting.</summary>
+    /// <summary>The code holds a ping but starts none.</summary>
     public sealed class Ping
     {
-        public Ping(string address) { isDone = true; time = Application.internetReachability == NetworkReachability.NotReachable ? -1 : 1; }
         public bool isDone { get; }
-        public int time { get; }
     }
 
     public static class GUI
@@ -207,17 +172,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type m_Type0, m_Type1, m_Type2;
+        internal readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     public sealed class ExecuteInEditMode : Attribute { }
     public sealed class HideInInspector : Attribute { }
     public sealed class SerializeField : Attribute { }
     public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 }
 
 namespace UnityEngine.SceneManagement
@@ -243,9 +205,9 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IAchievement { string id { get; set; } double percentCompleted { get; set; } bool completed { get; } }
-    public interface IAchievementDescription { string id { get; set; } }
-    public interface ILocalUser { bool authenticated { get; } void Authenticate(Action<bool> callback); }
+    public interface IAchievement { string id { get; } double percentCompleted { get; } }
+    public interface IAchievementDescription { }
+    public interface ILocalUser { bool authenticated { get; } }
 }
 
 namespace UnityEngine
@@ -258,13 +220,9 @@ namespace UnityEngine
         sealed class LocalUser : ILocalUser
         {
             public bool authenticated => false;
-            public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
         }
         public static ILocalUser localUser { get; } = new LocalUser();
         public static void LoadAchievements(Action<IAchievement[]> callback) => callback?.Invoke(new IAchievement[0]);
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
-        public static void ShowAchievementsUI() { }
-        public static void ShowLeaderboardUI() { }
     }
 }
 
