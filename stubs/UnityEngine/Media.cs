@@ -4,33 +4,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-        public float length => 1f;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public float panStereo { get; set; }
-        public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool ignoreListenerVolume { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void PlayDelayed(float delay) => Play();
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -39,24 +29,16 @@ namespace UnityEngine
         public bool isStopped => !isPlaying;
         public Color startColor { get; set; } = Color.white;
         public float startSize { get; set; } = 1f;
-        public int particleCount { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() { isPlaying = false; particleCount = 0; }
-        public void Emit(int count) => particleCount += count;
-        public void Clear() => particleCount = 0;
+        public void Stop() => isPlaying = false;
+        public void Emit(int count) { }
     }
 
+    /// <summary>Nothing reads an animation back here.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public string state { get; private set; }
-        public float speed { get; set; } = 1f;
-        public void Play(string stateName) => state = stateName;
-        public void Play(string stateName, int layer) => state = stateName;
-        public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
-        public void SetTrigger(string name) => state = name;
-        public void SetBool(string name, bool value) => ints[name] = value ? 1 : 0;
+        public void Play(string stateName) { }
+        public void SetInteger(string name, int value) { }
     }
 
     /// <summary>An orthographic camera at its transform's position, filling the Screen.</summary>
@@ -65,7 +47,6 @@ namespace UnityEngine
         public static Camera main => (Camera)FindObjectOfType(typeof(Camera));
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float orthographicSize { get; set; } = 1f;
-        public bool orthographic { get; set; } = true;
         public int pixelWidth => (int)(Screen.width * rect.width);
         public int pixelHeight => (int)(Screen.height * rect.height);
         float UnitsPerPixel => 2f * orthographicSize / pixelHeight;
@@ -94,11 +75,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public bool Resize(int width, int height) { this.width = width; this.height = height; return true; }
         public void Apply() { }
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
-        public Color GetPixel(int x, int y) => Color.clear;
-        public void SetPixel(int x, int y, Color color) { }
-        public Color[] GetPixels() => new Color[width * height];
-        public void SetPixels(Color[] colors) { }
     }
 
     public class Sprite : Object { }
@@ -107,7 +83,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Color color { get; set; } = Color.white;
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out var t) ? t : null;
         public void SetTextureScale(string name, Vector2 value) { }
@@ -120,7 +95,6 @@ namespace UnityEngine
         public Material sharedMaterial { get => _material ??= new Material { mainTexture = new Texture2D() }; set => _material = value; }
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
         public int sortingOrder { get; set; }
-        public bool enabled { get; set; } = true;
     }
 
     public class MeshRenderer : Renderer { }
