@@ -1,5 +1,5 @@
 // Stand-in for NGUI's events (EventDelegate, UIEventListener, UICamera): a delegate calls the named
-// method of its target; the listener forwards NGUI's click, press, drag and key messages to its
+// method of its target; the listener forwards the click and press messages the host sends to its
 // delegates; the camera's current touch is set by whoever feeds the input (the host).
 using System.Collections.Generic;
 using System.Linq;
@@ -47,28 +47,20 @@ public class UIEventListener : MonoBehaviour
 
     public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 
-    // The messages NGUI's camera sends to the object under the pointer.
+    // The messages the host sends to the object under the pointer (no drag, double click or key here).
     void OnClick() => onClick?.Invoke(gameObject);
-    void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
     void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
-    void OnDragStart() => onDragStart?.Invoke(gameObject);
-    void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
-    void OnDragOver() => onDragOver?.Invoke(gameObject);
-    void OnDragOut() => onDragOut?.Invoke(gameObject);
-    void OnDragEnd() => onDragEnd?.Invoke(gameObject);
-    void OnKey(KeyCode key) => onKey?.Invoke(gameObject, key);
 }
 
 public class UICamera : MonoBehaviour
 {
     public class MouseOrTouch
     {
-        public Vector2 pos, delta;
+        public Vector2 pos;
     }
 
-    static Camera _camera;
-    /// <summary>The camera that saw the current touch; the main camera unless the host sets one.</summary>
-    public static Camera currentCamera { get => _camera ? _camera : Camera.main; set => _camera = value; }
+    /// <summary>The camera that saw the current touch: the main camera.</summary>
+    public static Camera currentCamera => Camera.main;
     public static MouseOrTouch currentTouch = new MouseOrTouch();
     /// <summary>-1 left mouse button, -2 right, -3 middle, 0 and up a finger.</summary>
     public static int currentTouchID = -1;

@@ -34,13 +34,6 @@ public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterCallback(GameObject centeredObject);
     public OnCenterCallback onCenter;
-    public GameObject centeredObject { get; private set; }
-
-    public void CenterOn(Transform target)
-    {
-        centeredObject = target ? target.gameObject : null;
-        onCenter?.Invoke(centeredObject);
-    }
 }
 
 public class UIWrapContent : MonoBehaviour
@@ -72,7 +65,7 @@ public class UIWrapContent : MonoBehaviour
 
 namespace AnimationOrTween
 {
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+    public enum Direction { Reverse = -1, Forward = 1 }
 }
 
 /// <summary>Runs its factor from 0 to 1 (forward) or back (reverse) over duration after delay.</summary>
@@ -97,7 +90,6 @@ public class UITweener : MonoBehaviour
     public void Toggle() => Play(tweenFactor <= 0f);
 
     public void SetOnFinished(EventDelegate del) { onFinished.Clear(); onFinished.Add(del); }
-    public void AddOnFinished(EventDelegate del) { if (!onFinished.Contains(del)) onFinished.Add(del); }
     public void RemoveOnFinished(EventDelegate del) => onFinished.Remove(del);
 
     void Update()

@@ -9,7 +9,6 @@ public class UIRect : MonoBehaviour
     public class AnchorPoint
     {
         public float relative;
-        public int absolute;
     }
     public AnchorPoint leftAnchor = new AnchorPoint();
     public AnchorPoint rightAnchor = new AnchorPoint();
@@ -19,9 +18,6 @@ public class UIWidget : UIRect
 {
     public Color color { get; set; } = Color.white;
     public float alpha { get => color.a; set { var c = color; c.a = value; color = c; } }
-    public int width { get; set; } = 100;
-    public int height { get; set; } = 100;
-    public int depth { get; set; }
     public void MakePixelPerfect()
     {
         var p = transform.localPosition;
@@ -42,24 +38,17 @@ public class UISprite : UIWidget
 public class UIPanel : UIRect
 {
     public int depth { get; set; }
-    public float alpha { get; set; } = 1f;
     public Vector4 baseClipRegion { get; set; }
-    public int sortingOrder { get; set; }
+    public int sortingOrder { get; }
 }
 
 public class UIButton : MonoBehaviour
 {
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    string _normalSprite;
 
     public bool isEnabled { get => enabled; set => enabled = value; }
-    /// <summary>Also shown at once on the button's own sprite.</summary>
-    public string normalSprite
-    {
-        get => _normalSprite;
-        set { _normalSprite = value; var s = GetComponent<UISprite>(); if (s) s.spriteName = value; }
-    }
+    public string normalSprite { get; set; }
 
     // The click message NGUI's camera sends to the object under the pointer.
     void OnClick()
