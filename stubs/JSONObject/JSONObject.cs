@@ -1,5 +1,5 @@
 // Stand-in for the JSONObject library (global namespace): a JSON tree parsed with System.Text.Json,
-// read through indexers, fields and GetField, built with AddField, printed back as JSON text.
+// read through indexers, fields and GetField, printed back as JSON text.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -23,7 +23,6 @@ public class JSONObject
     public float f => (float)number;
     public int i => (int)number;
     public int Count => list?.Count ?? 0;
-    public bool IsNull => type == Type.NULL;
 
     public JSONObject(Type t)
     {
@@ -44,9 +43,6 @@ public class JSONObject
     }
 
     JSONObject(JsonElement e) => From(e);
-    JSONObject(string s, Type t) { type = t; str = s; }
-    JSONObject(double v) { type = Type.NUMBER; number = v; }
-    JSONObject(bool v) { type = Type.BOOL; b = v; }
 
     void From(JsonElement e)
     {
@@ -69,16 +65,11 @@ public class JSONObject
         }
     }
 
-    public JSONObject this[int index]
-    {
-        get => list != null && index >= 0 && index < list.Count ? list[index] : null;
-        set { if (list != null && index >= 0 && index < list.Count) list[index] = value; }
-    }
+    public JSONObject this[int index] => list != null && index >= 0 && index < list.Count ? list[index] : null;
 
     public JSONObject this[string index]
     {
         get { int k = keys?.IndexOf(index) ?? -1; return k >= 0 ? list[k] : null; }
-        set { int k = keys?.IndexOf(index) ?? -1; if (k >= 0) list[k] = value; else AddField(index, value); }
     }
 
     public bool GetField(ref string field, string name, FieldNotFound fail = null)
@@ -87,18 +78,6 @@ public class JSONObject
         if (v != null && v.type == Type.STRING) { field = v.str; return true; }
         fail?.Invoke(name);
         return false;
-    }
-
-    public void AddField(string name, string value) => AddField(name, new JSONObject(value, Type.STRING));
-    public void AddField(string name, float value) => AddField(name, new JSONObject((double)value));
-    public void AddField(string name, int value) => AddField(name, new JSONObject((double)value));
-    public void AddField(string name, bool value) => AddField(name, new JSONObject(value));
-    public void AddField(string name, JSONObject value)
-    {
-        if (type == Type.NULL) { type = Type.OBJECT; list = new List<JSONObject>(); keys = new List<string>(); }
-        if (type != Type.OBJECT) return;
-        keys.Add(name);
-        list.Add(value ?? new JSONObject(Type.NULL));
     }
 
     /// <summary>Freezes the object into its JSON text.</summary>

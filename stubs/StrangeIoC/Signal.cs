@@ -6,8 +6,6 @@ namespace strange.extensions.signal.impl
     public class Signal
     {
         public event Action Listener;
-        public void AddListener(Action callback) => Listener += callback;
-        public void RemoveListener(Action callback) => Listener -= callback;
         public void Dispatch() => Listener?.Invoke();
     }
 
@@ -22,16 +20,12 @@ namespace strange.extensions.signal.impl
     public class Signal<T, U>
     {
         public event Action<T, U> Listener;
-        public void AddListener(Action<T, U> callback) => Listener += callback;
-        public void RemoveListener(Action<T, U> callback) => Listener -= callback;
         public void Dispatch(T type1, U type2) => Listener?.Invoke(type1, type2);
     }
 
     public class Signal<T, U, V>
     {
         public event Action<T, U, V> Listener;
-        public void AddListener(Action<T, U, V> callback) => Listener += callback;
-        public void RemoveListener(Action<T, U, V> callback) => Listener -= callback;
         public void Dispatch(T type1, U type2, V type3) => Listener?.Invoke(type1, type2, type3);
     }
 }
