@@ -18,10 +18,7 @@ namespace GameSparks.Api.Requests
             GS.Send(GetType().Name, data, d => { var r = new TResp { BaseData = d }; callback?.Invoke(r); });
     }
 
-    public class DeviceAuthenticationRequest : GSTypedRequest<DeviceAuthenticationRequest, AuthenticationResponse>
-    {
-        public DeviceAuthenticationRequest SetDisplayName(string displayName) => Set("displayName", displayName);
-    }
+    public class DeviceAuthenticationRequest : GSTypedRequest<DeviceAuthenticationRequest, AuthenticationResponse> { }
 
     public class AuthenticationRequest : GSTypedRequest<AuthenticationRequest, AuthenticationResponse>
     {
@@ -64,7 +61,6 @@ namespace GameSparks.Api.Requests
     public class AroundMeLeaderboardRequest : GSTypedRequest<AroundMeLeaderboardRequest, LeaderboardDataResponse>
     {
         public AroundMeLeaderboardRequest SetLeaderboardShortCode(string shortCode) => Set("leaderboardShortCode", shortCode);
-        public AroundMeLeaderboardRequest SetEntryCount(long entryCount) => Set("entryCount", entryCount);
     }
     public class SocialLeaderboardDataRequest : GSTypedRequest<SocialLeaderboardDataRequest, LeaderboardDataResponse>
     {
@@ -120,15 +116,12 @@ namespace GameSparks.Api.Responses
     {
         public string UserId => BaseData.GetString("userId");
         public string DisplayName => BaseData.GetString("displayName");
-        public string AuthToken => BaseData.GetString("authToken");
         public bool? NewPlayer => BaseData.GetBoolean("newPlayer");
     }
     public class RegistrationResponse : AuthenticationResponse { }
 
     public class AccountDetailsResponse : GSTypedResponse
     {
-        public string UserId => BaseData.GetString("userId");
-        public string DisplayName => BaseData.GetString("displayName");
         public GSData ExternalIds => BaseData.GetGSData("externalIds");
         public GSData VirtualGoods => BaseData.GetGSData("virtualGoods");
     }
@@ -151,7 +144,6 @@ namespace GameSparks.Api.Responses
             readonly GSData data;
             internal _Boughtitem(GSData data) { this.data = data; }
             public string ShortCode => data.GetString("shortCode");
-            public long? Quantity => data.GetLong("quantity");
         }
     }
 }
@@ -162,8 +154,6 @@ namespace GameSparks.Api.Messages
     {
         public GSData BaseData { get; private set; }
         public string JSONString => BaseData.JSON;
-        public string MessageId => BaseData.GetString("messageId");
-        public string Summary => BaseData.GetString("summary");
         internal abstract void Notify();
 
         /// <summary>Builds the message class named by "@class" and hands it to that class's Listener.</summary>

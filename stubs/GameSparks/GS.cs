@@ -15,8 +15,6 @@ namespace GameSparks.Core
     public interface IGSPlatform
     {
         string UserId { get; }
-        string AuthToken { get; }
-        string DeviceId { get; }
     }
 
     public static class GS
@@ -24,8 +22,6 @@ namespace GameSparks.Core
         sealed class Platform : IGSPlatform
         {
             public string UserId { get; set; }
-            public string AuthToken { get; set; }
-            public string DeviceId => GS.DeviceId;
         }
 
         static readonly Platform platform = new Platform();
@@ -63,7 +59,7 @@ namespace GameSparks.Core
         {
             Server.Reset();
             initialised = false;
-            platform.UserId = platform.AuthToken = null;
+            platform.UserId = null;
             pending.Clear();
         }
 
@@ -100,10 +96,9 @@ namespace GameSparks.Core
             Flush();
         }
 
-        internal static void SignedIn(string userId, string token)
+        internal static void SignedIn(string userId)
         {
             platform.UserId = userId;
-            platform.AuthToken = token;
             pending.Enqueue(() => GameSparksAuthenticated?.Invoke(userId));
         }
 
@@ -146,7 +141,6 @@ namespace GameSparks.Core
         public string GetString(string key) => Get(key) is object v ? Convert.ToString(v, CultureInfo.InvariantCulture) : null;
         public double? GetNumber(string key) => Get(key) is object v && !(v is string) ? Convert.ToDouble(v, CultureInfo.InvariantCulture) : (double?)null;
         public int? GetInt(string key) => (int?)GetNumber(key);
-        public long? GetLong(string key) => (long?)GetNumber(key);
         public bool? GetBoolean(string key) => Get(key) as bool?;
         public GSData GetGSData(string key) => Get(key) is IDictionary<string, object> d ? new GSData(d) : null;
         public List<GSData> GetGSDataList(string key) =>

@@ -12,22 +12,14 @@ namespace GameSparks.RT
 {
     public static class GameSparksRT
     {
-        public enum DeliveryIntent { RELIABLE, UNRELIABLE, UNRELIABLE_SEQUENCED }
+        public enum DeliveryIntent { RELIABLE }
     }
 
     public class RTData
     {
-        readonly Dictionary<uint, object> values = new Dictionary<uint, object>();
-        RTData Set(uint index, object value) { values[index] = value; return this; }
-        T? Get<T>(uint index) where T : struct => values.TryGetValue(index, out var v) && v is T t ? t : (T?)null;
-        public RTData SetInt(uint index, int value) => Set(index, value);
-        public RTData SetLong(uint index, long value) => Set(index, value);
-        public RTData SetFloat(uint index, float value) => Set(index, value);
-        public RTData SetString(uint index, string value) => Set(index, value);
-        public int? GetInt(uint index) => Get<int>(index);
-        public long? GetLong(uint index) => Get<long>(index);
-        public float? GetFloat(uint index) => Get<float>(index);
-        public string GetString(uint index) => values.TryGetValue(index, out var v) ? v as string : null;
+        readonly Dictionary<uint, int> values = new Dictionary<uint, int>();
+        public RTData SetInt(uint index, int value) { values[index] = value; return this; }
+        public int? GetInt(uint index) => values.TryGetValue(index, out var v) ? v : (int?)null;
     }
 
     public class RTPacket
@@ -54,9 +46,7 @@ public class GameSparksRTUnity : MonoBehaviour
     Room room;
     Peer self;
 
-    public int? PeerId => self?.peerId;
     public bool Ready { get; private set; }
-    public List<int> ActivePeers => room == null ? new List<int>() : room.peers.Where(Active).Select(p => p.peerId).ToList();
     static bool Active(Peer p) => p.bot || p.client;
 
     public void Configure(string host, int port, string accessToken, Action<int> onPlayerConnect, Action<int> onPlayerDisconnect, Action<bool> onReady, Action<RTPacket> onPacket)

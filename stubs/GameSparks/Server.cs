@@ -35,7 +35,7 @@ namespace GameSparks.Core
         }
         class Score { public Player p; public double value; public int when; }
         class Challenge { public string id, code, state; public Player from, to; }
-        class Wait { public Player p; public string code; public double skill; public float since; }
+        class Wait { public Player p; public string code; public float since; }
 
         static readonly List<Player> players = new List<Player>();
         static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
@@ -78,7 +78,7 @@ namespace GameSparks.Core
         {
             me = p;
             var token = Id("t");
-            GS.SignedIn(p.id, token);
+            GS.SignedIn(p.id);
             return D("authToken", token, "displayName", p.name, "newPlayer", isNew, "userId", p.id);
         }
 
@@ -97,7 +97,7 @@ namespace GameSparks.Core
             {
                 case "DeviceAuthenticationRequest":
                     var dev = players.Find(x => x.device == GS.DeviceId);
-                    return SignIn(dev ?? Add(Str(q, "displayName"), GS.DeviceId), dev == null);
+                    return SignIn(dev ?? Add(null, GS.DeviceId), dev == null);
                 case "AuthenticationRequest":
                     var known = players.Find(x => x.user != null && x.user == Str(q, "userName"));
                     return known == null || known.pass != Str(q, "password") ? Error("DETAILS", "UNRECOGNISED") : SignIn(known, false);
@@ -125,7 +125,7 @@ namespace GameSparks.Core
                 case "LogEventRequest": return Event(Str(q, "eventKey") ?? "", (Dictionary<string, object>)q["attributes"]);
                 case "AroundMeLeaderboardRequest":
                     var b = Board(Str(q, "leaderboardShortCode"));
-                    int n = q.ContainsKey("entryCount") ? (int)Num(q, "entryCount") : 5, i = b.FindIndex(s => s.p == me);
+                    int n = 5, i = b.FindIndex(s => s.p == me);
                     return Entries(b, i < 0 ? b.Take(n) : b.Skip(Math.Max(0, i - n)).Take(i - Math.Max(0, i - n) + n + 1));
                 case "SocialLeaderboardDataRequest":
                     var sb = Board(Str(q, "leaderboardShortCode"));
@@ -269,7 +269,7 @@ namespace GameSparks.Core
             if (Str(q, "action") == "cancel") return D();
             var code = Str(q, "matchShortCode");
             if (string.IsNullOrEmpty(code)) return Error("matchShortCode", "REQUIRED");
-            queue.Add(new Wait { p = me, code = code, skill = Num(q, "skill"), since = now });
+            queue.Add(new Wait { p = me, code = code, since = now });
             var group = queue.Where(w => w.code == code).ToList();
             if (group.Count >= Math.Max(2, Need(code))) Found(group.Take(Math.Max(2, Need(code))).Select(w => w.p).ToList(), code);
             else if (group.Count > 1)
