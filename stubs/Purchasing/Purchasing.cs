@@ -11,9 +11,10 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    // Read by name from the products' data (HostsJSON).
+    public enum ProductType { Consumable, NonConsumable }
     public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { NoProductsAvailable }
     public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
 
     public interface IPurchasingModule { }
@@ -48,13 +49,12 @@ namespace UnityEngine.Purchasing
     public class FacebookStore { public const string Name = "FacebookStore"; }
 
     /// <summary>Store name → the product's id in that store.</summary>
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    public class IDs : IEnumerable
     {
         readonly Dictionary<string, string> ids = new Dictionary<string, string>();
         public void Add(string id, params string[] stores) { foreach (var s in stores) ids[s] = id; }
         internal string For(string store) => ids.TryGetValue(store, out var id) ? id : null;
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() => ids.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public IEnumerator GetEnumerator() => ids.GetEnumerator();
     }
 
     public class ConfigurationBuilder : IGooglePlayConfiguration
