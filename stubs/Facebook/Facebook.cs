@@ -36,7 +36,6 @@ namespace Facebook.Unity
     /// <summary>Nobody signs in, so there is no current token.</summary>
     public class AccessToken
     {
-        AccessToken() { }
         public static AccessToken CurrentAccessToken => null;
         public string TokenString { get; }
         public string UserId { get; }

@@ -71,8 +71,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public bool Resize(int width, int height) { this.width = width; this.height = height; return true; }
         public void Apply() { }
     }
@@ -93,7 +91,7 @@ namespace UnityEngine
         Material _material;
         /// <summary>Art is not shipped: a renderer's default material holds a blank main texture.</summary>
         public Material sharedMaterial { get => _material ??= new Material { mainTexture = new Texture2D() }; set => _material = value; }
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+        public Material material => sharedMaterial;
         public int sortingOrder { get; set; }
     }
 
