@@ -2,7 +2,6 @@
 // stand in for the scene files, the frame loop driven by commands read from standard input, and
 // `show`, which prints what is on screen.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -15,12 +14,14 @@ using BTC = MiroLor.BattleTime.Campaign;
 using LXC = LorvoTix.BattleTime.Campaign;
 using LXG = LorvoTix.BattleTime.Gameplay;
 using LXM = LorvoTix.BattleTime.Multiplayer;
+using BZ = MiroLor.Blitz;
+using BZM = MiroLor.Blitz.Menu;
 using BZG = MiroLor.Blitz.Game;
 
 namespace Example
 {
     /// <summary>A scene: its root components in creation order (views first, context last), and per
-    /// field ("Type.field" or "field") the count of an array or list, the component a prefab carries,
+    /// field ("Type.field" or "field") the count of an array, the component a prefab carries,
     /// and the panel the field's widget sits in (panelMain when the view has one, unless said here
     /// for the field or for the whole view by its type's name; a name that is no panel: the view itself).</summary>
     public sealed class Scene
@@ -39,12 +40,6 @@ namespace Example
 
     public static class Host
     {
-        // An entry has this form:
-        // ["Main"] = new Scene(typeof(ViewLayout_Splash), typeof(ContextView_Main))
-        // {
-        //     counts = { ["ViewLayout_Stats.items"] = 6 },
-        //     prefabs = { ["ViewPanel_Heroes.prefabHero"] = typeof(Item_Hero) },
-        // },
         public static readonly Dictionary<string, Scene> scenes = new Dictionary<string, Scene>
         {
             ["Campaign"] = new Scene(typeof(LXC.ViewPanel_Navigator), typeof(BT.ViewPanel_DialogBox), typeof(BTC.ViewPanel_Map),
@@ -83,22 +78,19 @@ namespace Example
                 prefabs = { ["ViewPanel_Products.itemPrefab"] = typeof(LXC.Item_Product), ["ViewPanel_Notes.itemPrefab"] = typeof(BT.Item_Note) },
                 components = { ["ViewPanel_Products.itemList"] = typeof(UIWrapContent) },
             },
-            ["Main"] = new Scene(typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(MiroLor.Blitz.Main.ViewLayout_Splash), typeof(MiroLor.Blitz.Main.ContextView_Main)),
-            ["Menu-LowPoly"] = new Scene(typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(MiroLor.Blitz.Menu.ViewLayout_Background),
-                typeof(MiroLor.Blitz.Menu.ViewLayout_Controls), typeof(MiroLor.Blitz.Menu.ViewLayout_Options), typeof(MiroLor.Blitz.Menu.ViewLayout_Stats),
-                typeof(MiroLor.Blitz.Menu.ViewLayout_Account), typeof(MiroLor.Blitz.Menu.ViewLayout_Awards), typeof(MiroLor.Blitz.Menu.ViewLayout_Missions),
-                typeof(MiroLor.Blitz.Menu.ViewLayout_Notes), typeof(MiroLor.Blitz.Menu.ViewLayout_Products), typeof(MiroLor.Blitz.Menu.ContextView_Menu))
+            ["Main"] = new Scene(typeof(BZ.ViewLayout_Dialog), typeof(BZ.Main.ViewLayout_Splash), typeof(BZ.Main.ContextView_Main)),
+            ["Menu-LowPoly"] = new Scene(typeof(BZ.ViewLayout_Dialog), typeof(BZM.ViewLayout_Background), typeof(BZM.ViewLayout_Controls),
+                typeof(BZM.ViewLayout_Options), typeof(BZM.ViewLayout_Stats), typeof(BZM.ViewLayout_Account), typeof(BZM.ViewLayout_Awards),
+                typeof(BZM.ViewLayout_Missions), typeof(BZM.ViewLayout_Notes), typeof(BZM.ViewLayout_Products), typeof(BZM.ContextView_Menu))
             {
                 prefabs =
                 {
-                    ["ViewLayout_Stats.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_HeroStat),
-                    ["ViewLayout_Awards.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_Award),
-                    ["ViewLayout_Missions.itemPrefab"] = typeof(MiroLor.Blitz.Menu.Item_Mission),
-                    ["ViewLayout_Notes.itemPrefab"] = typeof(MiroLor.BattleTime.Item_Note),
-                    ["ViewLayout_Products.itemPrefab"] = typeof(LorvoTix.BattleTime.Campaign.Item_Product),
+                    ["ViewLayout_Stats.itemPrefab"] = typeof(BZM.Item_HeroStat), ["ViewLayout_Awards.itemPrefab"] = typeof(BZM.Item_Award),
+                    ["ViewLayout_Missions.itemPrefab"] = typeof(BZM.Item_Mission), ["ViewLayout_Notes.itemPrefab"] = typeof(BT.Item_Note),
+                    ["ViewLayout_Products.itemPrefab"] = typeof(LXC.Item_Product),
                 },
             },
-            ["Game-LowPoly"] = new Scene(typeof(Camera), typeof(MiroLor.Blitz.ViewLayout_Dialog), typeof(BZG.ViewLayout_Level), typeof(BZG.ViewLayout_LevelUI),
+            ["Game-LowPoly"] = new Scene(typeof(Camera), typeof(BZ.ViewLayout_Dialog), typeof(BZG.ViewLayout_Level), typeof(BZG.ViewLayout_LevelUI),
                 typeof(BZG.ViewLayout_Controls), typeof(BZG.ViewLayout_Briefing), typeof(BZG.ViewLayout_Tutorial), typeof(BZG.ViewLayout_Victory),
                 typeof(BZG.ViewLayout_Defeat), typeof(BZG.ContextView_Game))
             {
@@ -114,8 +106,7 @@ namespace Example
                 },
             },
         };
-        public const int defaultCount = 4;
-        const int maxDepth = 8;
+        const int defaultCount = 4;
 
         public static void Main(string[] args)
         {
@@ -140,16 +131,14 @@ namespace Example
         }
 
         /// <summary>Builds the scene's roots in order; false when the table lacks the scene.</summary>
-        public static bool Build(string name)
+        static bool Build(string name)
         {
             if (!scenes.TryGetValue(name, out var scene)) return false;
-            var built = new List<Component>();
             foreach (var type in scene.roots)
             {
                 var c = new GameObject(type.Name).AddComponent(type);
                 Set(c, type.Name, scene);
-                Fill(c, scene, built, 0);
-                built.Add(c);
+                Fill(c, scene);
             }
             return true;
         }
@@ -176,9 +165,8 @@ namespace Example
         }
 
         /// <summary>Gives each empty inspector field of the component what the scene file would.</summary>
-        public static void Fill(Component c, Scene scene, List<Component> built, int depth)
+        static void Fill(Component c, Scene scene)
         {
-            if (depth > maxDepth) return;
             var fields = InspectorFields(c.GetType()).OrderBy(f => f.Name.StartsWith("panel") ? 0 : 1).ToList();
             foreach (var f in fields)
             {
@@ -191,28 +179,17 @@ namespace Example
                 var holder = f.Name.StartsWith("panel") ? null : fields.FirstOrDefault(p => p.Name == panel)?.GetValue(c) as GameObject;
                 var parent = holder ? holder : c.gameObject;
                 var ft = f.FieldType;
-                var element = ft.IsArray ? ft.GetElementType()
-                    : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-                if (element == null)
+                if (!ft.IsArray)
                 {
-                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, parent, prefab, carried, scene, built, depth));
+                    if (Fillable(ft)) f.SetValue(c, Make(ft, f.Name, parent, prefab, carried, scene));
                     continue;
                 }
+                var element = ft.GetElementType();
                 if (!Fillable(element)) continue;
                 if (!scene.counts.TryGetValue(key, out int n) && !scene.counts.TryGetValue(f.Name, out n)) n = defaultCount;
-                var items = Enumerable.Range(0, n).Select(i => Make(element, f.Name + i, parent, prefab, carried, scene, built, depth)).ToList();
-                if (ft.IsArray)
-                {
-                    var array = Array.CreateInstance(element, n);
-                    for (int i = 0; i < n; i++) array.SetValue(items[i], i);
-                    f.SetValue(c, array);
-                }
-                else
-                {
-                    var list = (IList)Activator.CreateInstance(ft);
-                    foreach (var item in items) list.Add(item);
-                    f.SetValue(c, list);
-                }
+                var array = Array.CreateInstance(element, n);
+                for (int i = 0; i < n; i++) array.SetValue(Make(element, f.Name + i, parent, prefab, carried, scene), i);
+                f.SetValue(c, array);
             }
         }
 
@@ -222,11 +199,10 @@ namespace Example
             && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) != null);
 
         // A child named after the field carrying the component (a prefab asset when the table says
-        // so), a scene root when the field names a root's type, or a placeholder asset.
-        static Object Make(Type t, string name, GameObject parent, Type prefab, Type carried, Scene scene, List<Component> built, int depth)
+        // so), or a placeholder asset.
+        static Object Make(Type t, string name, GameObject parent, Type prefab, Type carried, Scene scene)
         {
             bool component = typeof(Component).IsAssignableFrom(t);
-            if (component && scene.roots.Any(t.IsAssignableFrom)) return built.FirstOrDefault(t.IsInstanceOfType);
             if (!component && t != typeof(GameObject))
             {
                 var asset = (Object)Activator.CreateInstance(t, true);
@@ -239,14 +215,14 @@ namespace Example
             {
                 if (type == null || go.GetComponent(type)) continue;
                 var c = go.AddComponent(type);
-                if (Own(type)) Fill(c, scene, built, depth + 1);
+                if (Own(type)) Fill(c, scene);
             }
             if (component) Set(go.GetComponent(t), name, scene);
             return component ? go.GetComponent(t) : go;
         }
 
-        /// <summary>Runs one command line; false once the application has quit.</summary>
-        public static bool Run(string line, TextWriter output)
+        /// <summary>Runs one command line.</summary>
+        public static void Run(string line, TextWriter output)
         {
             var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string command = words.Length > 0 ? words[0] : "", name = words.Length > 1 ? words[1] : "", rest = words.Length > 2 ? words[2] : "";
@@ -287,13 +263,11 @@ namespace Example
                 case "quit": Engine.Quit(); break;
                 default: Console.Error.WriteLine("unknown command: " + command); break;
             }
-            return !Engine.quitRequested;
         }
 
         /// <summary>A tap at a screen point, as NGUI's camera reports it: press, release, click.</summary>
         static void Touch(GameObject go, Vector2 pos)
         {
-            UICamera.currentTouchID = -1;
             UICamera.currentTouch.pos = pos;
             go.SendMessage("OnPress", true);
             go.SendMessage("OnPress", false);
