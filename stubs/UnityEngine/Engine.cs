@@ -122,6 +122,8 @@ namespace UnityEngine
             foreach (var g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             destroyQueue.Clear();
             pendingScene = null;
+            pendingOperations.Clear();
+            sceneOrder.Clear();
             activeScene = "";
             missingScene = null;
             quitRequested = false;
