@@ -22,10 +22,13 @@ public class EventDelegate
         if (target) Engine.Send(target, methodName);
     }
 
-    public static void Execute(List<EventDelegate> list)
+    /// <summary>Runs the list with the sender's static `current` set to it, as NGUI does.</summary>
+    internal static void Execute<T>(List<EventDelegate> list, T sender, ref T current)
     {
         if (list == null) return;
-        foreach (var d in list.ToList()) d?.Execute();
+        var was = current;
+        current = sender;
+        try { foreach (var d in list.ToList()) d?.Execute(); } finally { current = was; }
     }
 
     public override bool Equals(object o) =>

@@ -100,9 +100,7 @@ public class UITweener : MonoBehaviour
         tweenFactor = Mathf.Clamp01(tweenFactor + step * (int)direction);
         if (direction == AnimationOrTween.Direction.Forward ? tweenFactor < 1f : tweenFactor > 0f) return;
         playing = false;
-        var was = current;
-        current = this;
-        try { EventDelegate.Execute(onFinished); } finally { current = was; }
+        EventDelegate.Execute(onFinished, this, ref current);
     }
 }
 

@@ -54,9 +54,7 @@ public class UIButton : MonoBehaviour
     void OnClick()
     {
         if (!isEnabled) return;
-        var was = current;
-        current = this;
-        try { EventDelegate.Execute(onClick); } finally { current = was; }
+        EventDelegate.Execute(onClick, this, ref current);
     }
 }
 
@@ -87,9 +85,7 @@ public class UIToggle : MonoBehaviour
             _value = value;
             if (activeSprite) activeSprite.alpha = value ? 1f : 0f;
             if (tween) tween.Play(value);
-            var was = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = was; }
+            EventDelegate.Execute(onChange, this, ref current);
         }
     }
 }
@@ -116,9 +112,7 @@ public class UIProgressBar : MonoBehaviour
             value = Mathf.Clamp01(value);
             if (_value == value) return;
             _value = value;
-            var was = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = was; }
+            EventDelegate.Execute(onChange, this, ref current);
         }
     }
 }
