@@ -35,6 +35,8 @@ namespace Example
         /// <summary>Per "Type.member" of a root or "field.member" of a field's component, the value the
         /// scene file sets (a camera's size).</summary>
         public Dictionary<string, object> values { get; } = new Dictionary<string, object>();
+        /// <summary>What else the scene file holds, made once the roots stand (a grid's own items).</summary>
+        public Action setup;
         public Scene(params Type[] roots) { this.roots = roots; }
     }
 
@@ -104,6 +106,16 @@ namespace Example
                     ["toggleUnreal"] = "panelHelp", ["labelSimple"] = "panelHelp", ["labelNormal"] = "panelHelp", ["labelExpert"] = "panelHelp",
                     ["labelBrutal"] = "panelHelp", ["labelUnreal"] = "panelHelp", ["ViewLayout_Briefing.buttonPlay"] = "panelHelp",
                 },
+                // The boosts grid holds one button a boost, each with its Cost, Boost and Value labels.
+                setup = () =>
+                {
+                    for (var boost = (BZ.Enum_Boosts)0; boost < BZ.Enum_Boosts.Count; boost++)
+                    {
+                        var go = Child(Object.FindObjectOfType<BZG.ViewLayout_Controls>().gridBoosts.gameObject, "Boost" + boost, typeof(UIButton));
+                        foreach (var label in new[] { "Cost", "Boost", "Value" }) Child(go, label, typeof(UILabel));
+                        go.AddComponent<BZG.Item_Boost>().boost = boost;
+                    }
+                },
             },
         };
         const int defaultCount = 4;
@@ -140,6 +152,7 @@ namespace Example
                 Set(c, type.Name, scene);
                 Fill(c, scene);
             }
+            scene.setup?.Invoke();
             return true;
         }
 
@@ -249,9 +262,9 @@ namespace Example
                     if (input) input.value = rest; else Missing(command, name);
                     break;
                 case "touch":
-                    var xy = rest.Split(' ');
+                    var xy = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
                     var listener = Find<UIEventListener>(name);
-                    if (listener) Touch(listener.gameObject, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))); else Missing(command, name);
+                    if (listener) Touch(listener.gameObject, Enumerable.Range(0, xy.Length / 2).Select(i => new Vector2(xy[2 * i], xy[2 * i + 1])).ToArray()); else Missing(command, name);
                     break;
                 case "key":
                     Input.PressKey(Enum.Parse<KeyCode>(name, true));
@@ -266,12 +279,35 @@ namespace Example
         }
 
         /// <summary>A tap at a screen point, as NGUI's camera reports it: press, release, click.</summary>
-        static void Touch(GameObject go, Vector2 pos)
+        static GameObject Child(GameObject parent, string name, Type component)
         {
-            UICamera.currentTouch.pos = pos;
+            var go = new GameObject(name, component);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        static GameObject lastClicked;
+        static float lastClickTime = -1f;
+
+        // A press at the first point, a drag through the others, the release at the last; a tap
+        // (one point) clicks, and a second tap on the object in the same moment double-clicks.
+        static void Touch(GameObject go, Vector2[] points)
+        {
+            UICamera.currentTouch.pos = points[0];
             go.SendMessage("OnPress", true);
+            if (points.Length > 1) go.SendMessage("OnDragStart");
+            for (int i = 1; i < points.Length; i++)
+            {
+                UICamera.currentTouch.pos = points[i];
+                go.SendMessage("OnDrag", points[i] - points[i - 1]);
+            }
             go.SendMessage("OnPress", false);
+            if (points.Length > 1) { go.SendMessage("OnDragEnd"); return; }
             go.SendMessage("OnClick");
+            bool twice = lastClicked == go && Time.realtimeSinceStartup - lastClickTime < 0.25f;
+            if (twice) go.SendMessage("OnDoubleClick");
+            lastClicked = twice ? null : go;
+            lastClickTime = Time.realtimeSinceStartup;
         }
 
         static void Missing(string command, string name) => Console.Error.WriteLine("no " + name + " to " + command);

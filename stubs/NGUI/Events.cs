@@ -50,9 +50,13 @@ public class UIEventListener : MonoBehaviour
 
     public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 
-    // The messages the host sends to the object under the pointer (no drag, double click or key here).
+    // The messages the host sends to the object under the pointer (no key here).
     void OnClick() => onClick?.Invoke(gameObject);
+    void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
     void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
+    void OnDragStart() => onDragStart?.Invoke(gameObject);
+    void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
+    void OnDragEnd() => onDragEnd?.Invoke(gameObject);
 }
 
 public class UICamera : MonoBehaviour
