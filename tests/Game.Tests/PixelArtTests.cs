@@ -212,18 +212,29 @@ namespace Game.Tests
 			Run("click buttonHeroes");
 			Run("click Warrior/buttonSkillUp");
 			Run("click buttonAccept");
-			Assert.Equal(500, Coins);
+			Run("click Warrior/buttonBoostUp");
+			Run("click buttonAccept");
+			Frames(30);
+			Assert.Equal(0, Coins);
 
 			Run("click buttonProfile");
 			Frames(2);
 			Run("click buttonReset");
-			Assert.Equal(500, Coins);
+			Assert.Equal(0, Coins);
 			Run("click buttonAccept");
 			Frames(2);
 			Assert.Equal("Campaign", Engine.activeScene);
 			Assert.Equal(1000, Coins);
 			Assert.Equal(0, ModelHost_Heroes.instance.GetItem("Warrior").skillLevel);
 			Assert.Equal("1,000[Currency_Coins]", View<LXC.ViewPanel_Navigator>().itemWalletCurrencyCoins.labelCash.text);
+
+			// The backend was reset too: the next sync brings no old progress back.
+			Run("click buttonHeroes");
+			Run("click Warrior/buttonSkillUp");
+			Run("click buttonAccept");
+			Frames(60);
+			Assert.Equal(500, Coins);
+			Assert.Equal(0, ModelHost_Heroes.instance.GetItem("Warrior").boostLevel);
 		}
 
 		[Fact]

@@ -167,20 +167,13 @@ namespace LorvoTix.Shadow
 			_userName = response.DisplayName;
 			new AccountDetailsRequest().Send(details => { if (!details.HasErrors) _externalIds = details.ExternalIds; });
 			if (response.NewPlayer == true)
-				PlayerPrefsSend(All(ShadowPrefs.Field.maxValueList, ShadowPrefs.Field.minValueList, ShadowPrefs.Field.setValueList));
+				PlayerPrefsSend(ShadowPrefs.Field.AllValues());
 			else
 				PlayerPrefsSync(ShadowPrefs.Field.maxValueList, ShadowPrefs.Field.minValueList, ShadowPrefs.Field.setValueList);
 			onAuthenticated(true);
 			MessagesGetList();
 			ChallengesGetList();
 			FriendsGetList();
-		}
-
-		private static Dictionary<string, object> All(params IDictionary<string, object>[] lists)
-		{
-			var all = new Dictionary<string, object>();
-			foreach (var list in lists) foreach (var pair in list) all[pair.Key] = pair.Value;
-			return all;
 		}
 
 		//---------------------------------------

@@ -72,6 +72,17 @@ namespace LorvoTix.Shadow
 			}
 
 			/// <summary>
+			/// The full state of every synced field, whatever its merge rule.
+			/// </summary>
+			public static Dictionary<string, object> AllValues()
+			{
+				var all = new Dictionary<string, object>(setValueList);
+				foreach (var pair in maxValueList) all[pair.Key] = pair.Value;
+				foreach (var pair in minValueList) all[pair.Key] = pair.Value;
+				return all;
+			}
+
+			/// <summary>
 			/// The backend's merged values after a sync.
 			/// </summary>
 			public static void Sync(Dictionary<string, object> prefs)

@@ -24,12 +24,14 @@ namespace MiroLor.BattleTime
 		}
 
 		/// <summary>
-		/// Every value back to its default, on the device.
+		/// Every value back to its default, on the device and on the backend, so no later sync
+		/// brings the old progress back.
 		/// </summary>
 		public void DefPlayerPrefs()
 		{
 			Util_PlayerPrefs.DeleteAll();
 			Util_PlayerPrefs.Save();
+			IService_GameSparks.instance.PlayerPrefsSend(ShadowPrefs.Field.AllValues());
 		}
 
 		void OnAuthenticated(bool result)

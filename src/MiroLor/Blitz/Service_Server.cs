@@ -35,11 +35,8 @@ namespace MiroLor.Blitz
 		/// </summary>
 		public void PutSync()
 		{
-			var values = new Dictionary<string, object>(ShadowPrefs.Field.setValueList);
-			foreach (var pair in ShadowPrefs.Field.maxValueList) values[pair.Key] = pair.Value;
-			foreach (var pair in ShadowPrefs.Field.minValueList) values[pair.Key] = pair.Value;
 			ServerIData.onGetSyncCounter++;
-			IService_GameSparks.instance.PlayerPrefsSend(values);
+			IService_GameSparks.instance.PlayerPrefsSend(ShadowPrefs.Field.AllValues());
 		}
 
 		/// <summary>
