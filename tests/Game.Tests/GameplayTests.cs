@@ -100,6 +100,7 @@ namespace Game.Tests
 		public void LevelEndCreditsTheRewardsAndOpensTheNextMission()
 		{
 			// Mission 6 plays map 1: red against blue
+			GameSparks.Core.GS.Reset();
 			Play(6);
 			ModelItem_Mission mission = ModelHost_Missions.instance.GetMission(6), next = ModelHost_Missions.instance.GetMission(7);
 			int coins = Model_Wallet.instance.CashCoins, stars = Model_Wallet.instance.CashStars;
@@ -119,6 +120,7 @@ namespace Game.Tests
 			Assert.Equal(1, next.sidAvailability.value);
 			Assert.Equal(7, ModelHost_Missions.instance.currMissionNum);
 			Assert.Equal(new[] { true, true, false, false }, view.itemKilledUnits.labelPlayers.Select(l => l.gameObject.activeSelf));
+			string score = view.itemLevelEndScore.labelScore.text;
 
 			// Replay plays mission 6 again; a defeat credits nothing
 			Example.Host.Run("click buttonReplay", output);
@@ -133,6 +135,11 @@ namespace Game.Tests
 			Example.Host.Run("click buttonNext", output);
 			Frames(1);
 			Assert.Equal("Campaign", Engine.activeScene);
+
+			// The victory's score stands on the campaign board
+			Frames(40);
+			var rows = View<LorvoTix.BattleTime.Campaign.ViewPanel_Navigator>().itemLeaderCampaignRankList.GetComponentsInChildren<LorvoTix.BattleTime.Campaign.Item_Leader>();
+			Assert.Equal(new[] { score }, rows.Select(row => row.labelScore.text));
 		}
 	}
 }

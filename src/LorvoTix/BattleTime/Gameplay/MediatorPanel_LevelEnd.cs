@@ -105,6 +105,7 @@ namespace LorvoTix.BattleTime.Gameplay
                     ModelHost_Missions.instance.currMissionNum = next.num;
                 }
                 IService_GameSparks.instance.LeaderboardsUpdateByName("Player_MissionScore", score, mission.num.ToString());
+                IService_GameSparks.instance.LeaderboardsUpdateByName("Player_CampaignScore", score);
 
                 ModelHost_Awards.instance.IncCounter(ModelItem_Award.Counters.LevelPassed);
                 ModelHost_Awards.instance.IncCounter(ModelItem_Award.Counters.PlayerPassedMissions_All);
