@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using GameSparks.Core;
+using LorvoTix.BattleTime.Gameplay;
 using LorvoTix.Shadow;
+using MiroLor;
 using MiroLor.BattleTime;
 using UnityEngine;
 using Xunit;
@@ -254,12 +256,14 @@ namespace Game.Tests
 			Assert.Equal(Layout_Name.Campaign_Map, Command_SwitchLayout.instance.currLayout);
 		}
 
-		[Fact]
-		public void EachBattleTypeLooksForItsOpponents()
+		// From Multiplayer: each battle type looks for its opponents, leaving the search for the
+		// next; one vs one is kept until a bot fills the match, its session is ready and the
+		// multiplayer battle loads.
+		static Model_LevelHost FindMatch()
 		{
 			Start("Multiplayer");
 			var types = new[] { "OneVSOne", "OneVSTwo", "OneVSThree" };
-			for (int i = 0; i < types.Length; i++)
+			for (int i = types.Length - 1; i >= 0; i--)
 			{
 				Run("click buttonFight");
 				Assert.True(Shown("buttonBattle" + types[i]));
@@ -267,12 +271,53 @@ namespace Game.Tests
 				Assert.Equal((IService_GameSparks.MultiplayerBattleType)i, IService_GameSparks.instance.battleType);
 				Assert.False(Shown("buttonBattle" + types[i]));
 				Assert.Equal("Looking for " + (i + 1) + " opponent(s)...", View<LXM.ViewPanel_FindOpponents>().labelHeader.text);
-				Frames(170);
-				Assert.StartsWith("Opponents found", View<LXM.ViewPanel_FindOpponents>().labelHeader.text);
+				Frames(100);
 			}
-			Run("click buttonBackToCampaign");
+			Frames(100);
+			Assert.Equal("Gameplay", Engine.activeScene);
+			return Model_LevelHost.instance;
+		}
+
+		[Fact]
+		public void AFoundMatchStartsItsSessionAndThenTheMultiplayerBattle()
+		{
+			var level = FindMatch();
+			var service = IService_GameSparks.instance;
+			Assert.True(service.isMultiplayerBattle && service.IsAllPlayersReady());
+			Assert.Equal(service.GetCurrentPlayer().peerId, level.humanID);
+			Assert.All(service.SessionInfo.players, player => Assert.False(level.players[player.peerId].AI));
+
+			// A tap on home and one on a neutral building send an army, over the session too: the bot sends it back.
+			int packets = 0;
+			System.Action<GameSparks.RT.RTPacket> count = packet => packets++;
+			service.onRecievedPacket += count;
+			Run("click buttonClose");
+			LevelVO_Building home = level.listOfBuildings.First(b => b.playerID == level.humanID), to = level.listOfBuildings.First(b => b.playerID == 0);
+			Run("touch rootInput " + (640 + (int)home.position.x) + " " + (360 + (int)home.position.y));
+			Run("touch rootInput " + (640 + (int)to.position.x) + " " + (360 + (int)to.position.y));
 			Frames(2);
-			Assert.Equal("Campaign", Engine.activeScene);
+			service.onRecievedPacket -= count;
+			Assert.Equal(1, packets);
+			Assert.Single(level.listOfArmies);
+
+			Load("Campaign");
+			Assert.False(service.isMultiplayerBattle);
+		}
+
+		[Fact]
+		public void AnAttackPacketMovesOnlyTheSendersOwnSide()
+		{
+			var level = FindMatch();
+			LevelVO_Building bots = level.listOfBuildings.First(b => b.playerID == 2), mine = level.listOfBuildings.First(b => b.playerID == 1);
+			LevelVO_Building to = level.listOfBuildings.First(b => b.playerID == 0);
+
+			// The bot (peer 2) sends each packet back as its own.
+			Command<Command_Network>.instance.Execute(bots, to);
+			Frames(1);
+			Assert.Equal(new[] { 2 }, level.listOfArmies.Select(army => army.playerID));
+			Command<Command_Network>.instance.Execute(mine, to);
+			Frames(1);
+			Assert.Single(level.listOfArmies);
 		}
 	}
 }

@@ -81,6 +81,11 @@ namespace LorvoTix.BattleTime.Gameplay {
       }
     }
 
+    protected override void OnFree() {
+      base.OnFree();
+      IService_GameSparks.instance.isMultiplayerBattle = false;
+    }
+
     /// <summary>
     /// Test keys: Q to R toggle AI for players 1 to 4, A to F set the human player, G sets human ID
     /// 0, Z and X force a win or loss, and the digit keys set the time scale.

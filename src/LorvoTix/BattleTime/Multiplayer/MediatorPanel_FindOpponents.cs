@@ -1,20 +1,25 @@
 using MiroLor.BattleTime;
+using UnityEngine.SceneManagement;
 
 namespace LorvoTix.BattleTime.Multiplayer
 {
 	/// <summary>
 	/// Shown on Multiplayer_FindPlayers: asks the backend for opponents of the chosen battle type
-	/// and shows its answer (match found, not found, updated); leaving the layout ends the search.
+	/// and shows its answer (match found, not found, updated). A match found starts its real-time
+	/// session; once every player is ready the multiplayer battle loads. Leaving the layout before
+	/// that ends the search and the session.
 	/// </summary>
 	public class MediatorPanel_FindOpponents : Mediator_Panel<ViewPanel_FindOpponents>
 	{
-		bool _searching;
+		bool _searching, _connecting;
 
 		protected override void OnPrep()
 		{
 			base.OnPrep();
 			Command<Command_SwitchLayout>.instance.onSwitchLayout += OnSwitchLayout;
 			IService_GameSparks.instance.onReceivedMessage += OnReceivedMessage;
+			IService_GameSparks.instance.onRTReady += OnRTReady;
+			IService_GameSparks.instance.onPlayerConnectedToGame += OnPlayerConnectedToGame;
 		}
 
 		protected override void OnFree()
@@ -22,6 +27,8 @@ namespace LorvoTix.BattleTime.Multiplayer
 			base.OnFree();
 			Command<Command_SwitchLayout>.instance.onSwitchLayout -= OnSwitchLayout;
 			IService_GameSparks.instance.onReceivedMessage -= OnReceivedMessage;
+			IService_GameSparks.instance.onRTReady -= OnRTReady;
+			IService_GameSparks.instance.onPlayerConnectedToGame -= OnPlayerConnectedToGame;
 			Cancel();
 		}
 
@@ -47,12 +54,36 @@ namespace LorvoTix.BattleTime.Multiplayer
 				_searching = model is ModelItem_Message_MatchUpdated;
 				view.labelHeader.text = model.headerText;
 			}
+			if (model is ModelItem_Message_MatchFound)
+			{
+				_connecting = true;
+				IService_GameSparks.instance.StartNewRTSession(IService_GameSparks.instance.SessionInfo);
+			}
+		}
+
+		private void OnRTReady(bool ready)
+		{
+			if (ready) StartBattle();
+		}
+
+		private void OnPlayerConnectedToGame(int index)
+		{
+			StartBattle();
+		}
+
+		private void StartBattle()
+		{
+			if (!_connecting || !IService_GameSparks.instance.IsAllPlayersReady()) return;
+			_connecting = false;
+			IService_GameSparks.instance.isMultiplayerBattle = true;
+			SceneManager.LoadScene("Gameplay");
 		}
 
 		private void Cancel()
 		{
 			if (_searching) IService_GameSparks.instance.CancelFindPlayers();
-			_searching = false;
+			if (_connecting) IService_GameSparks.instance.RTSession.Disconnect();
+			_searching = _connecting = false;
 		}
 	}
 }
