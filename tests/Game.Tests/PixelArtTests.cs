@@ -284,7 +284,6 @@ namespace Game.Tests
 			var level = FindMatch();
 			var service = IService_GameSparks.instance;
 			Assert.True(service.isMultiplayerBattle && service.IsAllPlayersReady());
-			Assert.Equal(service.GetCurrentPlayer().peerId, level.humanID);
 			Assert.All(service.SessionInfo.players, player => Assert.False(level.players[player.peerId].AI));
 
 			// A tap on home and one on a neutral building send an army, over the session too: the bot sends it back.
@@ -302,6 +301,32 @@ namespace Game.Tests
 
 			Load("Campaign");
 			Assert.False(service.isMultiplayerBattle);
+		}
+
+		// A match that another player opened makes the player its second peer, whose side is the human's.
+		[Fact]
+		public void TheHumanSideIsThePlayersOwnPeer()
+		{
+			Start("Multiplayer");
+			var service = IService_GameSparks.instance;
+			string device = GS.DeviceId;
+			GS.DeviceId = "device-other";
+			service.AuthenticateByDeviceID();
+			new GameSparks.Api.Requests.MatchmakingRequest().SetMatchShortCode("Battle_2").Send(null);
+			GS.DeviceId = device;
+			service.AuthenticateByDeviceID();
+			Run("click buttonFight");
+			Run("click buttonBattleOneVSOne");
+			Frames(2);
+
+			// The other player joins with its own token, peer 1's.
+			var other = new GameObject("other").AddComponent<GameSparksRTUnity>();
+			Object.DontDestroyOnLoad(other.gameObject);
+			other.Configure("127.0.0.1", service.SessionInfo.port, service.SessionInfo.accessToken.Replace("/2", "/1"), null, null, null, null);
+			other.Connect();
+			Frames(5);
+			Assert.Equal("Gameplay", Engine.activeScene);
+			Assert.Equal(2, Model_LevelHost.instance.humanID);
 		}
 
 		[Fact]
