@@ -44,10 +44,10 @@ namespace ArabicSupport
 			ArabicFixerTool.showTashkeel = showTashkeel;
 			ArabicFixerTool.useHinduNumbers = useHinduNumbers;
 			
-			// A bare "\n" is converted first so the split below catches every line break; each
-			// line is fixed on its own and rejoined with Environment.NewLine.
+			// Every "\r\n" or bare "\n" is converted first so the split below catches every line
+			// break; each line is fixed on its own and rejoined with Environment.NewLine.
 			if(str.Contains("\n")){
-				str = str.Replace("\n", Environment.NewLine);
+				str = str.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
 			}
 			
 			//handle multilines

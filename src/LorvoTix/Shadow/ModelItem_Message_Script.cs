@@ -9,10 +9,10 @@ namespace LorvoTix.Shadow
 		public ModelItem_Message_Script() {}
 
 		/// <summary>
-		/// The key is suffixed with extCode, so each script code needs its own entry. summary fills
+		/// The key is suffixed with extCode, so each script code needs its own entries. summary fills
 		/// {0}.
 		/// </summary>
 		public override string headerText { get{ return ShadowTools.TryFormat(IServiceLocalization_Local.instance.Get("Message_Header_Script_" + extCode), summary); } }
-		public override string descriptionText { get{ return ShadowTools.TryFormat(IServiceLocalization_Local.instance.Get("Message_Header_Script_" + extCode), summary); } }
+		public override string descriptionText { get{ return ShadowTools.TryFormat(IServiceLocalization_Local.instance.Get("Message_Description_Script_" + extCode), summary); } }
 	}
 }

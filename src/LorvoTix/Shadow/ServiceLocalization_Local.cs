@@ -155,7 +155,7 @@ namespace LorvoTix.Shadow {
 			case "German": return "Flag-Germany";
 			case "Italian": return "Flag-Italy";
 			case "Japanese": return "Flag-Japan";
-			case "Korean": return "Flag-North-Korea";
+			case "Korean": return "Flag-South-Korea";
 			case "Russian": return "Flag-Russia";
 			case "Polish": return "Flag-Poland";
 			case "Portuguese": return "Flag-Portugal";

@@ -159,8 +159,16 @@ namespace LorvoTix.Shadow
                     {
                         IDictionary dict    = Json.Deserialize(result.RawResult) as IDictionary;
                         IDictionary friends = dict["friends"] as IDictionary;
-                        // With no friends object in the response, neither callback is called.
-                        if (friends != null)
+                        // With no friends object in the response (the permission was declined),
+                        // the failure callback is called.
+                        if (friends == null)
+                        {
+                            if (onFailed != null)
+                            {
+                                onFailed();
+                            }
+                        }
+                        else
                         {
                             // A new dictionary is built on each success, so a dictionary passed to
                             // an earlier callback is not updated.

@@ -85,7 +85,7 @@ namespace MiroLor.BattleTime {
         }
 
         void Update() {
-            if (view.scrollView && view.scrollBar && _wrapContent) {
+            if (view.scrollView && view.scrollBar && _wrapContent && _itemListCount > 0) {
                 // Total length of all rows. For example, itemSize 100 with 5 notes gives 500.
                 float gridHeight = _wrapContent.itemSize * _itemListCount;
                 float scrollValue = -view.scrollView.transform.localPosition.x / gridHeight;

@@ -109,7 +109,7 @@ namespace LorvoTix.BattleTime.Gameplay
 
         void OnChangeOptionsMusicVolume(float value)
         {
-            view.audioSourceMusic.volume = value;
+            if (view.audioSourceMusic) view.audioSourceMusic.volume = value;
         }
         #endregion
         #region Delegates

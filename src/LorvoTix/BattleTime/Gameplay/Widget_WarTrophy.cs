@@ -23,7 +23,7 @@ namespace LorvoTix.BattleTime.Gameplay{
 		/// The button state changes only when it differs from the value passed in, so repeated sets
 		/// do nothing.
 		/// </summary>
-		public bool buttonUseEnable			{set{if(buttonUse && buttonUse.enabled!=value)buttonUse.isEnabled = value;}}
+		public bool buttonUseEnable			{set{if(buttonUse && buttonUse.isEnabled!=value)buttonUse.isEnabled = value;}}
 
 		/// <summary>
 		/// Delays step 0.2, 0.1 and 0 seconds in one direction and 0, 0.1 and 0.2 in the other, so

@@ -103,7 +103,7 @@ namespace MiroLor.BattleTime.Campaign
 
 		void OnChangeOptions()
         {
-            view.audioSourceMusic.volume = Common.Options.musicVolume.value;
+            if (view.audioSourceMusic) view.audioSourceMusic.volume = Common.Options.musicVolume.value;
             AudioListener.volume = Common.Options.soundVolume.value;
         }
 		void OnChangeWallet()

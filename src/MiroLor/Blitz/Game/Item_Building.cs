@@ -194,7 +194,7 @@ namespace MiroLor.Blitz.Game
                         fxBuildingSelect.Emit(1);
                     }
                 }
-                if (_info.curCostEffect > 0 && fxBuildingUpgrade)
+                if (_info.curCostEffect > 0 && fxBuildingRadius)
                 {
                     _timerEffectFX += Time.deltaTime;
                     if (_timerEffectFX > 0.5f)

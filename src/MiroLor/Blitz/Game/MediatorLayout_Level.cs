@@ -125,7 +125,7 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
     /// AudioListener and so affects all audio.
     /// </summary>
     void OnChangeOptions() {
-        view.audioSourceMusic.volume = Common.Options.musicVolume.value;
+        if (view.audioSourceMusic) view.audioSourceMusic.volume = Common.Options.musicVolume.value;
         AudioListener.volume         = Common.Options.soundVolume.value;
     }
 

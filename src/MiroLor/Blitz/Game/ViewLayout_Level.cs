@@ -186,7 +186,7 @@ namespace MiroLor.Blitz.Game
                 // even while a delayed start is still pending.
                 if (!channel.isPlaying)
                 {
-                    channel.PlayDelayed(delay);
+                    channel.PlayDelayed(delay / 44100f);
                 }
                 
                 channel.volume = volume;
@@ -209,7 +209,8 @@ namespace MiroLor.Blitz.Game
             float rightPan   = Mathf.Clamp(1.0f - (Mathf.Abs(Game.Level.panFactor - 350) / 350), 0, 1);
                                     
             // Each channel's volume is volumeFactor × its pan weight × its distance weight. The
-            // left, centre and right columns get increasing start delays of 0, 500 and 1000.
+            // left, centre and right columns get increasing start delays of 0, 500 and 1000 samples
+            // at 44.1 kHz.
             UpdateChannel(listOfDynamicAS[(int)ChannelsSet.FarLeft],    Game.Level.volumeFactor * leftPan   * farVolume,      0);
             UpdateChannel(listOfDynamicAS[(int)ChannelsSet.MiddleLeft], Game.Level.volumeFactor * leftPan   * middleVolume,  0);
             UpdateChannel(listOfDynamicAS[(int)ChannelsSet.NearLeft],   Game.Level.volumeFactor * leftPan   * nearVolume,    0);
