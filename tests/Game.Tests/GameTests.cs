@@ -20,9 +20,9 @@ namespace Game.Tests
 
 		// Mission 1 in Game-LowPoly: the screen's centre is the map's origin, home (node 0) is at
 		// (-400, 0), the enemy town (node 4) at (400, 0).
-		static Model_Level Play()
+		static Model_Level Play(int missionNum = 1)
 		{
-			ModelHost_Missions.instance.sidCurrentMissionNum.SetValue(1);
+			ModelHost_Missions.instance.sidCurrentMissionNum.SetValue(missionNum);
 			Host.Play("Game-LowPoly");
 			Frames(2);
 			// Briefing: tap to play, or Play on the difficulties once the mission is passed.
@@ -56,6 +56,18 @@ namespace Game.Tests
 			Assert.Equal(1, Common.Missions.GetMission(2).sidAvailability.value);
 			Assert.Equal(2, Common.Missions.sidCurrentMissionNum.value);
 			Assert.True(mission.sidDifficulty.value >= (int)level.difficulty);
+		}
+
+		// Mission 3 is flipped: the level mirrors its points, so the object layer drawing them stays
+		// unflipped and a tap on a drawn building picks that building.
+		[Fact]
+		public void AFlippedMissionDrawsEachBuildingWhereATapPicksIt()
+		{
+			var level = Play(3);
+			Assert.True(level.mission.flipH);
+			var layer = Object.FindObjectOfType<MiroLor.Blitz.Game.ViewLayout_Level>().gameLayerObjects1.transform;
+			Assert.All(level.listOfBuildings.Where(b => b.layer == 1), b =>
+				Assert.Same(b, level.FindNearestBuilding(layer.position + Vector3.Scale(layer.lossyScale, b.position))));
 		}
 
 		[Fact]

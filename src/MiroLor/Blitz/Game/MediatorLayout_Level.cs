@@ -98,11 +98,11 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
             Game.Level.listOfDecors[i].sprite = view.atlasObjects.GetSprite(Game.Level.listOfDecors[i].spriteName);
         }
 
-        // A horizontal flip mirrors the ground and first object layers with a negative x scale.
-        // Both layers must flip together so objects stay over their ground.
+        // A horizontal flip mirrors the ground with a negative x scale. The level already mirrors
+        // the objects' points, so the first object layer keeps its scale and stays over its ground.
         if (Game.Level.mission.flipH) {
             view.gameLayerGround.transform.localScale = new Vector3(-1,1,1);
-            view.gameLayerObjects1.transform.localScale = new Vector3(-1,1,1);
+            view.gameLayerObjects1.transform.localScale = new Vector3(1,1,1);
         } else {
             view.gameLayerGround.transform.localScale = new Vector3(1,1,1);
             view.gameLayerObjects1.transform.localScale = new Vector3(1,1,1);
