@@ -41,7 +41,7 @@ namespace LorvoTix.Shadow
 		{
 			base.FromJSON(jo);
 			var c = jo["Color"];
-			color = c ? new Color32((byte)c[0].f, (byte)c[1].f, (byte)c[2].f, (byte)c[3].f) : (Color32)ShadowPalette.White;
+			color = c ? new Color32((byte)c[0].f, (byte)c[1].f, (byte)c[2].f, (byte)c[3].f) : ShadowPalette.White;
 			skill = ShadowTools.ToEnum(jo["Skill"].str, Enum_Skills.ArmyArmor);
 			boost = ShadowTools.ToEnum(jo["Boost"].str, Enum_Boosts.ArmyArmor);
 			_skillValues = Floats(jo["SkillValues"], 1f);
