@@ -19,15 +19,15 @@ namespace MiroLor
 		public static readonly IServiceSocial Social = new IServiceSocial();
 		public static readonly IServiceCloud Cloud = new IServiceCloud();
 
-		static bool _instance;
+		static bool _connected;
 
 		/// <summary>
 		/// Runs on every scene's binding; only the first call connects the network signal.
 		/// </summary>
 		public static void Instance()
 		{
-			if (_instance) return;
-			_instance = true;
+			if (_connected) return;
+			_connected = true;
 			Signaller_NetworkChange.instance.AddListener(online => { if (internetStatus != null) internetStatus(online); });
 		}
 
