@@ -278,7 +278,7 @@ namespace Example
             }
         }
 
-        /// <summary>A tap at a screen point, as NGUI's camera reports it: press, release, click.</summary>
+        /// <summary>A new child of the parent, named name and carrying the component.</summary>
         static GameObject Child(GameObject parent, string name, Type component)
         {
             var go = new GameObject(name, component);
