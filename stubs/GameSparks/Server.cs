@@ -134,7 +134,7 @@ namespace GameSparks.Core
                 case "DismissMessageRequest":
                     return me.inbox.RemoveAll(m => Equals(m["messageId"], Str(q, "messageId"))) > 0 ? D() : Error("messageId", "NOT_FOUND");
                 case "ListChallengeRequest":
-                    return D("challengeInstances", challenges.Values.Where(c => (c.to == me || c.from == me) && (c.state == "ISSUED" || c.state == "RUNNING")).Select(C).ToList());
+                    return D("challengeInstances", challenges.Values.Where(c => (c.to == me || c.from == me) && (c.state == "ISSUED" || c.state == "RUNNING")).Select(ChallengeData).ToList());
                 case "AcceptChallengeRequest":
                 case "DeclineChallengeRequest":
                     if (!challenges.TryGetValue(Str(q, "challengeInstanceId") ?? "", out var ch) || ch.to != me || ch.state != "ISSUED")
@@ -149,7 +149,7 @@ namespace GameSparks.Core
                     else
                     {
                         ch.state = "RUNNING";
-                        foreach (var p in new[] { ch.from, ch.to }) Push(p, "ChallengeStartedMessage", C(ch), ch.code);
+                        foreach (var p in new[] { ch.from, ch.to }) Push(p, "ChallengeStartedMessage", ChallengeData(ch), ch.code);
                     }
                     return D("challengeInstanceId", ch.id);
                 case "ListGameFriendsRequest": return D("friends", me.friends.Select(Friend).ToList());
@@ -213,7 +213,7 @@ namespace GameSparks.Core
                     {
                         var c = new Challenge { id = Id("c"), code = "FriendInvite", state = "ISSUED", from = me, to = f };
                         challenges[c.id] = c;
-                        Push(f, "ChallengeIssuedMessage", C(c), me.name);
+                        Push(f, "ChallengeIssuedMessage", ChallengeData(c), me.name);
                     }
                     return D("scriptData", D("player", Friend(f)));
             }
@@ -250,7 +250,7 @@ namespace GameSparks.Core
         static Dictionary<string, object> Entries(List<Score> b, IEnumerable<Score> list) =>
             D("data", list.Select(s => D("rank", b.IndexOf(s) + 1, "userId", s.p.id, "userName", s.p.name, "SCORE", s.value)).ToList());
 
-        static Dictionary<string, object> C(Challenge c) => D("challengeId", c.id, "challengeShortCode", c.code, "state", c.state,
+        static Dictionary<string, object> ChallengeData(Challenge c) => D("challengeId", c.id, "challengeShortCode", c.code, "state", c.state,
             "challengerId", c.from.id, "challengerName", c.from.name, "challengedId", c.to.id, "challengedName", c.to.name);
         static Dictionary<string, object> Friend(Player p) => D("id", p.id, "displayName", p.name, "externalIds", p.ext);
 
