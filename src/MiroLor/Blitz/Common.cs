@@ -442,7 +442,7 @@ namespace MiroLor.Blitz
 
 			SmtpClient client = new SmtpClient("smtp.spaceweb.ru");
 			client.Port = 587;
-			client.Credentials = new NetworkCredential("support@studio.example", "SMTP_PASSWORD_PLACEHOLDER") as ICredentialsByHost;
+			client.Credentials = new NetworkCredential("support@studio.example", "SMTP_PASSWORD_PLACEHOLDER");
 			client.EnableSsl = true;
 			client.DeliveryMethod = SmtpDeliveryMethod.Network;
 

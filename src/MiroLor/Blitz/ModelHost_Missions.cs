@@ -122,17 +122,17 @@ public ModelItem_Mission GetMission(int num)
 public Color32 GetLevelColor(int level)
 {
   // do it
-  if (level >= 70) return (Color32)ShadowPalette.CC7;
+  if (level >= 70) return ShadowPalette.CC7;
   // These use the same ten-level bands as ModelHost_Heroes.GetLevelColor: 35 gives CC3 and
   // negative levels give White.
-  if (level >= 60) return (Color32)ShadowPalette.CC6;
-  if (level >= 50) return (Color32)ShadowPalette.CC5;
-  if (level >= 40) return (Color32)ShadowPalette.CC4;
-  if (level >= 30) return (Color32)ShadowPalette.CC3;
-  if (level >= 20) return (Color32)ShadowPalette.CC2;
-  if (level >= 10) return (Color32)ShadowPalette.CC1;
-  if (level >= 0)  return (Color32)ShadowPalette.CC0;
-                   return (Color32)ShadowPalette.White;
+  if (level >= 60) return ShadowPalette.CC6;
+  if (level >= 50) return ShadowPalette.CC5;
+  if (level >= 40) return ShadowPalette.CC4;
+  if (level >= 30) return ShadowPalette.CC3;
+  if (level >= 20) return ShadowPalette.CC2;
+  if (level >= 10) return ShadowPalette.CC1;
+  if (level >= 0)  return ShadowPalette.CC0;
+                   return ShadowPalette.White;
 }
 //--------------------------------------
 }

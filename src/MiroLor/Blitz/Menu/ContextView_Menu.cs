@@ -29,7 +29,7 @@ namespace MiroLor.Blitz.Menu
 
                 Common.Dialogs.header = Localization.Get("DialogBox_Header_SpecialGift");
                 Common.Dialogs.message = Localization.Get("DialogBox_Message_SpecialGift");
-                Common.Dialogs.mainColor = (Color32)ShadowPalette.White;
+                Common.Dialogs.mainColor = ShadowPalette.White;
                 Common.Dialogs.iconName = "FBBZUI_Button_Premium";
                 Common.Dialogs.onButton = null;
                 // The dialog fields are set before the dispatch, so the shown dialog picks up this
@@ -48,7 +48,7 @@ namespace MiroLor.Blitz.Menu
 
                 Common.Dialogs.header = Localization.Get("DialogBox_Header_SpecialPack_Sale");
                 Common.Dialogs.message = Localization.Get("DialogBox_Message_SpecialPack_Sale");
-                Common.Dialogs.mainColor = (Color32)ShadowPalette.White;
+                Common.Dialogs.mainColor = ShadowPalette.White;
                 Common.Dialogs.iconName = "FBBZUI_Button_Premium";
                 Common.Dialogs.onButton = null;
                 Common.ShowDialog.Dispatch(false, false, true);
@@ -64,7 +64,7 @@ namespace MiroLor.Blitz.Menu
 
                 Common.Dialogs.header = Localization.Get("DialogBox_Header_SpecialPack_Help");
                 Common.Dialogs.message = Localization.Get("DialogBox_Message_SpecialPack_Help");
-                Common.Dialogs.mainColor = (Color32)ShadowPalette.White;
+                Common.Dialogs.mainColor = ShadowPalette.White;
                 Common.Dialogs.iconName = "FBBZUI_Button_Premium";
                 Common.Dialogs.onButton = null;
                 Common.ShowDialog.Dispatch(false, false, true);
