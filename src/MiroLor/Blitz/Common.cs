@@ -172,7 +172,7 @@ namespace MiroLor.Blitz
             GameSparks.Core.GS.GameSparksAuthenticated = GameSparksAuthenticated;
 
 			Store = ServiceStore<ServiceStore_Google>.instance;
-			Server = Service_Server.instance; ;
+			Server = Service_Server.instance;
 
 			Analytics = ServiceAnalytics_Unity.instance;
 			Localization = ServiceLocalization_Local.instance;
