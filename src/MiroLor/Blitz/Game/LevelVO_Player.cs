@@ -36,7 +36,7 @@ namespace MiroLor
         /// <summary>
         /// Seconds left of each boost, indexed by Enum_Boosts; a boost is on while above 0.
         /// </summary>
-        public float[] boostTimers = new float[6];
+        public float[] boostTimers = new float[(int)Blitz.Enum_Boosts.Count];
         /// <summary>
         /// Multipliers by Enum_Skills: the skill always applies, the boost while its timer runs.
         /// </summary>

@@ -266,8 +266,8 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
             int stars = mission_current.GetRewardStars(Game.Level.difficulty);
             // Currency 1 receives the coins and currency 2 receives the stars, both scaled by the
             // played difficulty.
-            Common.AddCash.Execute(1, coins);
-            Common.AddCash.Execute(2, stars);
+            Common.AddCash.Execute((int)Model_Wallet.Currency.Coins, coins);
+            Common.AddCash.Execute((int)Model_Wallet.Currency.Stars, stars);
 
             // The stored difficulty only ever rises, so beating a mission again on an easier
             // difficulty keeps the higher record.
