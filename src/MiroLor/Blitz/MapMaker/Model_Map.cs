@@ -29,8 +29,8 @@ namespace MiroLor.Blitz.MapMaker
 
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject item = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject item = obj.list[i];
 
                 // Nodes
 
