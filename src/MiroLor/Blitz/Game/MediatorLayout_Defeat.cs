@@ -69,14 +69,14 @@ namespace MiroLor.Blitz.Game
 		{
 			switch (state)
 			{
-				// The victory effect is turned off once the panel is hidden and turned on only
+				// The defeat effect is turned off once the panel is hidden and turned on only
 				// after it is fully shown. The show sound starts before the tween.
 				case Layout_TweenState.AfterHide:
-					view.fxVictoryPlay = false;
+					view.fxDefeatPlay = false;
 					break;
 
 				case Layout_TweenState.AfterShow:
-					view.fxVictoryPlay = true;
+					view.fxDefeatPlay = true;
 					break;
 
 				case Layout_TweenState.BeforeShow:

@@ -90,7 +90,7 @@ namespace MiroLor.Blitz.Game
 		/// <summary>
 		/// True plays fxDefeat and false stops it; nothing happens without fxDefeat.
 		/// </summary>
-		public bool fxVictoryPlay
+		public bool fxDefeatPlay
 		{
 			set
 			{
