@@ -105,17 +105,17 @@ namespace MiroLor.Blitz.Game
 				{
 					int order              = 0; 
 					GameObject go          = NGUITools.AddChild(view.gridNotes.gameObject, view.itemNotePrefab);
-					Item_Note list         = go.GetComponent<Item_Note>();
-					    list.Init(child);
-					    list.rootPanel.depth = view.rootPanel.depth - 1;
-					    list.transform.localPosition = ShadowTools.RoundToInt(list.transform.localPosition);
-					    list.onPressBegin += (state) => 
+					Item_Note item         = go.GetComponent<Item_Note>();
+					    item.Init(child);
+					    item.rootPanel.depth = view.rootPanel.depth - 1;
+					    item.transform.localPosition = ShadowTools.RoundToInt(item.transform.localPosition);
+					    item.onPressBegin += (state) => 
 						{
-						    list.rootPanel.depth = state ? ((++order) + list.rootPanel.depth) : view.rootPanel.depth - 1;
+						    item.rootPanel.depth = state ? ((++order) + item.rootPanel.depth) : view.rootPanel.depth - 1;
 						};
 
 					#if UNITY_5_4_OR_NEWER
-					    list.transform.localScale = Vector3.one;
+					    item.transform.localScale = Vector3.one;
 					#endif
 				}
 				view.gridNotes.Reposition();

@@ -384,8 +384,8 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
         if (!state && building != null && building.playerID != Game.Level.humanID && Game.Level.listOfSelectedBuildings.Count > 0) {
             bool hadAttack = false;
             for (int i = 0; i < Game.Level.listOfSelectedBuildings.Count; i++) {
-                LevelVO_Building building2 = Game.Level.listOfSelectedBuildings[i];
-                if (Game.Level.Attack(building2, building)) hadAttack = true;
+                LevelVO_Building selected = Game.Level.listOfSelectedBuildings[i];
+                if (Game.Level.Attack(selected, building)) hadAttack = true;
             }
             if (hadAttack) {
                 Game.Level.ClearSelectedBuildings();
@@ -430,11 +430,11 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
 
             bool hadAttack = false;
             for (int i = 0; i < Game.Level.listOfSelectedBuildings.Count; i++) {
-                LevelVO_Building building2 = Game.Level.listOfSelectedBuildings[i];
+                LevelVO_Building selected = Game.Level.listOfSelectedBuildings[i];
                 // A building never sends troops to itself; the other selected buildings reinforce
                 // the double-clicked one.
-                if (building2 == building) continue;
-                if (Game.Level.Attack(building2, building)) hadAttack = true;
+                if (selected == building) continue;
+                if (Game.Level.Attack(selected, building)) hadAttack = true;
             }
             if (hadAttack) {
                 Game.Level.ClearSelectedBuildings();

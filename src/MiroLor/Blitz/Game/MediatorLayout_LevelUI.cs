@@ -39,13 +39,13 @@ namespace MiroLor.Blitz.Game
 				foreach(LevelVO_Building data in Level.listOfBuildings)
 				{
 					GameObject      go  = NGUITools.AddChild(binder, prefab);
-					Item_Building   vo  = go.GetComponent<Item_Building>();
-					                vo.Init(data);
-									vo.fxBuildingSelect = view.fxBuildingSelect;
-									vo.fxBuildingRadius = view.fxBuildingRadius;
-					                vo.transform.localPosition = data.position;
+					Item_Building   item = go.GetComponent<Item_Building>();
+					                item.Init(data);
+									item.fxBuildingSelect = view.fxBuildingSelect;
+									item.fxBuildingRadius = view.fxBuildingRadius;
+					                item.transform.localPosition = data.position;
 					#if UNITY_5_4_OR_NEWER
-					                vo.transform.localScale = Vector3.one;
+					                item.transform.localScale = Vector3.one;
 					#endif
 				}
 			}
