@@ -1,4 +1,4 @@
-using SceneManagement = UnityEngine.SceneManagement.SceneManager;
+using UnityEngine.SceneManagement;
 
 namespace MiroLor.Blitz.Game
 {
@@ -56,7 +56,7 @@ namespace MiroLor.Blitz.Game
         {
             // The menu scene name depends on the skin, e.g. skin "Desert" loads "Menu-Desert", so
             // each skin needs a matching scene.
-            SceneManagement.LoadScene("Menu-" + Common.skin);
+            SceneManager.LoadScene("Menu-" + Common.skin);
         }
 
         private void OnTweenPanelMain(Layout_TweenState state)
