@@ -65,7 +65,7 @@ namespace MiroLor.Blitz.Game
 				{
 					// Tiers whose enum value is at or below the cleared value are tinted green,
 					// the rest white.
-					sprite.color = (Level.mission.sidDifficulty.value >= (int)difficulty) ? (Color32)ShadowPalette.Green : (Color32)ShadowPalette.White;
+					sprite.color = (Level.mission.sidDifficulty.value >= (int)difficulty) ? ShadowPalette.Green : ShadowPalette.White;
 				}
 			}
 
