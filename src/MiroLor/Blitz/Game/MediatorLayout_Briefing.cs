@@ -59,7 +59,7 @@ namespace MiroLor.Blitz.Game
 				// Checked when the value is exactly this tier's index minus one, so the toggle
 				// lands on the tier just above the highest one cleared; at value 4 every toggle is
 				// checked.
-				toggle.value = (Level.mission.sidDifficulty.value == (int)difficulty-1 || Level.mission.sidDifficulty.value == 4);
+				toggle.value = (Level.mission.sidDifficulty.value == (int)difficulty-1 || Level.mission.sidDifficulty.value == (int)ModelItem_Mission.Difficulty.Unreal);
 				UISprite sprite = toggle.GetComponent<UISprite>();
 				if(sprite)
 				{
