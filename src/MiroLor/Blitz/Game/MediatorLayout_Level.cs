@@ -266,8 +266,8 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
             int stars = mission_current.GetRewardStars(Game.Level.difficulty);
             // Currency 1 receives the coins and currency 2 receives the stars, both scaled by the
             // played difficulty.
-            Common.AddCash.Execute(1, coins);
-            Common.AddCash.Execute(2, stars);
+            Common.AddCash.Execute((int)Model_Wallet.Currency.Coins, coins);
+            Common.AddCash.Execute((int)Model_Wallet.Currency.Stars, stars);
 
             // The stored difficulty only ever rises, so beating a mission again on an easier
             // difficulty keeps the higher record.
@@ -384,8 +384,8 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
         if (!state && building != null && building.playerID != Game.Level.humanID && Game.Level.listOfSelectedBuildings.Count > 0) {
             bool hadAttack = false;
             for (int i = 0; i < Game.Level.listOfSelectedBuildings.Count; i++) {
-                LevelVO_Building building2 = Game.Level.listOfSelectedBuildings[i];
-                if (Game.Level.Attack(building2, building)) hadAttack = true;
+                LevelVO_Building selected = Game.Level.listOfSelectedBuildings[i];
+                if (Game.Level.Attack(selected, building)) hadAttack = true;
             }
             if (hadAttack) {
                 Game.Level.ClearSelectedBuildings();
@@ -430,11 +430,11 @@ namespace MiroLor.Blitz.Game { public class MediatorLayout_Level : Mediator_Layo
 
             bool hadAttack = false;
             for (int i = 0; i < Game.Level.listOfSelectedBuildings.Count; i++) {
-                LevelVO_Building building2 = Game.Level.listOfSelectedBuildings[i];
+                LevelVO_Building selected = Game.Level.listOfSelectedBuildings[i];
                 // A building never sends troops to itself; the other selected buildings reinforce
                 // the double-clicked one.
-                if (building2 == building) continue;
-                if (Game.Level.Attack(building2, building)) hadAttack = true;
+                if (selected == building) continue;
+                if (Game.Level.Attack(selected, building)) hadAttack = true;
             }
             if (hadAttack) {
                 Game.Level.ClearSelectedBuildings();
