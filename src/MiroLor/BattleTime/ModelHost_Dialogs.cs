@@ -24,9 +24,9 @@ namespace MiroLor.BattleTime
         public JSONObject ToJSON()
         {
             // Always an empty object, since no dialog state is saved.
-            JSONObject obj2 = new JSONObject(JSONObject.Type.OBJECT);
-            obj2.Bake();
-            return obj2;
+            JSONObject jo = new JSONObject(JSONObject.Type.OBJECT);
+            jo.Bake();
+            return jo;
         }
 
         public static ModelHost_Dialogs instance

@@ -86,8 +86,8 @@ namespace MiroLor.BattleTime
         {
             // The 1 is subtracted so a total of 1.25 shows as 0.25. With no matching hero, the
             // total is 0 and shows as -1.
-            float num = this.GetSkillValue(skill) - 1f;
-            return string.Format(Local.Get("Skill_Params"), skill, num);
+            float bonus = this.GetSkillValue(skill) - 1f;
+            return string.Format(Local.Get("Skill_Params"), skill, bonus);
         }
 
         /// <summary>
@@ -96,15 +96,15 @@ namespace MiroLor.BattleTime
         /// </summary>
         public float GetSkillValue(Enum_Skills skill)
         {
-            float num = 0f;
+            float value = 0f;
             foreach (ModelItem_Hero hero in base.valueCollection)
             {
                 if (hero.skill == skill)
                 {
-                    num += hero.skillCurrValue;
+                    value += hero.skillCurrValue;
                 }
             }
-            return num;
+            return value;
         }
 
         public string GetBoostHeader(Enum_Boosts boost)
@@ -115,9 +115,9 @@ namespace MiroLor.BattleTime
         public string GetBoostParams(Enum_Boosts boost)
         {
             // Same offset as for skills: a total of 1.5 shows as 0.5.
-            float num = this.GetBoostValue(boost) - 1f;
-            float num2 = this.GetBoostDuration(boost);
-            return string.Format(Local.Get("Boost_Params"), boost.ToString(), num, num2);
+            float bonus = this.GetBoostValue(boost) - 1f;
+            float duration = this.GetBoostDuration(boost);
+            return string.Format(Local.Get("Boost_Params"), boost.ToString(), bonus, duration);
         }
 
         /// <summary>
@@ -125,15 +125,15 @@ namespace MiroLor.BattleTime
         /// </summary>
         public float GetBoostValue(Enum_Boosts boost)
         {
-            float num = 0f;
+            float value = 0f;
             foreach (ModelItem_Hero hero in base.valueCollection)
             {
                 if (hero.boost == boost)
                 {
-                    num += hero.boostCurrValue;
+                    value += hero.boostCurrValue;
                 }
             }
-            return num;
+            return value;
         }
 
         /// <summary>
@@ -141,15 +141,15 @@ namespace MiroLor.BattleTime
         /// </summary>
         public float GetBoostDuration(Enum_Boosts boost)
         {
-            float num = 0f;
+            float duration = 0f;
             foreach (ModelItem_Hero hero in base.valueCollection)
             {
                 if (hero.boost == boost)
                 {
-                    num += hero.boostCurrDuration;
+                    duration += hero.boostCurrDuration;
                 }
             }
-            return num;
+            return duration;
         }
 
         public enum Prefs

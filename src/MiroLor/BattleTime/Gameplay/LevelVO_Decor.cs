@@ -33,12 +33,12 @@ namespace MiroLor.BattleTime.Gameplay
             this.layer = 1; 
 		}
 
-        public void Parse(JSONObject obj)
+        public void Parse(JSONObject jo)
         {
-            this.layer = (int)obj["Layer"].f;
+            this.layer = (int)jo["Layer"].f;
             // When the mission is flipped horizontally, x is mirrored about zero.
-            this.position = new Vector2(this._level.mission.flipH ? -obj["Position"][0].f : obj["Position"][0].n, obj["Position"][1].f);
-            this.spriteName = obj["SpriteName"].str;
+            this.position = new Vector2(this._level.mission.flipH ? -jo["Position"][0].f : jo["Position"][0].n, jo["Position"][1].f);
+            this.spriteName = jo["SpriteName"].str;
         }
 
         public override void Update()
