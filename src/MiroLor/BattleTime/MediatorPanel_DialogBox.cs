@@ -53,7 +53,7 @@ namespace MiroLor.BattleTime
             view.Hide();
 
             // A nextLayout of zero means stay on the current screen.
-            if (Common.Dialogs.nextLayout != 0)
+            if (Common.Dialogs.nextLayout != Layout_Name.Undefine)
             {
                 Common.SwitchLayout.Show(Common.Dialogs.nextLayout);
             }
@@ -71,7 +71,7 @@ namespace MiroLor.BattleTime
         {
             view.Hide();
 
-            if (Common.Dialogs.nextLayout != 0)
+            if (Common.Dialogs.nextLayout != Layout_Name.Undefine)
             {
                 Common.SwitchLayout.Show(Common.Dialogs.nextLayout);
             }
@@ -87,7 +87,7 @@ namespace MiroLor.BattleTime
         {
             view.Hide();
 
-            if (Common.Dialogs.nextLayout != 0)
+            if (Common.Dialogs.nextLayout != Layout_Name.Undefine)
             {
                 Common.SwitchLayout.Show(Common.Dialogs.nextLayout);
             }

@@ -37,7 +37,7 @@ namespace MiroLor.BattleTime
                 {
                     _instance = new ModelHost_Dialogs();
                     // Opaque white is set only once, when the instance is first created.
-                    _instance.mainColor = new Color32(0xff, 0xff, 0xff, 0xff);
+                    _instance.mainColor = ShadowPalette.White;
                     ShadowDebug.Log("ModelHost_Dialogs::instance was created");
                 }
                 return _instance;
