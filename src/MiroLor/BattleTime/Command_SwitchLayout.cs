@@ -1,7 +1,6 @@
 namespace MiroLor.BattleTime
 {
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Keeps one step of history each way. prev and next hold a single layout each, not a stack.

@@ -1,6 +1,5 @@
 namespace MiroLor.BattleTime
 {
-    using System.Runtime.CompilerServices;
     using UnityEngine;
 
     /// <summary>

@@ -1,7 +1,6 @@
 namespace MiroLor.BattleTime
 {
     using System;
-    using System.Runtime.CompilerServices;
     using UnityEngine;
 
     /// <summary>

@@ -3,7 +3,6 @@ using Enum_Boosts = MiroLor.Blitz.Enum_Boosts;
 namespace MiroLor.BattleTime
 {
     using static MiroLor;
-    using System.Runtime.CompilerServices;
     using UnityEngine;
 
     public class ModelHost_Heroes : ModelHost<ModelHost_Heroes, ModelItem_Hero>

@@ -1,7 +1,6 @@
 namespace MiroLor.BattleTime.Campaign
 {
     using LorvoTix.BattleTime.Campaign;
-    using System.Runtime.CompilerServices;
     using UnityEngine;
 
     /// <summary>
