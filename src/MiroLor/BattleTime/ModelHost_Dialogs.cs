@@ -1,7 +1,6 @@
 namespace MiroLor.BattleTime
 {
     using System;
-    using System.Runtime.CompilerServices;
     using UnityEngine;
 
     /// <summary>
@@ -24,9 +23,9 @@ namespace MiroLor.BattleTime
         public JSONObject ToJSON()
         {
             // Always an empty object, since no dialog state is saved.
-            JSONObject obj2 = new JSONObject(JSONObject.Type.OBJECT);
-            obj2.Bake();
-            return obj2;
+            JSONObject jo = new JSONObject(JSONObject.Type.OBJECT);
+            jo.Bake();
+            return jo;
         }
 
         public static ModelHost_Dialogs instance
@@ -37,7 +36,7 @@ namespace MiroLor.BattleTime
                 {
                     _instance = new ModelHost_Dialogs();
                     // Opaque white is set only once, when the instance is first created.
-                    _instance.mainColor = new Color32(0xff, 0xff, 0xff, 0xff);
+                    _instance.mainColor = ShadowPalette.White;
                     ShadowDebug.Log("ModelHost_Dialogs::instance was created");
                 }
                 return _instance;
