@@ -58,14 +58,14 @@ namespace LorvoTix.BattleTime.Campaign
 
 				if (asset)
 				{
-					var otem = NGUITools.AddChild(widgetModel.gameObject, asset);
-					otem.name = "Item_Model";
+					var item = NGUITools.AddChild(widgetModel.gameObject, asset);
+					item.name = "Item_Model";
 					// Moved down and toward the camera, and turned 180 degrees about y to face the
 					// viewer.
-					otem.transform.localPosition = new Vector3(0f, -90f, -100f);
-					otem.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+					item.transform.localPosition = new Vector3(0f, -90f, -100f);
+					item.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
 					
-					var renderers = otem.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+					var renderers = item.GetComponentsInChildren<SkinnedMeshRenderer>(true);
 
 					// Skinned meshes are not drawn by NGUI, so they need a sorting order above the
 					// panel's own to show over its widgets.
