@@ -10,7 +10,6 @@ namespace LorvoTix.BattleTime.Gameplay
 	{
 		private static ModelHost_Buildings _instance;
 		
-		// Methods
 		private ModelHost_Buildings()
 		{
 			// Every table has 6 entries, one per building type, indexed 0..5. A new type needs
@@ -473,7 +472,6 @@ namespace LorvoTix.BattleTime.Gameplay
 			return ModelHost_Buildings.instance;
 		}
 		
-		// Properties
 		public static ModelHost_Buildings instance
 		{
 			get
