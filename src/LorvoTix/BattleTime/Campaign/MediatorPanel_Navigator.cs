@@ -370,7 +370,7 @@ namespace LorvoTix.BattleTime.Campaign
 		private void OnClickButtonExit()
 		{
 			ModelHost_Dialogs.instance.header = IServiceLocalization_Local.instance.Get("DialogBox_Header_GameExit");
-			// The key names the header string in the local localization table.
+			// The key names the message string in the local localization table.
 			ModelHost_Dialogs.instance.message = IServiceLocalization_Local.instance.Get("DialogBox_Message_GameExit");
 			
 			ModelHost_Dialogs.instance.mainColor = ShadowPalette.White;
